@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang.Runtime;

@@ -1,0 +1,94 @@
+using System;
+using System.Collections;
+using System.IO;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+	public class TextureImportExport : MonoBehaviour
+	{
+		[NonSerialized]
+		public static TextureImportExport inst;
+		public bool isDownloading;
+		
+		public void Awake ()
+		{
+			inst = this;
+		}
+		
+		/// <summary>
+		/// Saves the texture as PNG bytes, though the file name ends in .txt.
+		/// </summary>
+		public void SaveTextureLocally (Texture2D tex, String fileName)
+		{
+			String filePath = (
+				ApplicationPath.GetDocumentsPath() + (fileName) + ".txt");
+			
+			// Deletes any old file first because FileMode.CreateNew throws if the file exists.
+			if(File.Exists(filePath)) File.Delete (filePath);
+	
+			byte[] bytes = tex.EncodeToPNG();
+			
+			FileStream a = new FileStream(filePath, FileMode.CreateNew);
+			BinaryWriter b = new BinaryWriter(a);
+			b.Write(bytes);
+			b.Close();
+			a.Close();
+		}
+		
+		public IEnumerator DownloadAndSaveTexture (String url, String fileName)
+		{
+			isDownloading = true;
+			WWW www = new WWW(url);
+			// On error nothing is saved and no message is logged.
+			yield return www;
+			if (String.IsNullOrEmpty(www.error)) 
+				SaveTextureLocally (www.texture, fileName);
+			
+			isDownloading = false;
+		}
+		
+		public Texture2D RetrieveLocalTexture (String fileName)
+		{
+			String filePath = (
+				ApplicationPath.GetDocumentsPath() + (fileName) + ".txt");
+			
+			if(File.Exists(filePath))
+			{
+				FileStream a = new FileStream(filePath, FileMode.Open);
+				BinaryReader b = new BinaryReader(a);
+				byte[] bytes = b.ReadBytes((int)a.Length);
+				
+				b.Close();
+				a.Close();
+				
+				if(bytes != null)
+				{
+					// The size 0 by 0 is a placeholder; LoadImage resizes the texture to the
+					// image.
+					Texture2D texture = new Texture2D(0, 0, TextureFormat.RGB24, false);
+					
+					texture.LoadImage(bytes);
+					return texture;
+				}
+				else 
+				{
+					Debug.Log("Loading byte array from file " + fileName + " failed");
+					return null;
+				}
+			}
+			else 
+			{
+				Debug.Log("Image File - " + fileName + " not found");
+				return null;
+			}
+		}
+		
+		public bool FileExists(String fileName)
+		{
+			String filePath = (
+				ApplicationPath.GetDocumentsPath() + (fileName) + ".txt");
+			
+			return (File.Exists(filePath));
+		}
+	}

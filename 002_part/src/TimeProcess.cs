@@ -1,0 +1,34 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TimeProcess : MonoBehaviour
+{
+	public System.DateTime startDateTime;
+	
+	public virtual void Awake ()
+	{
+	}
+	
+	public virtual void StartTimer ()
+	{
+		startDateTime= System.DateTime.Now;
+	}
+	
+	public virtual void PrintTimePassed ()
+	{
+		System.DateTime dateTimeSpan;
+		dateTimeSpan= System.DateTime.Now;
+		
+		System.TimeSpan elapsedSpan;
+		elapsedSpan= dateTimeSpan.Subtract(this.startDateTime);
+		
+		string logStatement;
+		logStatement=
+			"Time passed - "+elapsedSpan.Minutes+" minutes, "+elapsedSpan.Seconds+" seconds, "+elapsedSpan.Milliseconds+" milliseconds";
+		Debug.Log(logStatement);
+	}
+	
+	public virtual void Main ()
+	{
+	}
+}
