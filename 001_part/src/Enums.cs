@@ -409,7 +409,8 @@ public enum TipTypes
 	pressFacebookButton,
 	pressTwitterButton,
 	onlyGold,
-	noQuantity
+	noQuantity,
+	blank
 }
 
 [System.Serializable]

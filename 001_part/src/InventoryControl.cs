@@ -623,22 +623,22 @@ public class InventoryControl : MonoBehaviour
 		// Category values not listed here are ignored, and currentCategory keeps its previous
 		// value.
 		switch(category) {
-			case (int)Categories.food:
+			case (int)Categories.Food:
 				FoodAndDrinkPressed();
 				break;
-			case (int)Categories.clothing:
+			case (int)Categories.Clothing:
 				ClothingPressed();
 				break;
-			case (int)Categories.gym:
+			case (int)Categories.Gym:
 				GymPressed();
 				break;
-			case (int)Categories.library:
+			case (int)Categories.Library:
 				LibraryPressed();
 				break;
-			case (int)Categories.furniture:
+			case (int)Categories.Furniture:
 				FurniturePressed();
 				break;
-			case (int)Categories.decoration:
+			case (int)Categories.Decoration:
 				DecorationPressed();
 				break;
 			// add more as needed
@@ -646,7 +646,7 @@ public class InventoryControl : MonoBehaviour
 	}
 	
 	public virtual void  FoodAndDrinkPressed (){
-		currentCategory = (int)Categories.food;
+		currentCategory = (int)Categories.Food;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 
 		ItemTypes[] typesToDisplay = new ItemTypes[] { ItemTypes.food, ItemTypes.drink };
@@ -654,7 +654,7 @@ public class InventoryControl : MonoBehaviour
 	}
 	
 	public virtual void ClothingPressed (){
-		currentCategory = (int)Categories.clothing;
+		currentCategory = (int)Categories.Clothing;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 
 		ItemTypes[] typesToDisplay = new ItemTypes[] { ItemTypes.clothing };
@@ -662,7 +662,7 @@ public class InventoryControl : MonoBehaviour
 	}
 	
 	public virtual void  GymPressed (){
-		currentCategory = (int)Categories.gym;
+		currentCategory = (int)Categories.Gym;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 
 		ItemTypes[] typesToDisplay = new ItemTypes[] { ItemTypes.gymFurniture };
@@ -670,7 +670,7 @@ public class InventoryControl : MonoBehaviour
 	}
 	
 	public virtual void LibraryPressed (){
-		currentCategory = (int)Categories.library;
+		currentCategory = (int)Categories.Library;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 
 		ItemTypes[] typesToDisplay = new ItemTypes[] { ItemTypes.book };
@@ -678,14 +678,14 @@ public class InventoryControl : MonoBehaviour
 	}
 	
 	public virtual void FurniturePressed (){
-		currentCategory = (int)Categories.furniture;
+		currentCategory = (int)Categories.Furniture;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 		ItemTypes[] typesToDisplay = new ItemTypes[] { ItemTypes.livingRoomFurniture, ItemTypes.studyFurniture };
 		StartCoroutine(DisplayInventoryType(typesToDisplay));		
 	}
 	
 	public virtual void DecorationPressed (){
-		currentCategory = (int)Categories.decoration;
+		currentCategory = (int)Categories.Decoration;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 		ItemTypes[] typesToDisplay = new ItemTypes[] { ItemTypes.decoration };
 		StartCoroutine(DisplayInventoryType(typesToDisplay));
@@ -697,7 +697,7 @@ public class InventoryControl : MonoBehaviour
 		// The script id is cached, and 0 means it has not been found yet. If neither database has
 		// a script item, it stays 0 and each call queries again.
 		if( scriptID == 0 ){
-			Array conditions = new Array(new object[] { (int)InventoryFields.typeID, (int)ItemTypes.underTheHood });
+			Array conditions = new Array(new object[] { (int)InventoryFields.typeID, (int)ItemTypes.script });
 			Array values = new Array(new object[] { (int)InventoryFields.subTypeID, (int)UnderTheHoodSubTypes.script });
 			Array scriptItemIDs = InventoryDB.inst.GetItemIDListWhere( conditions, values );
 			if(scriptItemIDs.length > 0 ){
@@ -705,8 +705,8 @@ public class InventoryControl : MonoBehaviour
 				scriptID = int.Parse(scriptItemIDs[0].ToString());
 			} else {
 				// if it doesn't exist, see if it is in the purchasables db, move it over.
-				Array pCond = new Array(new object[] { (int)PurchasableFields.typeID, (int)ItemTypes.underTheHood });
-				Array pVal = new Array(new object[] { (int)PurchasableFields.subTypeID, (int)UnderTheHoodSubTypes.script });
+				Array pCond = new Array(new object[] { (int)PurchasableFields.typeID, (int)ItemTypes.script });
+				Array pVal = new Array(new object[] { (int)PurchasableFields.subtypeID, (int)UnderTheHoodSubTypes.script });
 				Array purchasableScriptItems = PurchasableDB.inst.GetItemIDListWhere(pCond, pVal);
 				if(purchasableScriptItems.length > 0) {
 					scriptID = int.Parse(purchasableScriptItems[0].ToString());

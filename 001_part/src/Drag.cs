@@ -1,0 +1,31 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+[System.Serializable]
+public class Drag : BaseState {
+
+	public override void Start ()
+	{
+		id = 4;
+		base.InitComponents();
+	}
+
+	public override void Enter()
+	{
+		animation.CrossFade("Dragging");
+	}
+
+	public override void Execute()
+	{
+		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+	}
+
+	public override void UpdateCurrentState()
+	{
+		// Released (or thrown up by a jump with no pointer held): the bear flies on.
+		if (!Input.GetMouseButton(0)) stMng.ChangeState(stMng.aerialMove);
+	}
+}

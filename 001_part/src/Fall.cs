@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+[System.Serializable]
+public class Fall : BaseState {
+
+	public float fallSpeed = 5;
+
+	public override void Start ()
+	{
+		id = 5;
+		base.InitComponents();
+	}
+
+	public override void Enter()
+	{
+		animation.CrossFade("Falling_state");
+	}
+
+	public override void Execute()
+	{
+		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+	}
+
+	public override void UpdateCurrentState()
+	{
+		// Drops straight down to the standing height that Controller.IsGrounded keeps.
+		Vector3 pos = transform.position;
+		pos.y -= fallSpeed * Time.deltaTime;
+		if (pos.y <= control.groundedPositionY) pos.y = control.groundedPositionY;
+		transform.position = pos;
+		if (pos.y == control.groundedPositionY) stMng.ChangeState(stMng.land);
+	}
+}

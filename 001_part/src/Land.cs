@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+[System.Serializable]
+public class Land : BaseState {
+
+	// A feedback to play once landed (set before a jump, e.g. "wink"); used once, then cleared.
+	[HideInInspector]
+	public string feedbackAfterlanding = string.Empty;
+
+	public override void Start ()
+	{
+		id = 9;
+		base.InitComponents();
+	}
+
+	public override void Enter()
+	{
+		control.SetInstantBodyRotation("forward");
+		control.PlayDustParticles();
+		StartCoroutine("PlayAnimation");
+	}
+
+	public override void Execute()
+	{
+		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+	}
+
+	public override void Exit()
+	{
+		StopAllCoroutines();
+	}
+
+	IEnumerator PlayAnimation()
+	{
+		animation.CrossFade("Landing_get_up");
+		yield return new WaitForSeconds(animation["Landing_get_up"].clip.length / animation["Landing_get_up"].speed);
+		string feedback = feedbackAfterlanding;
+		feedbackAfterlanding = string.Empty;
+		if (feedback != string.Empty)
+			stMng.RunFeedbackState(feedback, stMng.idle);
+		else
+			stMng.ChangeState(stMng.idle);
+	}
+}

@@ -1,0 +1,91 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+[System.Serializable]
+public class PlayConsole : BaseState {
+
+	// False when the bear is already on the sofa (ActionsHandler.GoPlayConsole); reset on Exit.
+	[HideInInspector]
+	public bool walkFirst = true;
+	// Handed over by StatesManager from its consoleController.
+	[HideInInspector]
+	public Transform consoleControllerPF;
+	private Transform consoleController;
+	private bool seated;
+	private bool hasChangedState;
+
+	public override void Start ()
+	{
+		id = 32;
+		base.InitComponents();
+	}
+
+	public override void Enter()
+	{
+		seated = false;
+		hasChangedState = false;
+		consoleController = (Transform)Instantiate(consoleControllerPF, control.rightHand.position, control.rightHand.rotation);
+		consoleController.parent = control.rightHand;
+		StartCoroutine("SitDown");
+	}
+
+	IEnumerator SitDown()
+	{
+		if(walkFirst)
+		{
+			animation.CrossFade("Walk_to_couch");
+			yield return new WaitForSeconds(animation["Walk_to_couch"].clip.length/animation["Walk_to_couch"].speed);
+		}
+		animation.CrossFade("Playing_games_console");
+		GetTV().GameOn();
+		seated = true;
+	}
+
+	public override void Execute()
+	{
+		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Fitness(control.fitnessLoss, -StatMods.def, stMng.GetCycles());
+		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
+		if(!seated || hasChangedState) return;
+
+		control.Action_Entertainment(control.entGain, StatMods.big, stMng.GetCycles());
+		if(control.entertainment >= 100)
+		{
+			stMng.SetNextState(stMng.idle);
+			ReturnAndChangeState();
+		}
+	}
+
+	public override void Exit()
+	{
+		StopAllCoroutines();
+		walkFirst = true;
+		if(consoleController != null)
+			Destroy(consoleController.gameObject);
+		TVControl tv = GetTV();
+		tv.StartCoroutine_Auto(tv.TurnOff());
+	}
+
+	public override void ReturnAndChangeState()
+	{
+		if(hasChangedState) return;
+		hasChangedState = true;
+		StopAllCoroutines();
+		StartCoroutine("StandUp");
+	}
+
+	IEnumerator StandUp()
+	{
+		animation.CrossFade("Walk_from_couch");
+		yield return new WaitForSeconds(animation["Walk_from_couch"].clip.length/animation["Walk_from_couch"].speed);
+		stMng.GoToNextState();
+	}
+
+	// The TV that stands in the lounge now; the console plays on its screen.
+	private TVControl GetTV()
+	{
+		return (TVControl)EnvControl.instance.livingRoom.loungeControl.tvGO.gameObject.GetComponentsInChildren(typeof(TVControl))[0];
+	}
+}

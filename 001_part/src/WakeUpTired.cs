@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+[System.Serializable]
+public class WakeUpTired : BaseState {
+
+	public override void Start ()
+	{
+		id = 20;
+		base.InitComponents();
+	}
+
+	public override void Enter()
+	{
+		StartCoroutine("PlayAnimation");
+	}
+
+	public override void Execute()
+	{
+		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+	}
+
+	public override void Exit()
+	{
+		StopAllCoroutines();
+	}
+
+	IEnumerator PlayAnimation()
+	{
+		control.LookFrontTired();
+		animation.CrossFade("Wake_up_tired");
+		yield return new WaitForSeconds(animation["Wake_up_tired"].clip.length / animation["Wake_up_tired"].speed);
+		stMng.ChangeState(stMng.idle);
+	}
+}

@@ -1,0 +1,87 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+[System.Serializable]
+public class WatchTV : BaseState {
+
+	// False when the bear is already on the sofa (ActionsHandler.GoWatchTV); reset on Exit.
+	[HideInInspector]
+	public bool walkToSofa = true;
+	// Set from the lounge's sofa and TV (EnvControl.SetItemModifier).
+	public float sofa_mod = 1;
+	public float tv_mod = 1;
+	private bool seated;
+	private bool hasChangedState;
+
+	public override void Start ()
+	{
+		id = 33;
+		base.InitComponents();
+	}
+
+	public override void Enter()
+	{
+		seated = false;
+		hasChangedState = false;
+		StartCoroutine("SitDown");
+	}
+
+	IEnumerator SitDown()
+	{
+		if(walkToSofa)
+		{
+			animation.CrossFade("Walk_to_couch");
+			yield return new WaitForSeconds(animation["Walk_to_couch"].clip.length/animation["Walk_to_couch"].speed);
+		}
+		animation.CrossFade("Sit_on_couch");
+		GetTV().TurnOn();
+		seated = true;
+	}
+
+	public override void Execute()
+	{
+		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Fitness(control.fitnessLoss, -StatMods.def, stMng.GetCycles());
+		if(!seated || hasChangedState) return;
+
+		// The TV entertains, the sofa rests a little.
+		control.Action_Entertainment(control.entGain, StatMods.def*tv_mod, stMng.GetCycles());
+		control.Action_Sleep(control.sleepGain, StatMods.tiny*sofa_mod, stMng.GetCycles());
+		if(control.entertainment >= 100)
+		{
+			stMng.SetNextState(stMng.idle);
+			ReturnAndChangeState();
+		}
+	}
+
+	public override void Exit()
+	{
+		StopAllCoroutines();
+		walkToSofa = true;
+		TVControl tv = GetTV();
+		tv.StartCoroutine_Auto(tv.TurnOff());
+	}
+
+	public override void ReturnAndChangeState()
+	{
+		if(hasChangedState) return;
+		hasChangedState = true;
+		StopAllCoroutines();
+		StartCoroutine("StandUp");
+	}
+
+	IEnumerator StandUp()
+	{
+		animation.CrossFade("Walk_from_couch");
+		yield return new WaitForSeconds(animation["Walk_from_couch"].clip.length/animation["Walk_from_couch"].speed);
+		stMng.GoToNextState();
+	}
+
+	// The TV that stands in the lounge now (a bought TV replaces the model under tvGO).
+	private TVControl GetTV()
+	{
+		return (TVControl)EnvControl.instance.livingRoom.loungeControl.tvGO.gameObject.GetComponentsInChildren(typeof(TVControl))[0];
+	}
+}
