@@ -124,19 +124,14 @@ public class dbinterface : MonoBehaviour
 	/****  Basic Row creation , Remember to replace string array for your own numbers ****/
 	public void InsertRow(Array values)
 	{
-		// Encryption runs before quoting, so the stored text is the quoted ciphertext. Values are
-		// encrypted in place, so the caller's array is changed.
+		// Values are encrypted in place, so the caller's array is changed.
 		values = EncryptRecord(values);
 		
 		for(int i = 0; i < values.length; i++)
 		{
-			// Text values are wrapped in single quotes with embedded quotes doubled; other types
-			// are inserted as their plain string form. fieldTypes must be at least as long as
-			// values.
-			if(fieldTypes[i] == "text")
-				values[i] = "'"+("" + values[i]).Replace("'", "''")+"'";	
-			else 
-				values[i] = ""+values[i]+"";
+			// Every value goes in as its plain string form; dbAccess binds it as a parameter, so
+			// text needs no quoting.
+			values[i] = ""+values[i]+"";
 		}
 		
 		db.InsertInto(TableName, values);
@@ -398,16 +393,13 @@ public class dbinterface : MonoBehaviour
 		
 		for(int i = 0; i < copy.length; i++)
 		{
-			// Only indices covered by fieldTypes are quoted; extra values pass through unchanged.
+			// Only indices covered by fieldTypes become strings; extra values pass through unchanged.
 			if(i < fieldTypes.Length){
-				if(fieldTypes[i] == "text")
-					copy[i] = "'"+values[i].ToString().Replace("'", "''")+"'";
-				else
-					copy[i] = ""+copy[i].ToString()+"";
+				copy[i] = ""+copy[i].ToString()+"";
 			}
 		}
 		
-		// Field 0 of the record is used as the ID for the update, after quoting.
+		// Field 0 of the record is used as the ID for the update.
 		db.UpdateRecord(TableName, copy[0].ToString(), (Array)fields, copy);
 	}
 	

@@ -5,7 +5,8 @@ using System;
 [System.Serializable]
 public class Fall : BaseState {
 
-	public float fallSpeed = 5;
+	public float gravity = 9.81f;
+	private float fallSpeed;
 
 	public override void Start ()
 	{
@@ -15,6 +16,7 @@ public class Fall : BaseState {
 
 	public override void Enter()
 	{
+		fallSpeed = 0;
 		animation.CrossFade("Falling_state");
 	}
 
@@ -29,6 +31,7 @@ public class Fall : BaseState {
 	{
 		// Drops straight down to the standing height that Controller.IsGrounded keeps.
 		Vector3 pos = transform.position;
+		fallSpeed += gravity * Time.deltaTime;
 		pos.y -= fallSpeed * Time.deltaTime;
 		if (pos.y <= control.groundedPositionY) pos.y = control.groundedPositionY;
 		transform.position = pos;

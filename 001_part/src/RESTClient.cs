@@ -53,7 +53,7 @@ public class RESTClient : MonoBehaviour
 	
 	private IEnumerator Get(int id, string path)
 	{
-		if (login != null && !login.isDone) yield return login;
+		if (login != null) yield return login;
 		Hashtable headers = new Hashtable();
 		headers["Cookie"] = cookie;
 		WWW w = new WWW(baseURL + path, null, headers);

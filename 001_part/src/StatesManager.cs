@@ -333,16 +333,6 @@ public class StatesManager : MonoBehaviour
 		lastSessionState = GetStateFromID(id);
 	}
 
-	/// <summary>
-	/// Sent by EnvControl.OpenCurtains: a sleeping bear wakes, fresh when rested (sleep 90 or more, the
-	/// level at which UpdateFromLastPlay lets it be up) and tired otherwise. Other states carry on.
-	/// </summary>
-	public void STAction_WakeUp()
-	{
-		if (currentState == sleep)
-			ChangeState(charControl.sleep >= 90f ? (BaseState)wakeUpFresh : wakeUpTired);
-	}
-
 	public void Update()
 	{
 		if (currentState != null)

@@ -129,7 +129,8 @@ public class dbAccess{
 		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		for(int j=0; j < values.length; j++){
-			dbcmd.Parameters.AddWithValue("@v" + j, values[j]);
+			// A "NULL" value (a default ID) stays SQL NULL, so an integer primary key numbers the row.
+			dbcmd.Parameters.AddWithValue("@v" + j, "NULL".Equals(values[j]) ? (object)DBNull.Value : values[j]);
 		}
 		reader = dbcmd.ExecuteReader();
 	}

@@ -1,7 +1,8 @@
 // Stands in for the game's server: the login (form username/password, a session cookie),
 // GET /authenticate/<table>/index/<lastUpdated> (that table's rows updated at or after that time, as a
 // JSON array of objects keyed by column name), the files those rows name (blank placeholders),
-// and the ping. Data: data/<table>.json; "$SERVER" in a value becomes the address the request came to.
+// and the ping. Data: data/<table>.json, columns named as the game's tables (the field enums of Enums.cs,
+// column 0 named <table>ID); "$SERVER" in a value becomes the address the request came to.
 using System;
 using System.Collections.Generic;
 using System.IO;

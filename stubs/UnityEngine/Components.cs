@@ -20,9 +20,20 @@ namespace UnityEngine
 			}
 		}
 
-		public Ray ScreenPointToRay(Vector3 position) { return new Ray(new Vector3(position.x, position.y, 0), transform.forward); }
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
+		// from the screen point's place in the camera's plane, straight ahead
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, transform.position.z)), transform.forward); }
+		// an orthographic view of the camera's position: the screen's height spans twice orthographicSize
+		float UnitsPerPixel { get { return 2 * orthographicSize / Engine.height; } }
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			Vector3 at = transform.position;
+			return new Vector3(at.x + (position.x - Engine.width / 2f) * UnitsPerPixel, at.y + (position.y - Engine.height / 2f) * UnitsPerPixel, position.z);
+		}
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 at = transform.position;
+			return new Vector3(Engine.width / 2f + (position.x - at.x) / UnitsPerPixel, Engine.height / 2f + (position.y - at.y) / UnitsPerPixel, position.z - at.z);
+		}
 	}
 
 	public class Renderer : Component

@@ -26,7 +26,7 @@ namespace UnityEngine
 		internal static float time, deltaTime, timeScale = 1, realtime;
 		internal static Vector3 mouse, accel;
 		internal static bool held, downEdge, upEdge;
-		static bool pendDown, pendUp, mouseUpCall;
+		static bool pendDown, pendUp, mouseUpCall, mouseDownCall;
 		internal static HashSet<string> keysDown = new HashSet<string>(), keysUp = new HashSet<string>();
 		static HashSet<string> pendKeys = new HashSet<string>(), lastKeys = new HashSet<string>();
 
@@ -64,12 +64,13 @@ namespace UnityEngine
 			pendKeys = new HashSet<string>();
 			downEdge = pendDown; upEdge = pendUp;
 			pendDown = pendUp = false;
-			if (mouseUpCall)
+			if (mouseDownCall || mouseUpCall)
 			{
-				mouseUpCall = false;
+				var name = mouseDownCall ? "OnMouseDown" : "OnMouseUp";
+				mouseDownCall = mouseUpCall = false;
 				var t = PointerTarget;
 				if (t && t.activeInHierarchy && t.GetComponent(typeof(Collider)))
-					foreach (var c in t.comps.ToArray()) if (Alive(c)) Call((MonoBehaviour)c, "OnMouseUp");
+					foreach (var c in t.comps.ToArray()) if (Alive(c)) Call((MonoBehaviour)c, name);
 			}
 			foreach (var c in comps.ToArray())
 				if (Alive(c) && !((MonoBehaviour)c).started) { ((MonoBehaviour)c).started = true; Call((MonoBehaviour)c, "Start"); }
@@ -117,7 +118,7 @@ namespace UnityEngine
 			width = 480; height = 800;
 			Screen.orientation = ScreenOrientation.Portrait;
 			mouse = accel = Vector3.zero;
-			held = downEdge = upEdge = pendDown = pendUp = mouseUpCall = false;
+			held = downEdge = upEdge = pendDown = pendUp = mouseUpCall = mouseDownCall = false;
 			keysDown = new HashSet<string>(); keysUp = new HashSet<string>();
 			pendKeys = new HashSet<string>(); lastKeys = new HashSet<string>();
 			GUI.Clear();
@@ -143,10 +144,11 @@ namespace UnityEngine
 
 		public static GameObject PointerTarget { get; set; }
 
+		internal static Vector3 pressedAt;
 		public static void SetPointer(float x, float y, bool down)
 		{
 			mouse = new Vector3(x, y, 0);
-			if (down && !held) pendDown = true;
+			if (down && !held) { pendDown = mouseDownCall = true; pressedAt = mouse; }
 			if (!down && held) pendUp = mouseUpCall = true;
 			held = down;
 		}
@@ -157,6 +159,7 @@ namespace UnityEngine
 		public static void SetScreen(int width, int height) { Engine.width = width; Engine.height = height; }
 		public static void Click(float x, float y) { GUI.click = new Vector2(x, y); }
 		public static void Press(string text) { GUI.press = text; }
+		public static void Type(int field, string text) { GUI.typed[field] = text; }
 		public static List<string> Drawn { get; private set; } = new List<string>();
 		public static IEnumerable<GameObject> AllObjects { get { return objects.ToArray(); } }
 		public static GameObject FindAny(string nameOrPath) { return Find(nameOrPath, false); }

@@ -8,13 +8,16 @@ namespace UnityEngine
 	{
 		internal static Vector2? click;
 		internal static string press;
+		// text typed into the text field of that number (counted from 0 in each OnGUI pass) for the next pass
+		internal static readonly Dictionary<int, string> typed = new Dictionary<int, string>();
+		internal static int fields;
 		static List<string> drawn = new List<string>();
 		static readonly Stack<Vector2> offsets = new Stack<Vector2>();
 		static Vector2 off;
 
-		internal static void BeginPass() { drawn = new List<string>(); }
+		internal static void BeginPass() { drawn = new List<string>(); fields = 0; }
 		internal static void ResetOffset() { offsets.Clear(); off = Vector2.zero; }
-		internal static List<string> EndPass() { click = null; press = null; return drawn; }
+		internal static List<string> EndPass() { click = null; press = null; typed.Clear(); return drawn; }
 		internal static void Clear() { EndPass(); drawn = new List<string>(); ResetOffset(); }
 		internal static void Draw(string kind, string text) { drawn.Add(kind + ": " + text); }
 
@@ -58,7 +61,7 @@ namespace UnityEngine
 		public static void DragWindow() { }
 	}
 
-	// no layout: GUILayout controls take presses by their text only
+	// no layout: GUILayout controls take presses by their text only, text fields the host's typing by their number
 	public static class GUILayout
 	{
 		public static void BeginArea(Rect screenRect) { GUI.BeginGroup(screenRect); }
@@ -72,7 +75,14 @@ namespace UnityEngine
 		public static bool Button(string text, params GUILayoutOption[] options) { GUI.Draw("Button", text); return GUI.Hit(null, text); }
 		public static bool Button(Texture image, GUIStyle style, params GUILayoutOption[] options) { return Button(image ? image.name : ""); }
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Draw("Label", text); }
-		public static string TextField(string text, params GUILayoutOption[] options) { GUI.Draw("TextField", text); return text; }
+		public static string TextField(string text, params GUILayoutOption[] options)
+		{
+			int n = GUI.fields++;
+			string t;
+			if (GUI.typed.TryGetValue(n, out t)) text = t;
+			GUI.Draw("TextField " + n, text);
+			return text;
+		}
 		public static void FlexibleSpace() { }
 		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }

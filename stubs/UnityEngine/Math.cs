@@ -190,8 +190,17 @@ namespace UnityEngine
 		public Vector3 point { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; set; }
-		public Transform transform { get { return collider ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider ? collider.gameObject.GetComponent(typeof(Rigidbody)) as Rigidbody : null; } }
+		// as in Unity, the transform of the rigidbody the collider belongs to, else the collider's own
+		public Transform transform { get { return rigidbody ? rigidbody.transform : collider ? collider.transform : null; } }
+		public Rigidbody rigidbody
+		{
+			get
+			{
+				for (var t = collider ? collider.transform : null; t; t = t.parent)
+					if (t.gameObject.rigidbody) return t.gameObject.rigidbody;
+				return null;
+			}
+		}
 	}
 
 	public struct LayerMask

@@ -20,7 +20,12 @@ namespace UnityEngine
 
 		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType() + ")"; }
-		public static implicit operator bool(Object o) { return o != null && !o.destroyed; }
+		public static implicit operator bool(Object o) { return (object)o != null && !o.destroyed; }
+		// as in Unity, a destroyed object equals null
+		public static bool operator ==(Object x, Object y) { return !x && !y || (object)x == y && x; }
+		public static bool operator !=(Object x, Object y) { return !(x == y); }
+		public override bool Equals(object o) { return ReferenceEquals(this, o); }
+		public override int GetHashCode() { return id; }
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }

@@ -100,11 +100,11 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Load(path, null); }
 
-		// untyped loads of paths that name images give a texture, others a prefab-like template object
+		// untyped loads of paths that name images or inventory items (item1, ...) give a texture, others a prefab-like template object
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			var t = systemTypeInstance;
-			if (t == null) t = path.ToLowerInvariant().Contains("image") || path.ToLowerInvariant().Contains("tex") ? typeof(Texture2D) : typeof(GameObject);
+			if (t == null) t = path.ToLowerInvariant().Contains("image") || path.ToLowerInvariant().Contains("tex") || path.StartsWith("item") ? typeof(Texture2D) : typeof(GameObject);
 			var key = t.FullName + ":" + path;
 			Object o;
 			if (cache.TryGetValue(key, out o)) return o;
@@ -144,7 +144,8 @@ namespace UnityEngine
 			var c = (Collider)t.GetComponent(typeof(Collider));
 			if (!c || !c.enabled) return false;
 			hit.collider = c;
-			hit.point = t.transform.position;
+			// the hit point follows the pointer from where it was pressed, a hundredth of a unit a pixel
+			hit.point = t.transform.position + (Engine.mouse - Engine.pressedAt) * 0.01f;
 			hit.distance = Vector3.Distance(origin, hit.point);
 			return true;
 		}
