@@ -1,4 +1,3 @@
-using System.Text;
 using UnityEngine;
 
 // Level 2, "Developer": the developer and prototype components (JOBS.md 24-29), each on its own
@@ -94,9 +93,9 @@ public static class DeveloperScene
 		PerformanceTests performance = Add<PerformanceTests>(Go("PerformanceTests"));
 		performance.items = new[] { guiTest, pet, rest };
 
-		// 29. Effects and helpers.
+		// 29. Effects and helpers; the readout shows what they move.
 		Button("ShakeButton", Add<CameraShake>(mainCamera), "Shake");
-		GameObject phone = Touchable(Go("Phone", null, 2, 0, 0));
+		GameObject phone = Go("Phone", null, 2, 0, 0);
 		VibrateObject vibrate = Add<VibrateObject>(phone);
 		vibrate.vibrateRange = new Vector3(0.1f, 0.1f, 0);
 		vibrate.vibrateFrequency = 0.05f;
@@ -112,27 +111,31 @@ public static class DeveloperScene
 		Add<FadeParticles>(particles);
 		GameObject follower = Go("CurveFollower");
 		Add<FollowAnimationCurve>(follower).SetCurves(Curve(0, -2, 4, 2), Curve(0, 0, 2, 1, 4, 0), Curve(0, 0));
-		Add<LookAtPoint>(Go("Looker", null, 0, 0, -5)).lookAtPoint = new Vector3(5, 0, -5);
+		GameObject looker = Go("Looker", null, 0, 0, -5);
+		Add<LookAtPoint>(looker).lookAtPoint = new Vector3(5, 0, -5);
 		Add<DisplayAccelerometer>(Go("Accelerometer"));
 		Add<OrientationScreenFix>(Go("OrientationFix"));
-		Add<ResolutionChange>(Go("Resolution"));
-		Add<GUIStretchToScreen>(Go("Backdrop", null, 0, 1, 5)).cam = camera;
-		RotateAround coin = Add<RotateAround>(Touchable(Go("Coin", null, -2, 0, 0)));
-		coin.axis = Vector3.up;
-		coin.speed = 90;
-		Button("CoinButton", coin, "StartRotate");
-		UVTextureScroll water = Add<UVTextureScroll>(Go("Water", null, 0, -1, 0));
-		Add<Renderer>(water.gameObject);
-		water.velX = 0.1f;
-		LerpObjectPos panel = Add<LerpObjectPos>(Go("Panel", null, 0, -6, 0));
-		panel.displayPos = new Vector3(0, 4, 0);
-		panel.lerpTime = 0.5f;
-		Add<ScaleUpDown>(Button("PanelInButton", panel, "EnterLerp").gameObject);
-		Add<ScaleUpDown>(Button("PanelOutButton", panel, "ExitLerp").gameObject);
+		GameObject resolution = Go("Resolution");
+		Add<ResolutionChange>(resolution);
+		GameObject backdrop = Go("Backdrop", null, 0, 1, 5);
+		Add<GUIStretchToScreen>(backdrop).cam = camera;
+		GameObject coin = Go("Coin", null, -2, 0, 0);
+		RotateAround spin = Add<RotateAround>(coin);
+		spin.axis = Vector3.up;
+		spin.speed = 90;
+		Button("CoinButton", spin, "StartRotate");
+		GameObject water = Go("Water", null, 0, -1, 0);
+		Add<Renderer>(water);
+		Add<UVTextureScroll>(water).velX = 0.1f;
+		GameObject panel = Go("Panel", null, 0, -6, 0);
+		LerpObjectPos lerp = Add<LerpObjectPos>(panel);
+		lerp.displayPos = new Vector3(0, 4, 0);
+		lerp.lerpTime = 0.5f;
+		Add<ScaleUpDown>(Button("PanelInButton", lerp, "EnterLerp").gameObject);
+		Add<ScaleUpDown>(Button("PanelOutButton", lerp, "ExitLerp").gameObject);
 
-		Readout readout = Add<Readout>(Go("Readout"));
-		readout.watched = new[] { mainCamera, pet, phone, cube, follower, coin.gameObject, panel.gameObject, GameObject.Find("PanelInButton"),
-			GameObject.Find("Looker"), GameObject.Find("Backdrop"), GameObject.Find("Resolution"), blitting, water.gameObject, GameObject.Find("XPBar/Glow1"), GameObject.Find("XPBar/Level") };
+		Add<Readout>(Go("Readout")).watched = new[] { mainCamera, pet, phone, cube, follower, looker, resolution, backdrop, coin, water, panel, blitting,
+			GameObject.Find("XPBar/Glow1"), GameObject.Find("XPBar/Level") };
 	}
 
 	// The XP bar of TestXPHelper: the bar, the glows that fade in at a level-up, the sparkles, the
@@ -243,14 +246,10 @@ public static class DeveloperScene
 			foreach (GameObject go in watched)
 			{
 				Transform t = go.transform;
-				StringBuilder text = new StringBuilder(go.name).Append(" at ").Append(V(t.position)).Append(" turned ")
-					.Append(V(t.rotation.eulerAngles)).Append(" scale ").Append(V(t.localScale));
+				string text = go.name + " at " + V(t.position) + " turned " + V(t.rotation.eulerAngles) + " scale " + V(t.localScale);
 				if (go.renderer)
-				{
-					Material m = go.renderer.material;
-					text.Append(" alpha ").Append(m.color.a.ToString("F2")).Append(" uv ").Append(V(m.mainTextureOffset));
-				}
-				GUI.Label(new Rect(0, 0, 0, 0), text.ToString());
+					text += " alpha " + go.renderer.material.color.a.ToString("F2") + " uv " + V(go.renderer.material.mainTextureOffset);
+				GUI.Label(new Rect(0, 0, 0, 0), text);
 			}
 		}
 

@@ -9,7 +9,7 @@ using UnityEngine;
 // builds the one asked for (level 0 by default), runs 30 frames a second in real time and reads
 // typed commands, one a line:
 //   tap NAME | hold NAME SECONDS | drag NAME DX DY   press and release on the object NAME
-//   click X Y | press TEXT                            GUI input for the next OnGUI pass
+//   click X Y | press TEXT | type N TEXT              GUI input for the next OnGUI pass
 //   key K | tilt X Y Z | wait SECONDS | screen | pause | resume | quit
 public static class Player
 {
@@ -85,6 +85,7 @@ public static class Player
 				case "drag": Touch(words[1], 0, Number(words[2]), Number(words[3])); break;
 				case "click": Engine.Click(Number(words[1]), Number(words[2])); Frame(); break;
 				case "press": Engine.Press(rest); Frame(); break;
+				case "type": Engine.Type((int)Number(words[1]), rest.Substring(words[1].Length).Trim()); Frame(); break;
 				case "key": Engine.SetKey(words[1]); Frame(); Frame(); break;
 				case "tilt": Engine.SetAcceleration(new Vector3(Number(words[1]), Number(words[2]), Number(words[3]))); Frame(); break;
 				case "wait": Frames(Number(words[1])); break;
@@ -97,7 +98,7 @@ public static class Player
 		}
 		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
 		{
-			Console.WriteLine("usage: tap NAME | hold NAME SECONDS | drag NAME DX DY | click X Y | press TEXT | key K | tilt X Y Z | wait SECONDS | screen | pause | resume | quit");
+			Console.WriteLine("usage: tap NAME | hold NAME SECONDS | drag NAME DX DY | click X Y | press TEXT | type N TEXT | key K | tilt X Y Z | wait SECONDS | screen | pause | resume | quit");
 		}
 		return true;
 	}
