@@ -1,4 +1,8 @@
+using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Mono.Data.Sqlite;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +11,24 @@ using Xunit;
 // Starts a scene through the Player's builders on a fresh data folder and types its commands.
 static class Play
 {
+	static string server;
+
+	// The server stand-in, started once for the test run on a free port; GAME_SERVER points at it.
+	public static string Server()
+	{
+		if (server == null)
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			Program.Start(port);
+			server = "http://127.0.0.1:" + port;
+		}
+		Environment.SetEnvironmentVariable("GAME_SERVER", server);
+		return server;
+	}
+
 	public static string Start(int level, string dataFolder = null)
 	{
 		Engine.Reset();
@@ -20,5 +42,31 @@ static class Play
 	public static void Type(params string[] commands)
 	{
 		foreach (string command in commands) Player.Run(command);
+	}
+
+	// From the start-up scene, synced with the server stand-in and declining the downloads, into
+	// the main game, then the given seconds more.
+	public static string MainGame(float seconds, string dataFolder = null)
+	{
+		Server();
+		string data = Start(0, dataFolder);
+		for (int i = 0; i < 600 && Application.loadedLevel == 0; i++)
+		{
+			GameObject decline = GameObject.Find("DeclineButton");
+			Type(decline ? "tap DeclineButton" : "wait 0.1");
+		}
+		Assert.Equal(1, Application.loadedLevel);
+		Type("wait " + seconds);
+		return data;
+	}
+
+	// The first value of a query on the game's SQLite file.
+	public static object Query(string sql)
+	{
+		using (SqliteConnection db = new SqliteConnection("URI=file:" + Path.Combine(Engine.DataPath, Statics.dbName)))
+		{
+			db.Open();
+			return new SqliteCommand(sql, db).ExecuteScalar();
+		}
 	}
 }
