@@ -3,7 +3,7 @@ using UnityEngine;
 
 // Level 1's menus and HUD: the GUI camera and its button raycasts (UIManager, ButtonUI), the HUD
 // panels MainGUINavigation slides in and out (top bar, need bars, coins, bottom buttons), the
-// action menu, tips, rooms, shop and inventory, gold store, phone and tasks, the results screen,
+// action menu, tips, rooms, shop and inventory, gold store, the phone, the results screen,
 // settings, credits, sharing and photo mode. Tappable objects carry a Collider on the GUI layer,
 // which is the only layer UIManager's raycasts take. Windows that the scene held switched off are
 // switched off here; prefabs sit under an inactive holder, so only their clones run.
@@ -32,9 +32,10 @@ public static partial class MainGameScene
 		public static GameObject root, prefabs;
 		// Components other parts of the GUI point at, set as they are built.
 		static MainGUINavigation navigation;
-		static ActionsHandler actionsHandler;
 		static GameObject phoneButton;
-		static CurrencyIconDisplay[] silverDisplays = new CurrencyIconDisplay[2], goldDisplays = new CurrencyIconDisplay[2];
+		static Camera guiCamera;
+		static ObjectivesControl results;
+		static CurrencyIconDisplay[] silverDisplays, goldDisplays;
 		static readonly string[] statNames = { "Hunger", "Sleep", "Smart", "Fitness", "Entertainment", "Hygiene" };
 
 		// ---------------- parts ----------------
@@ -170,7 +171,7 @@ public static partial class MainGameScene
 			return Add<OneShotParticles>(go);
 		}
 
-		// A window that scales in and out, and starts switched off unless the caller says otherwise.
+		// A window that scales in and out through the ScaleUpDown on its root.
 		static GameObject Window(string name, GameObject parent)
 		{
 			GameObject go = Obj(name, parent);
@@ -188,12 +189,12 @@ public static partial class MainGameScene
 		public static void Core()
 		{
 			GameObject cam = Obj("GUICamera", root);
-			Add<Camera>(cam).orthographicSize = 5;
+			guiCamera = Add<Camera>(cam);
 			Add<GUICam>(cam);
 			UIManager ui = Add<UIManager>(Obj("UIManager", root));
-			ui.cam = cam.camera;
+			ui.cam = guiCamera;
 			ui.cullingMask = 1 << Layer;
-			if (!World<TimescaleIndependent>()) Add<TimescaleIndependent>(Obj("TimescaleIndependent", root)).smoothDamping = 0.1f;
+			if (!World<TimescaleIndependent>()) Add<TimescaleIndependent>(Obj("TimescaleIndependent", root));
 			LoadingScreen loading = Add<LoadingScreen>(Obj("LoadingScreen", root));
 			loading.loadingTexture = Tex();
 			loading.displayAtStart = true;
@@ -209,7 +210,7 @@ public static partial class MainGameScene
 			guiControl.barFG = Tex();
 			guiControl.barFGRed = Tex();
 			guiControl.barBG = Tex();
-			actionsHandler = Add<ActionsHandler>(main);
+			ActionsHandler actionsHandler = Add<ActionsHandler>(main);
 			actionsHandler.garsadexGO = bear;
 			actionsHandler.envControl = env;
 			navigation = Add<MainGUINavigation>(main);
@@ -219,12 +220,12 @@ public static partial class MainGameScene
 		// The panels MainGUINavigation slides: 0 top bar, 1 need bars, 2 coins, 3 bottom buttons.
 		public static void Hud()
 		{
-			GameObject top = Obj("TopBar", root), stats = Obj("StatsPanel", root), coins = Obj("CurrencyPanel", root), bottom = Obj("BottomBar", root);
+			GameObject top = Obj("TopBar", root), needs = Obj("StatsPanel", root), coins = Obj("CurrencyPanel", root), bottom = Obj("BottomBar", root);
 			Lerper(top, 3);
-			Lerper(stats, 6);
+			Lerper(needs, 6);
 			Lerper(coins, 3);
 			Lerper(bottom, -3);
-			navigation.lerpableItems = new[] { top, stats, coins, bottom };
+			navigation.lerpableItems = new[] { top, needs, coins, bottom };
 
 			// top bar: the XP bar with its level-up show, fame, the mood face and the phone
 			StatusBarChanger xpBar = Bar("XPBar", top);
@@ -262,10 +263,10 @@ public static partial class MainGameScene
 			// need bars, in the order of StatusBars; a tap on a bar's icon pops down its tier
 			StatusBarControl statusBars = Add<StatusBarControl>(Obj("StatusBars", root));
 			statusBars.statusBars = new StatusBarChanger[6];
-			stats[] statOf = { global::stats.hunger, global::stats.sleep, global::stats.smart, global::stats.fitness, global::stats.entertainment, global::stats.hygiene };
+			stats[] statOf = { stats.hunger, stats.sleep, stats.smart, stats.fitness, stats.entertainment, stats.hygiene };
 			for (int i = 0; i < 6; i++)
 			{
-				StatusBarChanger bar = Bar(statNames[i] + "Bar", stats);
+				StatusBarChanger bar = Bar(statNames[i] + "Bar", needs);
 				statusBars.statusBars[i] = bar;
 				ButtonUI icon = Button(statNames[i] + "Icon", bar.gameObject, null, "ToggleStatPopDown");
 				StatsPopDownControl popDown = Add<StatsPopDownControl>(icon.gameObject);
@@ -283,10 +284,10 @@ public static partial class MainGameScene
 
 			// coins on the HUD (the shop menu holds the second pair), and the gold store
 			CurrencyControl currency = Add<CurrencyControl>(Obj("Currency", root));
+			currency.silverDisplays = silverDisplays = new CurrencyIconDisplay[2];
+			currency.goldDisplays = goldDisplays = new CurrencyIconDisplay[2];
 			silverDisplays[0] = Coins("SilverDisplay", coins);
 			goldDisplays[0] = Coins("GoldDisplay", coins);
-			currency.silverDisplays = silverDisplays;
-			currency.goldDisplays = goldDisplays;
 			Button("GoldShopButton", coins, navigation, "GoldShopPressed");
 
 			Button("RoomsButton", bottom, navigation, "RoomsPressed");
@@ -331,7 +332,6 @@ public static partial class MainGameScene
 			tips.audioPopup = Clip("popup");
 			tips.tipTexts = new string[(int)TipTypes.blank + 1];
 			tips.tipImages = new Texture2D[tips.tipTexts.Length];
-			tips.tipAudios = new AudioClip[tips.tipTexts.Length];
 			string[] t = tips.tipTexts;
 			t[(int)TipTypes.introduction1] = "Hello! This is Garsadex, your very own pocket sized celebrity.";
 			t[(int)TipTypes.introduction2] = "Keep him happy and look after his needs, and he will become famous.";
@@ -409,7 +409,6 @@ public static partial class MainGameScene
 			ShopInventoryControl menu = Add<ShopInventoryControl>(Obj("ShopInventory", root));
 			ShopControl shop = Add<ShopControl>(Obj("Shop", root));
 			InventoryControl inventory = Add<InventoryControl>(Obj("Inventory", root));
-			ItemMenuBackButtonControl back = null;
 
 			menu.shopInventoryParent = Obj("ShopInventoryMenu", root);
 			Lerper(menu.shopInventoryParent, -12);
@@ -419,8 +418,7 @@ public static partial class MainGameScene
 			Button("ShopTab", menu.onTopDisplay, menu, "TurnShopCategoriesOn");
 			Button("InventoryTab", menu.onTopDisplay, menu, "TurnInventoryCategoriesOn");
 			ButtonUI backButton = Button("MenuBackButton", menu.onTopDisplay, menu, "TurnMenusOff");
-			back = Add<ItemMenuBackButtonControl>(backButton.gameObject);
-			back.buttonUI = backButton;
+			Add<ItemMenuBackButtonControl>(backButton.gameObject).buttonUI = backButton;
 			menu.xpText = Label("MenuLevel", menu.onTopDisplay, "");
 			menu.currentCategoryText = Label("MenuCategory", menu.onTopDisplay, "");
 			menu.silverCurrency = silverDisplays[1] = Coins("MenuSilverDisplay", menu.onTopDisplay);
@@ -474,7 +472,6 @@ public static partial class MainGameScene
 			use.useOnPurchaseObject.SetActiveRecursively(false);
 			use.useOnPurchaseOverlay.active = false;
 
-
 			// inventory: categories, then the owned items of one category in a scroller
 			inventory.thisGUI = Obj("InventoryFrame", menu.shopInventoryParent);
 			Lerper(inventory.thisGUI, -12);
@@ -488,7 +485,6 @@ public static partial class MainGameScene
 			inventory.loadingText.enabled = false;
 			inventory.noItemDisplay = Label("NoItemsText", inventory.inventoryScreen, "No items").gameObject.renderer;
 			inventory.noItemDisplay.enabled = false;
-			inventory.currentCategoryText = Label("InventoryCategory", inventory.inventoryScreen, "");
 			inventory.blankLoadingObject = Shown("InventoryBlankItem", prefabs);
 			inventory.scrollItem = InventoryItemPrefab();
 			inventory.defaultItemTexture = Tex();
@@ -530,8 +526,6 @@ public static partial class MainGameScene
 			timer.objectRenderers = new[] { item.nextUseTimer.renderer };
 			item.removeItemRenderer = Shown("InventoryItemRemove", go).renderer;
 			item.removeItemRenderer.enabled = false;
-			item.notPressedMaterials = Mats("InventoryItem", 2);
-			item.pressedMaterials = Mats("InventoryItemPressed", 2);
 			// one per ItemTypes value; the unused value 5 shows no increment
 			item.itemTypeMaterials = Mats("ItemType", (int)ItemTypes.script + 1);
 			item.itemTypeMaterials[5] = null;
@@ -544,7 +538,6 @@ public static partial class MainGameScene
 		{
 			GameObject go = Obj("GoldShop", root);
 			StoreKitInterface storeKit = Add<StoreKitInterface>(go);
-			storeKit.productIdentifiers = new string[0];
 			GoldShopControl gold = Add<GoldShopControl>(go);
 			gold.storeKitInterface = storeKit;
 			gold.goldDenominations = new[] { 50, 120, 300, 700 };
@@ -598,7 +591,6 @@ public static partial class MainGameScene
 			phone.messagesObject = Obj("PhoneMessages", frame);
 			phone.itemScroller = Scroller("PhoneScroller", phone.messagesObject, ScrollDir.vertical, 1.2f);
 			phone.messageObject = MessagePrefab();
-			phone.messagesPerLoad = 10;
 
 			GameObject nav = Obj("PhoneNavButtons", frame);
 			phone.mainNavButtons = nav;
@@ -621,7 +613,6 @@ public static partial class MainGameScene
 			bar.autoScrollSpeed = 5;
 
 			phone.singleMessageObjects = new[] { TaskMessage(phone), TipMessage(phone) };
-			phone.messageCountdownObject = phone.singleMessageObjects[0];
 			phone.taskPopupWindow = Popup("TaskAcceptPopup", frame, "Go to this job now?", phone, "GoToTask", null, "Hide");
 			phone.taskRejectPopupWindow = Popup("TaskRejectPopup", frame, "Turn down this job? Garsadex's fame will drop.", phone, "ConfirmRejection", null, "Hide");
 		}
@@ -666,16 +657,15 @@ public static partial class MainGameScene
 			layout.requirements = Obj("PhoneTaskRequirements", body);
 			PhoneTaskRequirementsDisplay reqs = Add<PhoneTaskRequirementsDisplay>(layout.requirements);
 			layout.phoneTaskRequirementsDisplay = reqs;
-			// 0-5 the needs (hunger, sleep, smart, fitness, entertainment, hygiene), 6-10 the items
+			// 0-5 the needs in the order of StatusBars, 6-10 the items
 			string[] itemReqs = { "WearSuit", "WearHat", "WearMask", "ReadBook", "ReadScript" };
 			reqs.requirementDisplays = new GameObject[11];
-			string[] reqNames = { "Hunger", "Sleep", "Smart", "Fitness", "Entertainment", "Hygiene" };
 			for (int i = 0; i < 6; i++)
 			{
-				StatusBarChanger bar = Bar("Req" + reqNames[i], layout.requirements);
+				StatusBarChanger bar = Bar("Req" + statNames[i], layout.requirements);
 				PhoneTaskStatRequirement req = Add<PhoneTaskStatRequirement>(bar.gameObject);
 				req.statusBar = bar;
-				req.statValueText = Label("Req" + reqNames[i] + "Value", bar.gameObject, "");
+				req.statValueText = Label("Req" + statNames[i] + "Value", bar.gameObject, "");
 				reqs.requirementDisplays[i] = bar.gameObject;
 			}
 			for (int i = 0; i < 5; i++)
@@ -719,7 +709,7 @@ public static partial class MainGameScene
 
 		public static void Results()
 		{
-			ObjectivesControl results = Add<ObjectivesControl>(Obj("Objectives", root));
+			results = Add<ObjectivesControl>(Obj("Objectives", root));
 			GameObject holder = Obj("Results", results.gameObject);
 			GameObject window = Window("ResultsWindow", holder);
 			results.thisGUI = window;
@@ -772,7 +762,7 @@ public static partial class MainGameScene
 			GameObject window = settings.thisGUIAndroid;
 			GameObject backdrop = Shown("SettingsBackground", window);
 			settings.settingsScreenStretch = Add<GUIStretchToScreen>(backdrop);
-			settings.settingsScreenStretch.cam = Engine.FindAny("GUICamera").camera;
+			settings.settingsScreenStretch.cam = guiCamera;
 			settings.soundButton = Button("SoundButton", window, settings, "SoundButtonPressed");
 			settings.soundOnMaterials = Mats("SoundOn", 2);
 			settings.soundOffMaterials = Mats("SoundOff", 2);
@@ -827,7 +817,6 @@ public static partial class MainGameScene
 			sharing.overlay.active = false;
 
 			// the results screen shares a finished job
-			ObjectivesControl results = World<ObjectivesControl>();
 			Button("ResultsEmailButton", results.shareButtons, sharing, "EmailShareApp");
 			Button("ResultsFacebookButton", results.shareButtons, sharing, "FacebookSharePost");
 			Button("ResultsTwitterButton", results.shareButtons, sharing, "TwitterSharePost");
@@ -851,7 +840,6 @@ public static partial class MainGameScene
 			PhotoDisplay display = Add<PhotoDisplay>(Obj("PhotoDisplay", root));
 			photo.photoDisplay = display;
 			display.thisGUI = Obj("PhotoWindow", display.gameObject);
-			photo.sharingGUI = display.thisGUI;
 			GameObject image = Shown("PhotoImage", display.thisGUI);
 			display.photoRenderer = image.renderer;
 			display.materialTransition = Fader(image);

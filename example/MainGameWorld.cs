@@ -137,6 +137,7 @@ public static partial class MainGameScene
 		Controller control = (Controller)bear.GetComponent(typeof(Controller));
 		GameObject waypoints = Go("Waypoints");
 		Add<Waypoint>(Go("WaypointInit", waypoints, 0, Ground, 0));
+		Add<Waypoint>(Go("Waypoint1", waypoints, 0, Ground, 1));
 		Add<Waypoint>(Go("Wp_SitOnCouch", waypoints, -1.5f, Ground, 2));
 		Add<Waypoint>(Go("Wp_RunInMachine", waypoints, 1.5f, Ground, 2));
 		Add<Waypoint>(Go("Wp_ReadBook", waypoints, -1.5f, Ground, 2));
@@ -201,9 +202,10 @@ public static partial class MainGameScene
 		lounge.old_tv_sound = Clip("old_tv");
 		lounge.new_tv_sound = Clip("new_tv");
 		lounge.tvGO = Prop("TvGO", setup, 1.5f, true);
-		GameObject tv = Go("Ol Yeller", lounge.tvGO.gameObject);
-		// The screen shows material 3 when on, 2 when off and 1 for a game, each a sprite sheet of
-		// 2 by 2 frames.
+		Add<MeshRenderer>(Go("Ol Yeller", lounge.tvGO.gameObject));
+		// The screen stays in the slot whichever TV model stands there: material 3 shows when on,
+		// 2 when off and 1 for a game, each a sprite sheet of 2 by 2 frames.
+		GameObject tv = Go("TVScreen", lounge.tvGO.gameObject);
 		Add<Renderer>(tv).materials = new[] { Mat("TV"), Mat("TV_game"), Mat("TV_off"), Mat("TV_on") };
 		Add<UVAnim>(tv).materialIndex = 3;
 		TVControl tvControl = Add<TVControl>(tv);
@@ -222,9 +224,8 @@ public static partial class MainGameScene
 		GameObject setup = Setup("GymSetup");
 		GymControl gym = Add<GymControl>(setup);
 		gym.machineGO = Prop("MachineGO", setup, 1.5f, false);
-		GameObject machine = Go("RunningMachine01", gym.machineGO.gameObject);
-		Add<MeshRenderer>(machine);
-		Touchable(Go("TreadMillCollider", machine));
+		Add<MeshRenderer>(Go("RunningMachine01", gym.machineGO.gameObject));
+		Touchable(Go("TreadMillCollider", gym.machineGO.gameObject));
 		// The trampoline stands on the machine's slot too; tapping it starts the bouncing.
 		GameObject trampoline = Go("Trampoline", gym.machineGO.gameObject, 1, 0, 0);
 		Add<Animation>(Go("trampo2", trampoline));
@@ -248,9 +249,8 @@ public static partial class MainGameScene
 		study.computerChairGO = Prop("ComputerChairGO", setup, 1, true);
 		Add<MeshRenderer>(Go("ComputerChair", study.computerChairGO.gameObject));
 		study.deskGO = Prop("DeskGO", setup, 2, true);
-		GameObject desk = Go("Desk01", study.deskGO.gameObject);
-		Add<MeshRenderer>(desk);
-		Touchable(Go("ComputerCollider", desk));
+		Add<MeshRenderer>(Go("Desk01", study.deskGO.gameObject));
+		Touchable(Go("ComputerCollider", study.deskGO.gameObject));
 		study.chairParticles = Particles("ChairParticles", setup).transform;
 		study.bookCaseParticles = Particles("BookCaseParticles", setup).transform;
 		study.computerChairParticles = Particles("ComputerChairParticles", setup).transform;
@@ -354,6 +354,23 @@ public static partial class MainGameScene
 		Find<EnvControl>().guiControl = Find<GUIControl>();
 		// The phone keeps its messages in the table built with the world.
 		Find<PhoneControl>().dbInterface = (dbinterface)Engine.FindAny("PhoneMessages").GetComponent(typeof(dbinterface));
+	}
+
+	// An item's model as the engine gives it (a blank placeholder from Resources.Load or an asset
+	// bundle), with the parts the code reads from one: a mesh, a renderer, and five textured
+	// materials (a hat's or mask's front, left, right, up-left and up-right faces; a wallpaper's wall
+	// and floor; a book's cover).
+	public static void FurnishModel(GameObject model)
+	{
+		Add<MeshFilter>(model).mesh = new Mesh();
+		Add<MeshRenderer>(model);
+		var materials = new Material[5];
+		for (int i = 0; i < materials.Length; i++)
+		{
+			materials[i] = Mat(model.name + i);
+			materials[i].mainTexture = Tex();
+		}
+		Add<MaterialsHandler>(model).materials = materials;
 	}
 
 	// ---------------- helpers ----------------

@@ -8,7 +8,8 @@ using UnityEngine;
 // The start: does for the game what the engine does for a built game. It registers the scenes,
 // builds the one asked for (level 0 by default), runs 30 frames a second in real time and reads
 // typed commands, one a line:
-//   tap NAME | hold NAME SECONDS | drag NAME DX DY   press and release on the object NAME
+//   tap NAME | hold NAME SECONDS | drag NAME DX DY   press and release on the object NAME (NAME#N:
+//                                                     the N-th shown object of that name)
 //   click X Y | press TEXT | type N TEXT              GUI input for the next OnGUI pass
 //   key K | tilt X Y Z | wait SECONDS | screen | pause | resume | quit
 public static class Player
@@ -106,7 +107,7 @@ public static class Player
 	// Presses on the object, holds it, moves the pointer by (dx, dy) over ten frames, releases.
 	static void Touch(string name, float seconds, float dx, float dy)
 	{
-		GameObject target = Engine.FindAny(name);
+		GameObject target = Find(name);
 		if (!target)
 		{
 			Console.WriteLine("no object named " + name);
@@ -127,6 +128,17 @@ public static class Player
 		Frame();
 	}
 
+	// NAME, or NAME#N for the N-th shown object of that name (clones share their names).
+	static GameObject Find(string name)
+	{
+		string[] parts = name.Split('#');
+		if (parts.Length == 1) return Engine.FindAny(name);
+		int n = int.Parse(parts[1]);
+		foreach (GameObject go in Engine.AllObjects)
+			if (go.name == parts[0] && Shown(go.transform) && --n == 0) return go;
+		return null;
+	}
+
 	static bool Shown(Transform t)
 	{
 		return !t || t.gameObject.active && Shown(t.parent);
@@ -140,7 +152,7 @@ public static class Player
 		foreach (GameObject go in Engine.AllObjects)
 		{
 			SpriteText text = (SpriteText)go.GetComponent(typeof(SpriteText));
-			if (text && Shown(go.transform) && text.Text != "") Console.WriteLine(go.name + ": " + text.Text.Replace("\n", " / "));
+			if (text && Shown(go.transform) && (!go.renderer || go.renderer.enabled) && text.Text != "") Console.WriteLine(go.name + ": " + text.Text.Replace("\n", " / "));
 		}
 		Console.WriteLine("---");
 	}

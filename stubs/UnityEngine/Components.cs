@@ -98,10 +98,48 @@ namespace UnityEngine
 			return png;
 		}
 
-		public byte[] EncodeToPNG() { return BlankPng(); }
+		public byte[] EncodeToPNG() { return BlankPng(w, h); }
 
-		// a valid 1x1 blank PNG
-		internal static byte[] BlankPng() { return Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg=="); }
+		// a valid black PNG of that size
+		internal static byte[] BlankPng(int width, int height)
+		{
+			var png = new System.IO.MemoryStream();
+			png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
+			Chunk(png, "IHDR", Concat(BigEndian(width), BigEndian(height), new byte[] { 8, 2, 0, 0, 0 }));
+			var rows = new byte[(width * 3 + 1) * height];
+			var packed = new System.IO.MemoryStream();
+			packed.WriteByte(0x78); packed.WriteByte(0x01);
+			using (var deflate = new System.IO.Compression.DeflateStream(packed, System.IO.Compression.CompressionMode.Compress, true))
+				deflate.Write(rows, 0, rows.Length);
+			packed.Write(BigEndian(Adler(rows)), 0, 4);
+			Chunk(png, "IDAT", packed.ToArray());
+			Chunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+
+		static int Adler(byte[] data)
+		{
+			uint a = 1, b = 0;
+			foreach (var d in data) { a = (a + d) % 65521; b = (b + a) % 65521; }
+			return (int)(b << 16 | a);
+		}
+
+		static void Chunk(System.IO.Stream png, string type, byte[] data)
+		{
+			var body = Concat(System.Text.Encoding.ASCII.GetBytes(type), data);
+			uint crc = 0xFFFFFFFF;
+			foreach (var d in body)
+			{
+				crc ^= d;
+				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+			}
+			png.Write(BigEndian(data.Length), 0, 4);
+			png.Write(body, 0, body.Length);
+			png.Write(BigEndian((int)~crc), 0, 4);
+		}
+
+		static byte[] BigEndian(int v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
+		static byte[] Concat(params byte[][] parts) { return parts.SelectMany(p => p).ToArray(); }
 	}
 
 	public class AudioClip : Object { public float length { get { return 1; } } }

@@ -444,8 +444,9 @@ namespace UnityEngine
 				return co;
 			}
 			co.stack.Push(e);
-			routines.Add(co);
+			// as in Unity, the first step runs before the coroutine can be stopped by name
 			Step(co);
+			if (!co.done) routines.Add(co);
 			return co;
 		}
 

@@ -48,7 +48,7 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Engine.pendingLevel = index; }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 		public static void Quit() { Debug.Log("Application.Quit"); Engine.Quitting = true; }
-		public static void CaptureScreenshot(string filename) { File.WriteAllBytes(Path.Combine(Engine.DataPath, filename), Texture2D.BlankPng()); }
+		public static void CaptureScreenshot(string filename) { File.WriteAllBytes(Path.Combine(Engine.DataPath, filename), Texture2D.BlankPng(Engine.width, Engine.height)); }
 	}
 
 	// one line per key: key=type:value, with \ and newlines escaped
