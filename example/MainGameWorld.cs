@@ -19,6 +19,9 @@ public static partial class MainGameScene
 		"glass_bump", "reading", "lookingDown_1", "lookingDown_2", "front_lookingup_left_1", "front_lookingup_left_2", "front_lookingup_right_1", "front_lookingup_right_2" };
 
 	const float Ground = -0.22f; // Controller.groundedPositionY
+	// Templates that states and controllers copy into the scene, and the phone's table.
+	static GameObject prefabs;
+	static dbinterface phoneMessages;
 
 	static void BuildWorld()
 	{
@@ -39,9 +42,9 @@ public static partial class MainGameScene
 		Add<AudioSource>(bear);
 		Add<SkinnedMeshRenderer>(Go("garsadex", bear));
 
-		// Bones and the colliders a touch can hit (layer 8, which the ground check skips).
+		// Bones and the colliders a touch can hit.
 		GameObject spine1 = Chain(bear, "garsadex_armature/Root/Spine_1");
-		GameObject belly = Touchable(Go("BellyCollider", spine1, 0, 0.4f, 0));
+		Touchable(Go("BellyCollider", spine1, 0, 0.4f, 0));
 		GameObject spine4 = Chain(spine1, "Spine_2/Spine_3/Spine_4");
 		spine4.transform.localPosition = new Vector3(0, 0.6f, 0);
 		GameObject neck = Go("Neck", spine4, 0, 0.3f, 0);
@@ -57,6 +60,8 @@ public static partial class MainGameScene
 		Add<FootCollider>(Touchable(Go("FootCollider_Left", Chain(root, "Left_thigh/Left_calf/Left_foot"))));
 		Add<FootCollider>(Touchable(Go("FootCollider_Right", Chain(root, "Right_thigh/Right_calf/Right_foot"))));
 		Touchable(bear);
+		// The bear's colliders are on layer 8, which its ground check (Controller.IsGrounded) skips.
+		foreach (Component c in bear.GetComponentsInChildren(typeof(Collider))) Engine.SetLayer(c.gameObject, 8);
 
 		GameObject foot = Go("FootAudioSource", bear);
 		Add<AudioSource>(foot);
@@ -83,22 +88,18 @@ public static partial class MainGameScene
 		control.neckBone = neck.transform;
 		control.distFromBone = new Vector2(0.3f, 0.2f);
 		control.foodInInventory = new FoodItem[0];
-		control.outfitInventory = new OutfitItem[0];
-		control.furnitureInventory = new FurnitureItem[0];
 		// Start reads bookInventory[1]: the default book and magazine.
 		control.bookInventory = new[] { new BookItem(0, "Book", Tex(), 10), new BookItem(1, "Magazine", Tex(), 5) };
 		control.smellyPartGO = smelly.transform;
-		control.smellyParticles = new[] { smelly.transform };
 		control.dustPartGO = dust.transform;
-		control.bellyCollider = belly.transform;
 		control.drumRoll = Clip("drumRoll");
 		control.garsadexSounds = BearSounds.Select(s => new GarsadexSound(s, Clip(s))).ToArray();
 		control.initPos = bear.transform.position;
 
 		StatesManager states = Add<StatesManager>(bear);
 		states.timerLapse = 5; // a tick, and so a save of the stats, every 5 seconds
-		GameObject prefabs = Go("Prefabs");
-		prefabs.active = false; // templates that the states copy into the scene
+		prefabs = Go("Prefabs");
+		prefabs.active = false;
 		states.skipRope = Go("SkipRope", prefabs).transform;
 		states.book = Book("Book", "ClosedMesh", prefabs);
 		states.openBook = Book("OpenBook", "OpenMesh", prefabs);
@@ -116,8 +117,6 @@ public static partial class MainGameScene
 		HeadController headControl = Add<HeadController>(bear);
 		headControl.headOB = head;
 		headControl.expressions = Faces.Select(f => new FExpression(f, Tex(), null, false)).ToArray();
-		headControl.hats = new WAccesory[0];
-		headControl.masks = new WAccesory[0];
 		headControl.newItemParticles = newItem.transform;
 		headControl.defaultAlphaTexture = Tex();
 		headControl.screenBumpTexture = Tex();
@@ -183,7 +182,7 @@ public static partial class MainGameScene
 		envControl.roomFloor = Go("RoomFloor", null, 0, Ground - 0.5f, 2).transform;
 		Add<Renderer>(envControl.roomFloor.gameObject).material = Mat("RoomFloor");
 
-		// The shower comes down in front of the curtains; a tap on it ends the shower.
+		// The shower comes down over the bear; a tap on it ends the shower.
 		GameObject shower = Touchable(Go("Shower", null, 0, 0, -0.5f));
 		Add<Animation>(shower);
 		Add<ShowerControl>(shower).waterParticles = new[] { Add<ParticleSystem>(Go("ShowerWater", shower)) };
@@ -327,7 +326,7 @@ public static partial class MainGameScene
 		tasks.dbTask = Tables.Tasks(go);
 		tasks.dbTaskHistory = Tables.TaskHistory(go);
 		tasks.dbInitialise = Tables.ServerSync(tasks.dbTask, true);
-		GameObject countdown = Go("ActiveTaskCountdown", Engine.FindAny("Prefabs"));
+		GameObject countdown = Go("ActiveTaskCountdown", prefabs);
 		Add<ActiveTaskCountdown>(countdown);
 		tasks.activeTaskCountdownGameObject = countdown;
 		go = Go("PhoneTips");
@@ -336,7 +335,7 @@ public static partial class MainGameScene
 		tips.dbInitialise = Tables.ServerSync(tips.db, true);
 		go = Go("PhoneTipsHistory");
 		Add<PhoneTipsHistory>(go).db = Tables.TipsHistory(go);
-		Tables.PhoneMessages(Go("PhoneMessages"));
+		phoneMessages = Tables.PhoneMessages(Go("PhoneMessageTable"));
 		go = Go("ReadBooks");
 		Add<ReadBooksControl>(go).db = Tables.ReadBooks(go);
 		go = Go("Decorations");
@@ -352,8 +351,7 @@ public static partial class MainGameScene
 	static void WireWorld()
 	{
 		Find<EnvControl>().guiControl = Find<GUIControl>();
-		// The phone keeps its messages in the table built with the world.
-		Find<PhoneControl>().dbInterface = (dbinterface)Engine.FindAny("PhoneMessages").GetComponent(typeof(dbinterface));
+		Find<PhoneControl>().dbInterface = phoneMessages;
 	}
 
 	// An item's model as the engine gives it (a blank placeholder from Resources.Load or an asset
@@ -409,12 +407,10 @@ public static partial class MainGameScene
 		return null;
 	}
 
-	// Something the player can tap: a collider, and on the bear the layer its ground check skips.
+	// Something the player can tap.
 	static GameObject Touchable(GameObject go)
 	{
-		if (!go.GetComponent(typeof(Collider))) Add<Collider>(go);
-		for (Transform t = go.transform; t; t = t.parent)
-			if (t.name == "Garsadex") Engine.SetLayer(go, 8);
+		Add<Collider>(go);
 		return go;
 	}
 

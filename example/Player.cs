@@ -25,6 +25,7 @@ public static class Player
 		Engine.RegisterScene(0, "Startup", StartupScene.Build);
 		Engine.RegisterScene(1, "MainGame", MainGameScene.Build);
 		Engine.RegisterScene(2, "Developer", DeveloperScene.Build);
+		Engine.Furnish = MainGameScene.FurnishModel;
 	}
 
 	public static int Main(string[] args)

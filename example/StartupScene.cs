@@ -14,6 +14,7 @@ public static class StartupScene
 		ui.cullingMask = -1;
 
 		new GameObject("Startup").AddComponent(typeof(Startup));
+		new GameObject("Database").AddComponent(typeof(dbSecurity));
 		GameObject rest = new GameObject("RESTClient");
 		RESTClient client = (RESTClient)rest.AddComponent(typeof(RESTClient));
 		client.baseURL = (Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://127.0.0.1:8085").TrimEnd('/');

@@ -144,6 +144,9 @@ namespace UnityEngine
 
 		public static GameObject PointerTarget { get; set; }
 
+		// what the host puts on the blank models that Resources.Load and asset bundles hand out
+		public static Action<GameObject> Furnish;
+
 		internal static Vector3 pressedAt;
 		public static void SetPointer(float x, float y, bool down)
 		{

@@ -108,7 +108,12 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (bundle == null && error == null) bundle = new AssetBundle { mainAsset = new GameObject(FileName(url), false), name = FileName(url) };
+				if (bundle == null && error == null)
+				{
+					var model = new GameObject(FileName(url), false);
+					if (Engine.Furnish != null) Engine.Furnish(model);
+					bundle = new AssetBundle { mainAsset = model, name = FileName(url) };
+				}
 				return bundle;
 			}
 		}

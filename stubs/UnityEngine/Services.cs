@@ -112,6 +112,7 @@ namespace UnityEngine
 			else if (t.IsAssignableFrom(typeof(GameObject))) o = new GameObject("", false);
 			else o = (Object)Activator.CreateInstance(t, true);
 			o.name = path.Substring(path.LastIndexOf('/') + 1);
+			if (o is GameObject && Engine.Furnish != null) Engine.Furnish((GameObject)o);
 			return cache[key] = o;
 		}
 
