@@ -53,6 +53,8 @@ public static class DeveloperScene
 		Touchable(Go("HeadCollider", pet, 0, 1.3f, 0));
 		Touchable(Go("HandColliderRight", pet, -0.5f, 0.8f, 0));
 		Touchable(Go("HandColliderLeft", pet, 0.5f, 0.8f, 0));
+		// The floor it stands on, its top within reach of its ground check (CharacterControl.IsGrounded, distToGround 1).
+		Touchable(Go("Floor", null, 0, -1, 0)).transform.localScale = new Vector3(20, 1, 20);
 		Go("Camera", null, 0, 1, -10);
 		Go("Spotlight", null, 0, 5, -2);
 		GameObject ear = Go("Ear", pet, 0.3f, 1.6f, 0);

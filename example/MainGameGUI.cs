@@ -600,6 +600,7 @@ public static partial class MainGameScene
 			Button("PhoneCloseButton", nav, phone, "TurnOffPhone");
 			phone.messageNavButton = Button("PhoneMessageBackButton", frame, phone, "ExitMessage").gameObject;
 			phone.requestMoreMessagesButton = Button("PhoneMoreButton", frame, phone, "DisplayMoreMessages").gameObject;
+			Label("PhoneMoreText", phone.requestMoreMessagesButton, "More messages");
 
 			GameObject scrollBar = Obj("PhoneScrollBar", frame);
 			phone.mainScrollBar = scrollBar;

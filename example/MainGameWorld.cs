@@ -147,7 +147,11 @@ public static partial class MainGameScene
 		control.waypointRight = Add<Waypoint>(Go("Wp_Right", waypoints, 3.5f, Ground, 0)).transform;
 		Go("ScreenBoundLeft", null, -5, 0, 0);
 		Go("ScreenBoundRight", null, 5, 0, 0);
-		Add<Collider>(Go("ColliderBottom", null, 0, Ground - 0.5f, 0)); // the stage floor
+		// The stage floor, a box whose top lies 0.95 below the bear's standing height: within reach of its ground check
+		// (Controller.IsGrounded, distanceToGround 1), so the bear stands on it and leaves it once lifted more than 0.05.
+		GameObject floor = Go("ColliderBottom", null, 0, Ground - 1.45f, 0);
+		floor.transform.localScale = new Vector3(20, 1, 20);
+		Add<Collider>(floor);
 
 		GameObject env = Go("EnvironmentGO");
 		Add<AudioSource>(env);
@@ -182,8 +186,9 @@ public static partial class MainGameScene
 		envControl.roomFloor = Go("RoomFloor", null, 0, Ground - 0.5f, 2).transform;
 		Add<Renderer>(envControl.roomFloor.gameObject).material = Mat("RoomFloor");
 
-		// The shower comes down over the bear; a tap on it ends the shower.
-		GameObject shower = Touchable(Go("Shower", null, 0, 0, -0.5f));
+		// The shower comes down over the bear, in front of it (clear of the column under the bear that its ground check
+		// looks down); a tap on it ends the shower.
+		GameObject shower = Touchable(Go("Shower", null, 0, 0, -1));
 		Add<Animation>(shower);
 		Add<ShowerControl>(shower).waterParticles = new[] { Add<ParticleSystem>(Go("ShowerWater", shower)) };
 		envControl.shower = shower.transform;
@@ -225,8 +230,10 @@ public static partial class MainGameScene
 		gym.machineGO = Prop("MachineGO", setup, 1.5f, false);
 		Add<MeshRenderer>(Go("RunningMachine01", gym.machineGO.gameObject));
 		Touchable(Go("TreadMillCollider", gym.machineGO.gameObject));
-		// The trampoline stands on the machine's slot too; tapping it starts the bouncing.
-		GameObject trampoline = Go("Trampoline", gym.machineGO.gameObject, 1, 0, 0);
+		// The trampoline stands on the machine's slot too; tapping it starts the bouncing. It sits where GymControl's
+		// MoveTrampoline, which slides the machine to (-2.9, -1.89, -1.2), brings it under the bear, its top 0.08 below
+		// the bear's standing height, so the ground check lifts the bear onto it (Controller.trampolineHeightOffset).
+		GameObject trampoline = Go("Trampoline", gym.machineGO.gameObject, 2.9f, 1.09f, 1.2f);
 		Add<Animation>(Go("trampo2", trampoline));
 		Touchable(Go("TrampolineCollider", trampoline));
 		Add<TrampolineControl>(trampoline);
@@ -303,8 +310,9 @@ public static partial class MainGameScene
 	static void BuildData()
 	{
 		GameObject data = Go("Database");
-		Add<dbSecurity>(data);
+		// dbInitialise first: its quit writes land before dbSecurity hashes the file
 		Add<dbInitialise>(data);
+		Add<dbSecurity>(data);
 		Add<AssetBundleHandler>(Go("AssetBundleHandler"));
 		Add<TextureImportExport>(Go("TextureImportExport"));
 		Add<XPHelper>(Go("XPHelper"));

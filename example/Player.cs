@@ -8,8 +8,9 @@ using UnityEngine;
 // The start: does for the game what the engine does for a built game. It registers the scenes,
 // builds the one asked for (level 0 by default), runs 30 frames a second in real time and reads
 // typed commands, one a line:
-//   tap NAME | hold NAME SECONDS | drag NAME DX DY   press and release on the object NAME (NAME#N:
-//                                                     the N-th shown object of that name)
+//   tap NAME | hold NAME SECONDS | drag NAME DX DY [SECONDS]   press and release on the object NAME
+//                                                     (NAME#N: the N-th shown object of that name); a drag
+//                                                     moves over SECONDS (ten frames when not given)
 //   click X Y | press TEXT | type N TEXT              GUI input for the next OnGUI pass
 //   key K | tilt X Y Z | wait SECONDS | screen | pause | resume | quit
 public static class Player
@@ -38,18 +39,19 @@ public static class Player
 			string line;
 			while ((line = Console.ReadLine()) != null)
 				lock (lines) lines.Enqueue(line);
-			lock (lines) lines.Enqueue("quit");
+			// the end of the input ends the process the way the system ends an app: no quit handlers
+			lock (lines) lines.Enqueue(null);
 		});
 		reader.IsBackground = true;
 		reader.Start();
 		while (!Engine.Quitting)
 		{
-			string command = null;
+			string command = "";
 			lock (lines) if (lines.Count > 0) command = lines.Dequeue();
-			if (command == null) Frames(FrameTime);
+			if (command == null) break;
+			if (command == "") Frames(FrameTime);
 			else if (!Run(command)) break;
 		}
-		if (!Engine.Quitting) Engine.Quit();
 		return 0;
 	}
 
@@ -84,7 +86,7 @@ public static class Player
 			{
 				case "tap": Touch(words[1], 0, 0, 0); break;
 				case "hold": Touch(words[1], Number(words[2]), 0, 0); break;
-				case "drag": Touch(words[1], 0, Number(words[2]), Number(words[3])); break;
+				case "drag": Touch(words[1], 0, Number(words[2]), Number(words[3]), words.Length > 4 ? Number(words[4]) : 0); break;
 				case "click": Engine.Click(Number(words[1]), Number(words[2])); Frame(); break;
 				case "press": Engine.Press(rest); Frame(); break;
 				case "type": Engine.Type((int)Number(words[1]), rest.Substring(words[1].Length).Trim()); Frame(); break;
@@ -100,13 +102,13 @@ public static class Player
 		}
 		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
 		{
-			Console.WriteLine("usage: tap NAME | hold NAME SECONDS | drag NAME DX DY | click X Y | press TEXT | type N TEXT | key K | tilt X Y Z | wait SECONDS | screen | pause | resume | quit");
+			Console.WriteLine("usage: tap NAME | hold NAME SECONDS | drag NAME DX DY [SECONDS] | click X Y | press TEXT | type N TEXT | key K | tilt X Y Z | wait SECONDS | screen | pause | resume | quit");
 		}
 		return true;
 	}
 
-	// Presses on the object, holds it, moves the pointer by (dx, dy) over ten frames, releases.
-	static void Touch(string name, float seconds, float dx, float dy)
+	// Presses on the object, holds it, moves the pointer by (dx, dy) over ten frames or moveSeconds, releases.
+	static void Touch(string name, float seconds, float dx, float dy, float moveSeconds = 0)
 	{
 		GameObject target = Find(name);
 		if (!target)
@@ -118,9 +120,10 @@ public static class Player
 		Vector3 at = new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0);
 		Engine.SetPointer(at.x, at.y, true);
 		Frames(Math.Max(seconds, 0.1f));
-		for (int i = 1; i <= 10 && (dx != 0 || dy != 0); i++)
+		int steps = Math.Max(10, (int)Math.Round(moveSeconds / FrameTime));
+		for (int i = 1; i <= steps && (dx != 0 || dy != 0); i++)
 		{
-			Engine.SetPointer(at.x + dx * i / 10, at.y + dy * i / 10, true);
+			Engine.SetPointer(at.x + dx * i / steps, at.y + dy * i / steps, true);
 			Frame();
 		}
 		Engine.SetPointer(at.x + dx, at.y + dy, false);

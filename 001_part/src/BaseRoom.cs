@@ -35,12 +35,13 @@ public class BaseRoom : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Applies the room's stat modifiers and slides its props in.
+	/// Applies the room's stat modifiers and slides its props in once the front curtains are open,
+	/// since a piece placed while they are closed is hidden (RoomControl.PositionFurnitureItem).
 	/// </summary>
 	public virtual IEnumerator Enter(){
 		Controller.instance.Action_UpdateAllValues(this);
+		while(EnvControl.instance.FrontCurtainsClosed()) yield return null;
 		ActivateSetup();
-		yield break;
 	}
 	
 	/// <summary>

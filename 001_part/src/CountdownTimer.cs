@@ -21,9 +21,11 @@ public class CountdownTimer : MonoBehaviour
 		StartCoroutine("Countdown");
 	}
 
+	// A stopped countdown (the task ended) shows no time.
 	public virtual void StopCountdown()
 	{
 		StopCoroutine("Countdown");
+		countdownText.Text = "";
 	}
 
 	private IEnumerator Countdown()

@@ -444,8 +444,7 @@ public class EnvControl : MonoBehaviour{
 			//if there was an action, do it
 			if(actionAfterSet != ButtonActions.none){
 				// actionAfterSet and feedbackAfterSet are consumed only when a room change
-				// actually happens; the action is reset to none after use, while feedbackAfterSet
-				// keeps its value and runs again on the next change.
+				// actually happens; each is reset to none after use.
 				yield return new WaitForSeconds(3);
 				ActionsHandler.instance.DoAction(actionAfterSet );
 				actionAfterSet = ButtonActions.none;
@@ -456,6 +455,7 @@ public class EnvControl : MonoBehaviour{
 				yield return new WaitForSeconds(1);
 				//add a queued state, because otherwise it burns state: example: > in the store leads to invalid states
 				stMng.RunFeedbackState(feedbackAfterSet, stMng.idle);
+				feedbackAfterSet = "none";
 			}
 		}
 		

@@ -26,6 +26,8 @@ public class GoldShopControl : MonoBehaviour
 	{
 		var androidKey = "YOUR_ANDROID_PUBLIC_KEY";
 		IABAndroid.init(androidKey);
+		IABAndroidManager.purchaseSucceededEvent += delegate(string id) { if (this) PurchaseSucceeded(); };
+		IABAndroidManager.purchaseCancelledEvent += delegate(string id) { if (this) PurchaseCancelled(); };
 		goldProductIdentifiers = new string[goldDenominations.Length];
 		goldProductIdentifiers[0] = "g"+goldDenominations[0]; 
 		goldProductIdentifiers[1] = "g"+goldDenominations[1];

@@ -263,7 +263,7 @@ public class InventoryControl : MonoBehaviour
 							}
 						}
 						if(itemTypeID == (int)ItemTypes.gymFurniture){
-							if(itemSubTypeID != (int)FurnitureSubTypes.wall || itemSubTypeID != (int)FurnitureSubTypes.floor){
+							if(itemSubTypeID != (int)FurnitureSubTypes.wall && itemSubTypeID != (int)FurnitureSubTypes.floor){
 								enableRemove = true;							
 							}						
 						}						
@@ -697,16 +697,16 @@ public class InventoryControl : MonoBehaviour
 		// The script id is cached, and 0 means it has not been found yet. If neither database has
 		// a script item, it stays 0 and each call queries again.
 		if( scriptID == 0 ){
-			Array conditions = new Array(new object[] { (int)InventoryFields.typeID, (int)ItemTypes.script });
-			Array values = new Array(new object[] { (int)InventoryFields.subTypeID, (int)UnderTheHoodSubTypes.script });
+			Array conditions = new Array(new object[] { (int)InventoryFields.typeID, (int)InventoryFields.subTypeID });
+			Array values = new Array(new object[] { (int)ItemTypes.book, (int)UnderTheHoodSubTypes.script });
 			Array scriptItemIDs = InventoryDB.inst.GetItemIDListWhere( conditions, values );
 			if(scriptItemIDs.length > 0 ){
 				// When several script records match, only the first id is used.
 				scriptID = int.Parse(scriptItemIDs[0].ToString());
 			} else {
 				// if it doesn't exist, see if it is in the purchasables db, move it over.
-				Array pCond = new Array(new object[] { (int)PurchasableFields.typeID, (int)ItemTypes.script });
-				Array pVal = new Array(new object[] { (int)PurchasableFields.subtypeID, (int)UnderTheHoodSubTypes.script });
+				Array pCond = new Array(new object[] { (int)PurchasableFields.typeID, (int)PurchasableFields.subtypeID });
+				Array pVal = new Array(new object[] { (int)ItemTypes.book, (int)UnderTheHoodSubTypes.script });
 				Array purchasableScriptItems = PurchasableDB.inst.GetItemIDListWhere(pCond, pVal);
 				if(purchasableScriptItems.length > 0) {
 					scriptID = int.Parse(purchasableScriptItems[0].ToString());

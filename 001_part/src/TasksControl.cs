@@ -224,6 +224,7 @@ public class TasksControl : MonoBehaviour {
 	public virtual void  DeclineTask ( int id  ){
 		SetTaskHistory(id, TaskHistoryFields.active, 0);
 		SetTaskHistory(id, TaskHistoryFields.dateAccepted, UnixTime.GetUnixTime());
+		SetTaskHistory(id, TaskHistoryFields.taskStatus, (int)TaskStatuses.rejected);
 	}
 	public virtual void  GoToTask ( int taskHistoryID  ){
 		MainGUINavigation.inst.HideMainGUI();

@@ -1,10 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Stored subTypeID of items of type ItemTypes.script (0 script).
+/// Stored subTypeID of the script item, a book (ItemTypes.book) listed in the library: 2, as
+/// BookTypes.script.
 /// </summary>
 [System.Serializable]
 public enum UnderTheHoodSubTypes
 {
-	script
+	script = 2
 }

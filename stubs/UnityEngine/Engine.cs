@@ -18,7 +18,8 @@ namespace UnityEngine
 		static readonly Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>>();
 		static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
-		static bool deferring;
+		static bool deferring, suspended;
+		internal static bool quitPending;
 		static string dataPath;
 
 		internal static int frameCount, pendingLevel = -1, loadedLevel, width = 480, height = 800;
@@ -55,6 +56,8 @@ namespace UnityEngine
 
 		public static void Frame(float dt)
 		{
+			// as on a device, a paused application runs no frames until it resumes
+			if (suspended) return;
 			frameCount++;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
@@ -94,6 +97,8 @@ namespace UnityEngine
 				doomed.Clear();
 				foreach (var o in list) Kill(o);
 			}
+			// as in Unity, a quit asked for during the frame happens when the frame ends
+			if (quitPending) { quitPending = false; Quit(); }
 			if (pendingLevel >= 0)
 			{
 				var l = pendingLevel;
@@ -127,7 +132,8 @@ namespace UnityEngine
 			Resources.cache.Clear();
 			Random.Reset();
 			PointerTarget = null;
-			Quitting = false;
+			Quitting = quitPending = false;
+			suspended = false;
 		}
 
 		public static string DataPath
@@ -169,6 +175,7 @@ namespace UnityEngine
 
 		public static void Pause(bool paused)
 		{
+			suspended = paused;
 			foreach (var c in comps.ToArray())
 			{
 				var mb = c as MonoBehaviour;

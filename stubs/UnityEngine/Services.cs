@@ -47,7 +47,7 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return Engine.DataPath; } }
 		public static void LoadLevel(int index) { Engine.pendingLevel = index; }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
-		public static void Quit() { Debug.Log("Application.Quit"); Engine.Quitting = true; }
+		public static void Quit() { Debug.Log("Application.Quit"); Engine.quitPending = true; }
 		public static void CaptureScreenshot(string filename) { File.WriteAllBytes(Path.Combine(Engine.DataPath, filename), Texture2D.BlankPng(Engine.width, Engine.height)); }
 	}
 
@@ -128,14 +128,33 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 	}
 
-	// no geometry: a ray hits the host's PointerTarget collider while the pointer is down (and on the frame it is released)
+	// no geometry: a ray from the camera hits the host's PointerTarget collider while the pointer is down (and on the frame it
+	// is released); a ray from a point (the ground checks, all cast straight down) hits the nearest collider top below it
 	public static class Physics
 	{
 		const int DefaultRaycastLayers = -5;
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Hit(ray.origin, distance, DefaultRaycastLayers, out hitInfo); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Hit(ray.origin, distance, layerMask, out hitInfo); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Hit(origin, distance, DefaultRaycastLayers, out h); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { return Hit(origin, distance, layerMask, out hitInfo); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Down(origin, distance, DefaultRaycastLayers, out h); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { return Down(origin, distance, layerMask, out hitInfo); }
+
+		// a collider is a box of its object's position and scale (Unity's default box on a unit cube); a ray starting inside misses it
+		static bool Down(Vector3 origin, float distance, int mask, out RaycastHit hit)
+		{
+			hit = new RaycastHit();
+			foreach (var c in Engine.comps.OfType<Collider>())
+			{
+				GameObject go = c.gameObject;
+				if (!c || !c.enabled || !go.activeInHierarchy || (mask & (1 << go.layer)) == 0) continue;
+				Vector3 p = c.transform.position, s = c.transform.lossyScale;
+				float top = p.y + Math.Abs(s.y) / 2, d = origin.y - top;
+				if (d < 0 || d > distance || (hit.collider && d >= hit.distance) || Math.Abs(origin.x - p.x) > Math.Abs(s.x) / 2 || Math.Abs(origin.z - p.z) > Math.Abs(s.z) / 2) continue;
+				hit.collider = c;
+				hit.point = new Vector3(origin.x, top, origin.z);
+				hit.distance = d;
+			}
+			return hit.collider;
+		}
 
 		static bool Hit(Vector3 origin, float distance, int mask, out RaycastHit hit)
 		{

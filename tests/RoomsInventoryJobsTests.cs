@@ -1,0 +1,171 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Jobs 11-13: changing room, the inventory, reading; and issue 7's room change through EnvControl.
+public class RoomsInventoryJobsTests
+{
+	// The main game with the tutorial and the first-time tips taken as done (what they store), the
+	// curtains open.
+	static EnvControl Open()
+	{
+		Play.MainGame(0);
+		PlayerPrefs.SetInt("DisplayedIntroductionTip", 1);
+		PlayerPrefs.SetInt("DisplayedInventory", 1);
+		PlayerPrefs.SetInt("ReceivedFirstMessage", 1);
+		Play.Type("wait 16");
+		Assert.True(EnvControl.instance.FrontCurtainsOpen());
+		return EnvControl.instance;
+	}
+
+	static void Category(string name)
+	{
+		Play.Type("tap InventoryButton", "wait 1", "tap InventoryTab", "tap Inventory" + name + "Button", "wait 3");
+	}
+
+	static string Playing(Component c)
+	{
+		return (string)typeof(Animation).GetField("playing", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c.animation);
+	}
+
+	static string Tip()
+	{
+		return TipsHandler.inst.tipText.Text;
+	}
+
+	// The first shown label of that name.
+	static string Label(string name)
+	{
+		return ((SpriteText)GameObject.Find(name).GetComponent(typeof(SpriteText))).Text;
+	}
+
+	static object Stat(string column)
+	{
+		return Play.Query("SELECT " + column + " FROM garsadex");
+	}
+
+	[Fact]
+	public void RoomsPopupAndActionMenuSlideThePropsOutAndInAndSaveTheScene()
+	{
+		EnvControl env = Open();
+		Play.Type("tap RoomsButton", "wait 1", "tap RoomsGymButton", "wait 6");
+		Assert.Same(env.gymRoom, env.currentRoom);
+		Assert.Equal("sofa_out", Playing(env.livingRoom.loungeControl.sofaGO));
+		Assert.Equal("machine_in", Playing(env.gymRoom.gymControl.machineGO));
+		Assert.False(env.livingRoom.loungeControl.sofaGO.gameObject.active);
+		Play.Type("tap ActionsButton", "tap ActionsStudyButton", "wait 6");
+		Assert.Same(env.libraryRoom, env.currentRoom);
+		Assert.Equal("machine_out", Playing(env.gymRoom.gymControl.machineGO));
+		Assert.Equal("desk_in", Playing(env.libraryRoom.studyControl.deskGO));
+		Assert.Equal(3L, Stat("currentScene"));
+	}
+
+	[Fact]
+	public void ChangeRoomFromIdBuildsTheMenuSavesTheSceneAndAppliesTheModifiers()
+	{
+		EnvControl env = Open();
+		env.libraryRoom.varMod.smart = -30;
+		float smart = Controller.instance.smart;
+		env.ChangeRoomFromID(3);
+		Play.Type("wait 6");
+		Assert.Same(env.libraryRoom, env.currentRoom);
+		Assert.Equal(3L, Stat("currentScene"));
+		Assert.InRange(Controller.instance.smart, smart - 31, smart - 29);
+		object actions = typeof(GUIControl).GetField("actions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(env.guiControl);
+		Assert.Equal(7, ((UnityScript.Lang.Array)actions).length);
+	}
+
+	[Fact]
+	public void AnotherRoomsItemTakesTheBearThereAndCelebratesOnlyOnce()
+	{
+		EnvControl env = Open();
+		Category("Gym");
+		Play.Type("tap InventoryItem(Clone)#2", "wait 8");
+		Assert.Same(env.gymRoom, env.currentRoom);
+		Assert.Equal("Default Treadmill(Clone)", env.gymRoom.gymControl.init_machine.initTransform.name);
+		// Used once, the celebration is not queued for the next room change.
+		Assert.Equal("none", env.feedbackAfterSet);
+		// Re-listed, the equipped machine gets no remove button (it would unload it for good).
+		Category("Gym");
+		Play.Type("tap InventoryItem(Clone)#2", "wait 1");
+		Assert.Equal("This item is already in use.", Tip());
+		Assert.True(env.gymRoom.gymControl.init_machine.initTransform);
+	}
+
+	[Fact]
+	public void InventoryListsQuantitiesEatsWearsPlacesAndRemoves()
+	{
+		Open();
+		Category("Food");
+		Assert.Equal("Apple", Label("InventoryItemName"));
+		Assert.Equal("x1", Label("InventoryItemQuantity"));
+		Play.Type("tap InventoryItem(Clone)#1", "wait 1");
+		Assert.Equal(0L, Play.Query("SELECT quantity FROM inventory WHERE inventoryID = 6"));
+		Play.Type("tap InventoryButton", "wait 1", "tap InventoryItem(Clone)#1", "wait 1");
+		Assert.Equal("You have none of these left.", Tip());
+
+		Category("Clothing");
+		Play.Type("tap InventoryItem(Clone)#1", "wait 1");
+		Assert.Equal("This item is already in use.", Tip());
+		Play.Type("tap TipCloseButton", "tap InventoryItem(Clone)#2", "wait 6");
+		Assert.Equal(57L, Stat("currentHat"));
+		Play.Type("tap InventoryButton", "wait 1", "tap InventoryItem(Clone)#2", "wait 6");
+		Assert.Equal(0L, Stat("currentHat"));
+
+		Category("Decoration");
+		Play.Type("tap InventoryItem(Clone)#4", "wait 1");
+		Assert.Equal(436L, Play.Query("SELECT livingRoom1 FROM decorations"));
+		Play.Type("tap InventoryButton", "wait 1", "tap InventoryItem(Clone)#4", "wait 1");
+		Assert.Equal(0L, Play.Query("SELECT livingRoom1 FROM decorations"));
+		Play.Type("tap InventoryItem(Clone)#2", "wait 1");
+		Assert.Equal(93L, Play.Query("SELECT livingRoom FROM wallpapers WHERE wallpapersID = 1"));
+		Assert.Equal("Wallpaper (Blue)0", GameObject.Find("CurtainPlane").renderer.material.name);
+	}
+
+	[Fact]
+	public void ASadBearWontGetDressed()
+	{
+		Open();
+		// Days away, then the happiness update of the next tick.
+		Controller c = Controller.instance;
+		c.UpdateFromLastPlay(2000000, false);
+		HappinessClass.instance.UpdateValues(c.sleep, c.hunger, c.hygiene, c.entertainment, c.fitness, c.smart, c.social);
+		Assert.True(HappinessClass.instance.IsGarsadexSad());
+		InventoryControl.inst.StartCoroutine(InventoryControl.inst.UseInventoryItem(57));
+		Play.Type("wait 1");
+		Assert.Equal("Garsadex is too sad to get dressed.", Tip());
+		Assert.Equal(0f, garsadex.inst.Get(stats.currentHat));
+	}
+
+	[Fact]
+	public void ReadingTakesTheBooksTimeRaisesSmartAndCoolsDown()
+	{
+		Open();
+		Controller.instance.smart = 50;
+		Category("Library");
+		Play.Type("tap InventoryItem(Clone)#1", "wait 10");
+		Assert.IsType<ReadBook>(StatesManager.instance.GetCurrentState());
+		Assert.True(ActionTimerControl.inst.actionTimer.active);
+		Play.Type("wait 12");
+		Assert.False(ActionTimerControl.inst.actionTimer.active);
+		Assert.InRange(Controller.instance.smart, 59.5f, 60.5f);
+		long read = (long)Play.Query("SELECT dateLastRead FROM readBooks WHERE bookID = 24");
+		Assert.InRange(UnixTime.GetUnixTime() - read, 0, 60);
+		Category("Library");
+		Assert.True(GameObject.Find("InventoryItemTimer"));
+		Play.Type("tap InventoryItem(Clone)#1", "wait 1");
+		Assert.Equal("Garsadex has read this recently. Try again later.", Tip());
+	}
+
+	[Fact]
+	public void TheScriptIsABookOfTheLibraryAndItsReadIsRecorded()
+	{
+		Open();
+		Assert.Equal(442, InventoryControl.inst.GetScriptID());
+		Category("Library");
+		Play.Type("tap InventoryItem(Clone)#4", "wait 25");
+		Assert.Equal(ReadBook.BookTypes.magazine, StatesManager.instance.readBook.bookCurrentType);
+		Assert.True(ReadBooksControl.inst.HasReadRecently(442));
+	}
+}
