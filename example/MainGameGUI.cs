@@ -210,6 +210,7 @@ public static partial class MainGameScene
 			guiControl.barFG = Tex();
 			guiControl.barFGRed = Tex();
 			guiControl.barBG = Tex();
+			guiControl.displayStatus = true;
 			ActionsHandler actionsHandler = Add<ActionsHandler>(main);
 			actionsHandler.garsadexGO = bear;
 			actionsHandler.envControl = env;

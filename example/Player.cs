@@ -152,7 +152,7 @@ public static class Player
 	static void Screen()
 	{
 		Console.WriteLine("--- screen (level " + Application.loadedLevel + " " + Application.loadedLevelName + ")");
-		foreach (string drawn in Engine.Drawn) Console.WriteLine(drawn);
+		foreach (string drawn in Engine.Drawn) Console.WriteLine(drawn.Replace("\n", " / "));
 		foreach (GameObject go in Engine.AllObjects)
 		{
 			SpriteText text = (SpriteText)go.GetComponent(typeof(SpriteText));

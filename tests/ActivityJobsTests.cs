@@ -129,14 +129,13 @@ public class ActivityJobsTests
 		Play.Type("wait 8");
 		Assert.Same(St.idle, St.currentState);
 
-		ActionsHandler.instance.GoSitOnCouch();
-		Play.Type("wait 3");
+		// The couch and the console are offered by the actions window of the developer HUD.
+		Play.Type("click 20 65", "press actions", "press SIT ON COUCH", "wait 3");
 		Assert.Same(St.sitOnCouch, St.currentState);
 		Bear.sleep = 50;
 		St.sitOnCouch.Execute();
 		Assert.Equal(50 + Bear.sleepGain * StatMods.little * St.sitOnCouch.sofa_mod, Bear.sleep, 3);
-		ActionsHandler.instance.GoPlayConsole();
-		Play.Type("wait 1");
+		Play.Type("press actions", "press PLAY ON CONSOLE", "wait 1");
 		Assert.Same(St.playConsole, St.currentState);
 		Bear.entertainment = 50;
 		St.playConsole.Execute();

@@ -127,6 +127,16 @@ public class GUIControl : MonoBehaviour {
 	
 	}
 	
+	// The developer HUD, when displayStatus is set, and the actions and rooms windows it opens.
+	public virtual void OnGUI () {
+		if(displayStatus)
+			DisplayStatusMessage();
+		if(showActions)
+			DisplayActionsWindow(400, 200);
+		if(showRooms)
+			DisplayRoomsWindow(400, 200);
+	}
+
 	public virtual void Update () {
 		// A left click opens the curtains only while they are closed and the pet is in its sleep
 		// state. Clicks within the bottom 15 percent of the screen are ignored, because

@@ -17,6 +17,8 @@ namespace UnityEngine
 
 		internal static void BeginPass() { drawn = new List<string>(); fields = 0; }
 		internal static void ResetOffset() { offsets.Clear(); off = Vector2.zero; }
+		// a label's words, however its lines break
+		static string Words(string text) { return string.Join(" ", text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)); }
 		internal static List<string> EndPass() { click = null; press = null; typed.Clear(); return drawn; }
 		internal static void Clear() { EndPass(); drawn = new List<string>(); ResetOffset(); }
 		internal static void Draw(string kind, string text) { drawn.Add(kind + ": " + text); }
@@ -25,7 +27,7 @@ namespace UnityEngine
 		internal static bool Hit(Rect? r, string text)
 		{
 			if (r.HasValue && click.HasValue && r.Value.Contains(click.Value.x - off.x, click.Value.y - off.y)) { click = null; return true; }
-			if (press != null && text != null && string.Equals(press.Trim(), text.Trim(), StringComparison.OrdinalIgnoreCase)) { press = null; return true; }
+			if (press != null && text != null && string.Equals(Words(press), Words(text), StringComparison.OrdinalIgnoreCase)) { press = null; return true; }
 			return false;
 		}
 
