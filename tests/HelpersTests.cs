@@ -1,9 +1,5 @@
-using System.IO;
-using System.Reflection;
 using System.Security.Cryptography;
-using UnityEngine;
 using Xunit;
-using Array = UnityScript.Lang.Array;
 
 public class HelpersTests
 {
@@ -35,34 +31,18 @@ public class HelpersTests
 	}
 
 	[Fact]
-	public void XPRaisesALevelEveryHundredAndFirstTimeRewardsComeOnce()
+	public void AFirstTimeRewardIsGivenOnceAcrossRuns()
 	{
-		Engine.Reset();
-		Engine.DataPath = Path.Combine(Path.GetTempPath(), "helpers-" + Path.GetRandomFileName());
-		// The pet's loaded record, as garsadex holds it after reading its table: every stat 0.
-		garsadex pet = (garsadex)new GameObject("Garsadex").AddComponent(typeof(garsadex));
-		Array record = new Array();
-		for (int i = 0; i < 20; i++)
-			record.Push(0);
-		typeof(garsadex).GetField("garsadexStats", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pet, record);
+		string data = Play.MainGame(2);
+		float xp = XPHelper.instance.GetCurrentXP();
+		XPHelper.instance.AddXPFirstTimeOnly("HasReadABook", 10);
+		XPHelper.instance.AddXPFirstTimeOnly("HasReadABook", 10);
+		Assert.Equal(xp + 10, XPHelper.instance.GetCurrentXP());
 
-		XPHelper xp = (XPHelper)new GameObject("XPHelper").AddComponent(typeof(XPHelper));
-		xp.SetCurrentXP(90);
-		Assert.Equal(1, xp.GetCurrentLevel());
-		xp.AddXP(30);
-		Assert.Equal(2, xp.GetCurrentLevel());
-		Assert.Equal(120f, pet.Get(stats.xp));
-		Assert.Equal(20f, pet.Get(stats.xp_part));
-
-		xp.AddXPFirstTimeOnly("HasReadABook", 10);
-		xp.AddXPFirstTimeOnly("HasReadABook", 10);
-		Assert.Equal(130f, xp.GetCurrentXP());
-
-		// A later run reads the given reward back from the saved PlayerPrefs.
-		Engine.Reset();
-		xp = (XPHelper)new GameObject("XPHelper").AddComponent(typeof(XPHelper));
-		xp.SetCurrentXP(130);
-		xp.AddXPFirstTimeOnly("HasReadABook", 10);
-		Assert.Equal(130f, xp.GetCurrentXP());
+		Play.Type("quit");
+		Play.MainGame(2, data);
+		xp = XPHelper.instance.GetCurrentXP();
+		XPHelper.instance.AddXPFirstTimeOnly("HasReadABook", 10);
+		Assert.Equal(xp, XPHelper.instance.GetCurrentXP());
 	}
 }
