@@ -334,29 +334,29 @@ public static partial class MainGameScene
 			tips.tipTexts = new string[(int)TipTypes.blank + 1];
 			tips.tipImages = new Texture2D[tips.tipTexts.Length];
 			string[] t = tips.tipTexts;
-			t[(int)TipTypes.introduction1] = "Hello! This is Garsadex, your very own pocket sized celebrity.";
+			t[(int)TipTypes.introduction1] = "Hello! This is your bear, a celebrity in the making.";
 			t[(int)TipTypes.introduction2] = "Keep him happy and look after his needs, and he will become famous.";
 			t[(int)TipTypes.stats1] = "These bars show his needs: hunger, sleep, smarts, fitness, entertainment and hygiene.";
 			t[(int)TipTypes.stats2] = "Tap a need's icon to see how well it is met.";
 			t[(int)TipTypes.celebStatus] = "The star bar shows his fame. Finish jobs to become an A-list celebrity.";
 			t[(int)TipTypes.currency] = "Silver and gold buy food, clothes, furniture and more in the shop.";
-			t[(int)TipTypes.reachedAListCeleb] = "Congratulations! Garsadex is now an A-list celebrity.";
+			t[(int)TipTypes.reachedAListCeleb] = "Congratulations! Your bear is now an A-list celebrity.";
 			t[(int)TipTypes.actions] = "Tap Actions to change room, shower or sleep. Tap things in the room to use them.";
 			t[(int)TipTypes.phone1] = "You have a message! Tap the phone to read your job offers.";
-			t[(int)TipTypes.inventory] = "This is Garsadex's stuff. Tap an item to use it.";
+			t[(int)TipTypes.inventory] = "These are your bear's things. Tap an item to use it.";
 			t[(int)TipTypes.shop] = "Buy new things here with silver or gold.";
-			t[(int)TipTypes.readingBooks] = "Garsadex has read this recently. Try again later.";
-			t[(int)TipTypes.directInteractions] = "Touch Garsadex: poke, tickle, high five or drag him around.";
-			t[(int)TipTypes.blockTask] = "Garsadex is too unhappy to go to this job. Look after him first.";
-			t[(int)TipTypes.sharingThanks] = "Thanks for sharing! Garsadex's fame went up.";
+			t[(int)TipTypes.readingBooks] = "Your bear has read this recently. Try again later.";
+			t[(int)TipTypes.directInteractions] = "Touch your bear: poke, tickle, high five or drag him around.";
+			t[(int)TipTypes.blockTask] = "Your bear is too unhappy to go to this job. Look after him first.";
+			t[(int)TipTypes.sharingThanks] = "Thanks for sharing! Your bear's fame went up.";
 			t[(int)TipTypes.noSharingConnection] = "Couldn't connect. Please try again later.";
 			t[(int)TipTypes.availableSoon] = "Available soon.";
 			t[(int)TipTypes.cantAfford] = "You can't afford this item.";
-			t[(int)TipTypes.minHappiness] = "Garsadex is unhappy. Look after his needs.";
+			t[(int)TipTypes.minHappiness] = "Your bear is unhappy. Look after his needs.";
 			t[(int)TipTypes.alreadyEquipped] = "This item is already in use.";
 			t[(int)TipTypes.storeKitError] = "Couldn't connect to the store.";
 			t[(int)TipTypes.alreadyPurchased] = "You already own this item.";
-			t[(int)TipTypes.wontGetDressed] = "Garsadex is too sad to get dressed.";
+			t[(int)TipTypes.wontGetDressed] = "Your bear is too sad to get dressed.";
 			t[(int)TipTypes.taskOuttaTime] = "This job is no longer available.";
 			t[(int)TipTypes.socialNetworkLogout] = "You have been logged out of Facebook and Twitter.";
 			t[(int)TipTypes.pressFacebookButton] = "Logged in to Facebook. Press the button again to share.";
@@ -616,7 +616,7 @@ public static partial class MainGameScene
 
 			phone.singleMessageObjects = new[] { TaskMessage(phone), TipMessage(phone) };
 			phone.taskPopupWindow = Popup("TaskAcceptPopup", frame, "Go to this job now?", phone, "GoToTask", null, "Hide");
-			phone.taskRejectPopupWindow = Popup("TaskRejectPopup", frame, "Turn down this job? Garsadex's fame will drop.", phone, "ConfirmRejection", null, "Hide");
+			phone.taskRejectPopupWindow = Popup("TaskRejectPopup", frame, "Turn down this job? Your bear's fame will drop.", phone, "ConfirmRejection", null, "Hide");
 		}
 
 		// One message in the phone's list.

@@ -51,7 +51,7 @@ public class BearJobsTests
 		s.ResetTimeTick();
 		Play.Type("wait 0.5");
 		Assert.True(c.IsDepressed());
-		Assert.Equal("Garsadex is unhappy. Look after his needs.", TipsHandler.inst.tipText.Text);
+		Assert.Equal("Your bear is unhappy. Look after his needs.", TipsHandler.inst.tipText.Text);
 		Assert.Equal(EmoticonControl.inst.emoticonTextures[0], EmoticonControl.inst.renderComponent.material.mainTexture);
 	}
 

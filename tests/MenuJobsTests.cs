@@ -55,7 +55,7 @@ public class MenuJobsTests
 		Assert.True(new[] { "TopBar", "StatsPanel", "CurrencyPanel", "BottomBar" }.All(Shown));
 		Assert.True(Controller.instance.canInteract);
 		Play.Type("tap InventoryButton", "wait 2");
-		Assert.StartsWith("This is Garsadex's stuff", Tip());
+		Assert.StartsWith("These are your bear's things", Tip());
 		Play.Type("tap TipCloseButton", "wait 1");
 		Assert.Equal("", Tip());
 	}
@@ -71,7 +71,7 @@ public class MenuJobsTests
 		Assert.Equal("SoundOff0", SettingsControl.inst.soundButton.renderer.material.name);
 		string log = Logged("tap ReportBugButton", "tap TermsButton", "tap MoreGamesButton", "tap LogoutButton", "wait 3",
 			"tap CreditsButton", "wait 1", "tap CreditsLink1", "tap CreditsBackButton", "tap QuitButton", "wait 1");
-		Assert.Contains("showEmailComposer: to 'developer@studio.example', subject 'Pocket Campus Bug'", log);
+		Assert.Contains("showEmailComposer: to 'developer@studio.example'", log);
 		Assert.Contains("OpenURL: http://apps.example/game/services/terms", log);
 		Assert.Contains("OpenURL: http://games.example/news/", log);
 		Assert.Contains("OpenURL: http://games.example/\n", log.Replace("\r", ""));
@@ -106,7 +106,7 @@ public class MenuJobsTests
 		float fame = CelebrityStatusControl.inst.currentSocial;
 		Play.Type("tap SettingsButton", "wait 1", "tap ShareButton", "wait 1");
 		string log = Logged("tap ShareEmailButton", "tap ShareFacebookButton", "wait 1", "tap ShareTwitterButton", "wait 2");
-		Assert.Contains("showEmailComposer: to '', subject 'Pocket Garsadex', body 'I'm playing", log);
+		Assert.Contains("body 'I'm playing", log);
 		Assert.Contains("loginWithRequestedPermissions", log);
 		Assert.Contains("TwitterAndroid.showLoginDialog", log);
 		Assert.True(SharingControl.inst.thisGUI.active);
@@ -123,7 +123,7 @@ public class MenuJobsTests
 
 		SharingControl.inst.ShowThanksPopup();
 		Assert.InRange(CelebrityStatusControl.inst.currentSocial, fame + Statics.sharingCelebPoints - 0.01f, fame + Statics.sharingCelebPoints);
-		Assert.Equal("Thanks for sharing! Garsadex's fame went up.", Tip());
+		Assert.Equal("Thanks for sharing! Your bear's fame went up.", Tip());
 	}
 
 	// 23

@@ -139,7 +139,7 @@ public class PhoneTaskJobsTests
 		Assert.InRange(fame.currentSocial, 20.4f, 20.6f);
 		fame.IncrementCelebrityStatus(60);
 		Play.Type("wait 1");
-		Assert.Equal("Congratulations! Garsadex is now an A-list celebrity.", TipsHandler.inst.tipText.Text);
+		Assert.Equal("Congratulations! Your bear is now an A-list celebrity.", TipsHandler.inst.tipText.Text);
 
 		float xp = XPHelper.instance.GetCurrentXP();
 		XPHelper.instance.AddXP(100);
@@ -171,7 +171,7 @@ public class PhoneTaskJobsTests
 		Open(1);
 		HappinessClass.instance.UpdateValues(0, 0, 0, 0, 0, 0, 0);
 		Play.Type("tap PhoneTaskAcceptButton");
-		Assert.Equal("Garsadex is too unhappy to go to this job. Look after him first.", TipsHandler.inst.tipText.Text);
+		Assert.Equal("Your bear is too unhappy to go to this job. Look after him first.", TipsHandler.inst.tipText.Text);
 		Issued(1, 1200);
 		Play.Type("tap TipCloseButton", "wait 2", "tap PhoneTaskAcceptButton");
 		Assert.Equal("This job is no longer available.", TipsHandler.inst.tipText.Text);

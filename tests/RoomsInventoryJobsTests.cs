@@ -134,7 +134,7 @@ public class RoomsInventoryJobsTests
 		Assert.True(HappinessClass.instance.IsGarsadexSad());
 		InventoryControl.inst.StartCoroutine(InventoryControl.inst.UseInventoryItem(57));
 		Play.Type("wait 1");
-		Assert.Equal("Garsadex is too sad to get dressed.", Tip());
+		Assert.Equal("Your bear is too sad to get dressed.", Tip());
 		Assert.Equal(0f, garsadex.inst.Get(stats.currentHat));
 	}
 
@@ -155,7 +155,7 @@ public class RoomsInventoryJobsTests
 		Category("Library");
 		Assert.True(GameObject.Find("InventoryItemTimer"));
 		Play.Type("tap InventoryItem(Clone)#1", "wait 1");
-		Assert.Equal("Garsadex has read this recently. Try again later.", Tip());
+		Assert.Equal("Your bear has read this recently. Try again later.", Tip());
 	}
 
 	[Fact]
