@@ -23,6 +23,21 @@ public class BaseState : MonoBehaviour {
 		InitComponents();
 	}
 
+	// One cycle of the needs that fall in every state.
+	protected void LoseNeeds()
+	{
+		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
+		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+	}
+
+	// Crossfades to the clip and gives the wait for its on-screen length (its length at its speed).
+	protected WaitForSeconds PlayClip(string clip)
+	{
+		animation.CrossFade(clip);
+		return new WaitForSeconds(animation[clip].clip.length / animation[clip].speed);
+	}
+
 	public virtual void Enter() {}
 
 	public virtual void Execute() {}

@@ -18,9 +18,7 @@ public class FallBack : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 	}
 
 	public override void Exit()
@@ -30,8 +28,7 @@ public class FallBack : BaseState {
 
 	IEnumerator PlayAnimation()
 	{
-		animation.CrossFade("Fall_backwards");
-		yield return new WaitForSeconds(animation["Fall_backwards"].clip.length / animation["Fall_backwards"].speed);
+		yield return PlayClip("Fall_backwards");
 		stMng.ChangeState(stMng.getUp);
 	}
 }

@@ -25,9 +25,7 @@ public class Feedback : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 	}
 
 	public override void Exit()

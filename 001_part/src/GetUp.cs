@@ -18,9 +18,7 @@ public class GetUp : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 	}
 
 	public override void Exit()
@@ -34,8 +32,7 @@ public class GetUp : BaseState {
 		string clip = "Landing_get_up";
 		if (stMng.GetPreviousState() == stMng.slide)
 			clip = stMng.slide.fellRight ? "Get_up_right" : "Get_up_left";
-		animation.CrossFade(clip);
-		yield return new WaitForSeconds(animation[clip].clip.length / animation[clip].speed);
+		yield return PlayClip(clip);
 		stMng.ChangeState(stMng.idle);
 	}
 }

@@ -18,9 +18,7 @@ public class Hifive : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 		control.Action_Entertainment(control.entGain, StatMods.na, stMng.GetCycles());
 	}
 
@@ -31,8 +29,7 @@ public class Hifive : BaseState {
 
 	IEnumerator PlayAnimation()
 	{
-		animation.CrossFade("High_five_part_1");
-		yield return new WaitForSeconds(animation["High_five_part_1"].clip.length / animation["High_five_part_1"].speed);
+		yield return PlayClip("High_five_part_1");
 		stMng.ChangeState(stMng.idle);
 	}
 }

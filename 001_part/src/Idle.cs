@@ -31,9 +31,7 @@ public class Idle : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 		control.Action_Fitness(control.fitnessLoss, -StatMods.na, stMng.GetCycles());
 		control.Action_Smart(control.smartLoss, -StatMods.na, stMng.GetCycles());
 		control.Action_Entertainment(control.entLoss, -StatMods.na, stMng.GetCycles());

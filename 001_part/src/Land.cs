@@ -24,9 +24,7 @@ public class Land : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 	}
 
 	public override void Exit()
@@ -36,8 +34,7 @@ public class Land : BaseState {
 
 	IEnumerator PlayAnimation()
 	{
-		animation.CrossFade("Landing_get_up");
-		yield return new WaitForSeconds(animation["Landing_get_up"].clip.length / animation["Landing_get_up"].speed);
+		yield return PlayClip("Landing_get_up");
 		string feedback = feedbackAfterlanding;
 		feedbackAfterlanding = string.Empty;
 		if (feedback != string.Empty)

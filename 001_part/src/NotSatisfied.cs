@@ -18,9 +18,7 @@ public class NotSatisfied : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 	}
 
 	public override void Exit()
@@ -31,8 +29,7 @@ public class NotSatisfied : BaseState {
 	IEnumerator PlayAnimation()
 	{
 		SendMessage("SetFacialExpression", "bored", SendMessageOptions.DontRequireReceiver);
-		animation.CrossFade("Not_satisfied");
-		yield return new WaitForSeconds(animation["Not_satisfied"].clip.length / animation["Not_satisfied"].speed);
+		yield return PlayClip("Not_satisfied");
 		stMng.ChangeState(stMng.idle);
 	}
 }

@@ -27,8 +27,7 @@ public class PlayComputer : BaseState {
 
 	IEnumerator SitDown()
 	{
-		animation.CrossFade("Walk_to_computer_edit");
-		yield return new WaitForSeconds(animation["Walk_to_computer_edit"].clip.length/animation["Walk_to_computer_edit"].speed);
+		yield return PlayClip("Walk_to_computer_edit");
 		animation.CrossFade("Playing_computer");
 		seated = true;
 	}
@@ -66,8 +65,7 @@ public class PlayComputer : BaseState {
 
 	IEnumerator StandUp()
 	{
-		animation.CrossFade("Walk_from_computer_edit");
-		yield return new WaitForSeconds(animation["Walk_from_computer_edit"].clip.length/animation["Walk_from_computer_edit"].speed);
+		yield return PlayClip("Walk_from_computer_edit");
 		stMng.GoToNextState();
 	}
 }

@@ -34,8 +34,7 @@ public class PlayConsole : BaseState {
 	{
 		if(walkFirst)
 		{
-			animation.CrossFade("Walk_to_couch");
-			yield return new WaitForSeconds(animation["Walk_to_couch"].clip.length/animation["Walk_to_couch"].speed);
+			yield return PlayClip("Walk_to_couch");
 		}
 		animation.CrossFade("Playing_games_console");
 		GetTV().GameOn();
@@ -78,8 +77,7 @@ public class PlayConsole : BaseState {
 
 	IEnumerator StandUp()
 	{
-		animation.CrossFade("Walk_from_couch");
-		yield return new WaitForSeconds(animation["Walk_from_couch"].clip.length/animation["Walk_from_couch"].speed);
+		yield return PlayClip("Walk_from_couch");
 		stMng.GoToNextState();
 	}
 

@@ -18,9 +18,7 @@ public class PokedBelly : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 	}
 
 	public override void Exit()
@@ -30,8 +28,7 @@ public class PokedBelly : BaseState {
 
 	IEnumerator PlayAnimation()
 	{
-		animation.CrossFade("Poked_belly");
-		yield return new WaitForSeconds(animation["Poked_belly"].clip.length / animation["Poked_belly"].speed);
+		yield return PlayClip("Poked_belly");
 		stMng.ChangeState(stMng.idle);
 	}
 

@@ -18,9 +18,7 @@ public class PokedHead : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 	}
 
 	public override void Exit()
@@ -30,8 +28,7 @@ public class PokedHead : BaseState {
 
 	IEnumerator PlayAnimation()
 	{
-		animation.CrossFade("Poked_head");
-		yield return new WaitForSeconds(animation["Poked_head"].clip.length / animation["Poked_head"].speed);
+		yield return PlayClip("Poked_head");
 		stMng.ChangeState(stMng.idle);
 	}
 

@@ -25,8 +25,7 @@ public class SitOnChair : BaseState {
 
 	IEnumerator SitDown()
 	{
-		animation.CrossFade("Walk_to_chair");
-		yield return new WaitForSeconds(animation["Walk_to_chair"].clip.length/animation["Walk_to_chair"].speed);
+		yield return PlayClip("Walk_to_chair");
 		animation.CrossFade("Sitting_on_chair");
 		seated = true;
 	}
@@ -62,8 +61,7 @@ public class SitOnChair : BaseState {
 
 	IEnumerator StandUp()
 	{
-		animation.CrossFade("Walk_from_chair");
-		yield return new WaitForSeconds(animation["Walk_from_chair"].clip.length/animation["Walk_from_chair"].speed);
+		yield return PlayClip("Walk_from_chair");
 		stMng.GoToNextState();
 	}
 }

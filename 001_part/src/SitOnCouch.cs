@@ -27,8 +27,7 @@ public class SitOnCouch : BaseState {
 
 	IEnumerator SitDown()
 	{
-		animation.CrossFade("Walk_to_couch");
-		yield return new WaitForSeconds(animation["Walk_to_couch"].clip.length/animation["Walk_to_couch"].speed);
+		yield return PlayClip("Walk_to_couch");
 		animation.CrossFade("Sit_on_couch");
 		seated = true;
 	}
@@ -65,8 +64,7 @@ public class SitOnCouch : BaseState {
 
 	IEnumerator StandUp()
 	{
-		animation.CrossFade("Walk_from_couch");
-		yield return new WaitForSeconds(animation["Walk_from_couch"].clip.length/animation["Walk_from_couch"].speed);
+		yield return PlayClip("Walk_from_couch");
 		stMng.GoToNextState();
 	}
 }

@@ -18,9 +18,7 @@ public class WakeUpFresh : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 	}
 
 	public override void Exit()
@@ -30,8 +28,7 @@ public class WakeUpFresh : BaseState {
 
 	IEnumerator PlayAnimation()
 	{
-		animation.CrossFade("Wake_up_fresh");
-		yield return new WaitForSeconds(animation["Wake_up_fresh"].clip.length / animation["Wake_up_fresh"].speed);
+		yield return PlayClip("Wake_up_fresh");
 		stMng.ChangeState(stMng.idle);
 	}
 }

@@ -18,9 +18,7 @@ public class WakeUpTired : BaseState {
 
 	public override void Execute()
 	{
-		control.Action_Sleep(control.sleepLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Food(control.hungerLoss, -StatMods.na, stMng.GetCycles());
-		control.Action_Hygiene(control.hygieneLoss, -StatMods.na, stMng.GetCycles());
+		LoseNeeds();
 	}
 
 	public override void Exit()
@@ -31,8 +29,7 @@ public class WakeUpTired : BaseState {
 	IEnumerator PlayAnimation()
 	{
 		control.LookFrontTired();
-		animation.CrossFade("Wake_up_tired");
-		yield return new WaitForSeconds(animation["Wake_up_tired"].clip.length / animation["Wake_up_tired"].speed);
+		yield return PlayClip("Wake_up_tired");
 		stMng.ChangeState(stMng.idle);
 	}
 }

@@ -31,8 +31,7 @@ public class WatchTV : BaseState {
 	{
 		if(walkToSofa)
 		{
-			animation.CrossFade("Walk_to_couch");
-			yield return new WaitForSeconds(animation["Walk_to_couch"].clip.length/animation["Walk_to_couch"].speed);
+			yield return PlayClip("Walk_to_couch");
 		}
 		animation.CrossFade("Sit_on_couch");
 		GetTV().TurnOn();
@@ -74,8 +73,7 @@ public class WatchTV : BaseState {
 
 	IEnumerator StandUp()
 	{
-		animation.CrossFade("Walk_from_couch");
-		yield return new WaitForSeconds(animation["Walk_from_couch"].clip.length/animation["Walk_from_couch"].speed);
+		yield return PlayClip("Walk_from_couch");
 		stMng.GoToNextState();
 	}
 
