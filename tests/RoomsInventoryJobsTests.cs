@@ -80,17 +80,20 @@ public class RoomsInventoryJobsTests
 	public void AnotherRoomsItemTakesTheBearThereAndCelebratesOnlyOnce()
 	{
 		EnvControl env = Open();
+		// The placed machine's first tap removes it and frees its slot; the next places it again.
 		Category("Gym");
+		Play.Type("tap InventoryItem(Clone)#2", "wait 1");
+		Assert.Equal(0L, Play.Query("SELECT gymSlot2 FROM gymFurniture"));
 		Play.Type("tap InventoryItem(Clone)#2", "wait 8");
+		Assert.Equal(438L, Play.Query("SELECT gymSlot2 FROM gymFurniture"));
 		Assert.Same(env.gymRoom, env.currentRoom);
 		Assert.Equal("Default Treadmill(Clone)", env.gymRoom.gymControl.init_machine.initTransform.name);
 		// Used once, the celebration is not queued for the next room change.
 		Assert.Equal("none", env.feedbackAfterSet);
-		// Re-listed, the equipped machine gets no remove button (it would unload it for good).
-		Category("Gym");
-		Play.Type("tap InventoryItem(Clone)#2", "wait 1");
+		// The study's placed chair is in use, with no remove button.
+		Category("Furniture");
+		Play.Type("tap InventoryItem(Clone)#3", "wait 1");
 		Assert.Equal("This item is already in use.", Tip());
-		Assert.True(env.gymRoom.gymControl.init_machine.initTransform);
 	}
 
 	[Fact]

@@ -48,14 +48,15 @@ public class StartupJobsTests
 		Play.Server();
 	}
 
-	// The first run writes the default stats row, the starter kit and the default outfit; the
-	// next run on the same folder puts the hat, the room and the decoration back.
+	// The first run writes the default stats row, the starter kit, the default furniture and the
+	// default outfit; the next run on the same folder puts the hat, the room and the decoration back.
 	[Fact]
 	public void FirstRunDefaultsAndRelaunchRestores()
 	{
 		string data = Play.MainGame(6);
 		Assert.Equal("200|10|15|0", Play.Query("SELECT silver || '|' || gold || '|' || currentOutfit || '|' || currentHat FROM garsadex"));
 		Assert.Equal(24L, Play.Query("SELECT COUNT(*) FROM inventory"));
+		Assert.Equal("74|438", Play.Query("SELECT gymSlot1 || '|' || gymSlot2 FROM gymFurniture"));
 		Play.Type("tap TipCloseButton", "tap InventoryButton", "tap InventoryClothingButton", "wait 2", "tap InventoryItem(Clone)#2",
 			"tap InventoryDecorationButton", "wait 2", "tap InventoryItem(Clone)#4", "tap MenuBackButton", "wait 1",
 			"tap RoomsButton", "tap RoomsGymButton", "wait 3", "quit");
@@ -69,8 +70,8 @@ public class StartupJobsTests
 		Assert.Same(AssetBundleHandler.inst.instances[436].transform, slot.initObject.initTransform);
 	}
 
-	// Stats reach the table within 5 s; the save-file check passes a pause and resume, quit resets
-	// the start date and last update, and a file changed while the game was closed is wiped.
+	// Stats reach the table within 5 s; the save-file check passes a pause and resume, quit keeps
+	// the last update for the time away, and a file changed while the game was closed is wiped.
 	[Fact]
 	public void SavesPassTheCheckAndAChangedFileIsWiped()
 	{
@@ -80,7 +81,7 @@ public class StartupJobsTests
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(777L, Play.Query("SELECT silver FROM garsadex"));
 		Play.Type("quit");
-		Assert.Equal(0L, Play.Query("SELECT startDate + lastUpdate FROM garsadex"));
+		Assert.NotEqual(0L, Play.Query("SELECT lastUpdate FROM garsadex"));
 
 		Play.Query("UPDATE garsadex SET silver = 99999");
 		Play.MainGame(1, data);

@@ -145,6 +145,8 @@ public class FurnitureControl : MonoBehaviour
 
     public virtual void SetupFurnitureRecord(ItemTypes roomType, int furnitureType, string inventoryName)
     {
+        // furnitureType is already the 1-based field; an item's id is its purchasable recordID.
+        this.SetFurniture(roomType, furnitureType - 1, PurchasableDB.inst.GetIDFromName(inventoryName));
     }
 
     // Constructors

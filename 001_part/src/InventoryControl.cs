@@ -599,6 +599,11 @@ public class InventoryControl : MonoBehaviour
 			DecorationControlDB.inst.RemoveDecoration(recordID);
 		}
 		
+		// A removed piece frees its furniture slot, so it can be placed again.
+		if(itemType == ItemTypes.livingRoomFurniture || itemType == ItemTypes.gymFurniture || itemType == ItemTypes.studyFurniture) {
+			FurnitureControl.inst.SetFurniture(itemType, itemSubTypeID, 0);
+		}
+		
 		
 		
 		//so we don't have to force another query of the DB, find whatever inventoryitem listed the item we just removed and remove it from the GUI scroller
