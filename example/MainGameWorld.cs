@@ -88,6 +88,7 @@ public static partial class MainGameScene
 		control.neckBone = neck.transform;
 		control.distFromBone = new Vector2(0.3f, 0.2f);
 		control.foodInInventory = new FoodItem[0];
+		control.outfitInventory = new OutfitItem[0];
 		// Start reads bookInventory[1]: the default book and magazine.
 		control.bookInventory = new[] { new BookItem(0, "Book", Tex(), 10), new BookItem(1, "Magazine", Tex(), 5) };
 		control.smellyPartGO = smelly.transform;

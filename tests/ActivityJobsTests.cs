@@ -145,4 +145,26 @@ public class ActivityJobsTests
 		Play.Type("wait 1");
 		Assert.Same(St.idle, St.currentState);
 	}
+
+	// The developer HUD: EAT's window takes the touches until its CLOSE, DANCE dances, and WATCH TV,
+	// still offered once another room is shown, starts and ends.
+	[Fact]
+	public void TheHudsFoodWindowClosesDanceDancesAndTheTvPlaysFromAnotherRoom()
+	{
+		Begin();
+		Play.Type("click 20 65", "press actions", "press EAT", "tap BellyCollider");
+		Assert.Contains("Box: Food", Engine.Drawn);
+		Assert.Same(St.idle, St.currentState);
+		Play.Type("click 240 570", "tap BellyCollider");
+		Assert.Same(St.pokedBelly, St.currentState);
+		Play.Type("wait 4", "press actions", "press DANCE", "wait 1");
+		Assert.Same(St.dance, St.currentState);
+
+		Play.Type("tap ActionsButton", "tap ActionsGymButton", "wait 8", "press actions", "press WATCH TV", "wait 3");
+		Assert.Same(St.watchTV, St.currentState);
+		Bear.entertainment = 100;
+		St.watchTV.Execute();
+		Play.Type("wait 2");
+		Assert.Same(St.idle, St.currentState);
+	}
 }

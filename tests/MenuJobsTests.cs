@@ -67,7 +67,7 @@ public class MenuJobsTests
 		string data = TutorialDone();
 		Play.MainGame(6, data);
 		Play.Type("tap SettingsButton", "wait 1", "tap SoundButton");
-		Assert.False(AudioHandler.inst.GetAudioOn());
+		Assert.Equal(0f, AudioListener.volume);
 		Assert.Equal("SoundOff0", SettingsControl.inst.soundButton.renderer.material.name);
 		string log = Logged("tap ReportBugButton", "tap TermsButton", "tap MoreGamesButton", "tap LogoutButton", "wait 3",
 			"tap CreditsButton", "wait 1", "tap CreditsLink1", "tap CreditsBackButton", "tap QuitButton", "wait 1");
@@ -82,9 +82,9 @@ public class MenuJobsTests
 		Assert.Equal(1, PlayerPrefs.GetInt("HashSet"));
 
 		Play.MainGame(6, data);
-		Assert.False(AudioHandler.inst.GetAudioOn());
+		Assert.Equal(0f, AudioListener.volume);
 		Play.Type("tap SettingsButton", "wait 1", "tap SoundButton", "tap TutorialButton", "wait 11");
-		Assert.True(AudioHandler.inst.GetAudioOn());
+		Assert.Equal(1f, AudioListener.volume);
 		Assert.StartsWith("Hello! This", Tip());
 		Play.Type("tap TipCloseButton", "wait 2");
 		Assert.StartsWith("Keep him happy", Tip());

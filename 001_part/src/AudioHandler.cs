@@ -5,7 +5,8 @@ using System;
 
 /// <summary>
 /// Plays the game's one-off sounds while the sound setting is on. The setting is kept in
-/// PlayerPrefs ("AudioOn"), and sound is on until the player turns it off.
+/// PlayerPrefs ("AudioOn"), and sound is on until the player turns it off; the whole game's sound
+/// follows it through AudioListener.volume.
 /// </summary>
 [System.Serializable]
 public class AudioHandler : MonoBehaviour
@@ -21,6 +22,7 @@ public class AudioHandler : MonoBehaviour
 	{
 		inst = this;
 		audioOn = PlayerPrefs.GetInt("AudioOn", 1) == 1;
+		AudioListener.volume = audioOn ? 1 : 0;
 	}
 
 	public virtual void PlayAudio(AudioClip clip, float volume)
@@ -42,6 +44,7 @@ public class AudioHandler : MonoBehaviour
 	{
 		audioOn = !audioOn;
 		PlayerPrefs.SetInt("AudioOn", audioOn ? 1 : 0);
+		AudioListener.volume = audioOn ? 1 : 0;
 	}
 
 	public virtual bool GetAudioOn()

@@ -253,12 +253,9 @@ public class BAction_Dance : ButtonAction
 		name = "DANCE";
 	}
 
-	/// <summary>
-	/// Dance only counts the press and logs its name; it never calls ActionsHandler.GoDance.
-	/// </summary>
 	public override void DoAction()
 	{
 		count += 1;
-		Debug.Log((object)name);
+		actionsHandler.GoDance();
 	}
 }

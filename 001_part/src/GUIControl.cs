@@ -127,7 +127,7 @@ public class GUIControl : MonoBehaviour {
 	
 	}
 	
-	// The developer HUD, when displayStatus is set, and the actions and rooms windows it opens.
+	// The developer HUD, when displayStatus is set, and the actions, rooms and inventory windows it opens.
 	public virtual void OnGUI () {
 		if(displayStatus)
 			DisplayStatusMessage();
@@ -135,6 +135,10 @@ public class GUIControl : MonoBehaviour {
 			DisplayActionsWindow(400, 200);
 		if(showRooms)
 			DisplayRoomsWindow(400, 200);
+		if(control.showFoodInventory)
+			DisplayInventory(control.foodInventory, 100, 150, "Food");
+		else if(control.showOutfitInventory)
+			DisplayInventory(new UnityScript.Lang.Array(control.outfitInventory), 100, 150, "Outfits");
 	}
 
 	public virtual void Update () {

@@ -63,8 +63,8 @@ public class PlayConsole : BaseState {
 		walkFirst = true;
 		if(consoleController != null)
 			Destroy(consoleController.gameObject);
-		TVControl tv = GetTV();
-		tv.StartCoroutine_Auto(tv.TurnOff());
+		// Run here: the lounge's TV is inactive while another room is shown.
+		StartCoroutine_Auto(GetTV().TurnOff());
 	}
 
 	public override void ReturnAndChangeState()
@@ -81,9 +81,9 @@ public class PlayConsole : BaseState {
 		stMng.GoToNextState();
 	}
 
-	// The TV that stands in the lounge now; the console plays on its screen.
+	// The TV that stands in the lounge now, shown or not; the console plays on its screen.
 	private TVControl GetTV()
 	{
-		return (TVControl)EnvControl.instance.livingRoom.loungeControl.tvGO.gameObject.GetComponentsInChildren(typeof(TVControl))[0];
+		return (TVControl)EnvControl.instance.livingRoom.loungeControl.tvGO.gameObject.GetComponentsInChildren(typeof(TVControl), true)[0];
 	}
 }

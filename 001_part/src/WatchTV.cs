@@ -59,8 +59,8 @@ public class WatchTV : BaseState {
 	{
 		StopAllCoroutines();
 		walkToSofa = true;
-		TVControl tv = GetTV();
-		tv.StartCoroutine_Auto(tv.TurnOff());
+		// Run here: the lounge's TV is inactive while another room is shown.
+		StartCoroutine_Auto(GetTV().TurnOff());
 	}
 
 	public override void ReturnAndChangeState()
@@ -77,9 +77,9 @@ public class WatchTV : BaseState {
 		stMng.GoToNextState();
 	}
 
-	// The TV that stands in the lounge now (a bought TV replaces the model under tvGO).
+	// The TV that stands in the lounge now, shown or not (a bought TV replaces the model under tvGO).
 	private TVControl GetTV()
 	{
-		return (TVControl)EnvControl.instance.livingRoom.loungeControl.tvGO.gameObject.GetComponentsInChildren(typeof(TVControl))[0];
+		return (TVControl)EnvControl.instance.livingRoom.loungeControl.tvGO.gameObject.GetComponentsInChildren(typeof(TVControl), true)[0];
 	}
 }

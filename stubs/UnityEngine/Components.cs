@@ -156,6 +156,9 @@ namespace UnityEngine
 		public void Stop() { playing = false; }
 	}
 
+	// the whole game's loudness: 0 silences every source
+	public class AudioListener : Behaviour { public static float volume { get; set; } = 1; }
+
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }

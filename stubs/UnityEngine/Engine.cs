@@ -131,6 +131,7 @@ namespace UnityEngine
 			PlayerPrefs.cache = null;
 			Resources.cache.Clear();
 			Random.Reset();
+			AudioListener.volume = 1;
 			PointerTarget = null;
 			Quitting = quitPending = false;
 			suspended = false;

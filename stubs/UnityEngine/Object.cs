@@ -168,18 +168,19 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
+		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			var list = new List<Component>();
-			Collect(this, type, list);
+			Collect(this, type, includeInactive, list);
 			return list.ToArray();
 		}
 
-		static void Collect(GameObject g, Type type, List<Component> list)
+		static void Collect(GameObject g, Type type, bool all, List<Component> list)
 		{
-			if (!g.self) return;
+			if (!all && !g.self) return;
 			foreach (var c in g.comps) if (type.IsInstanceOfType(c)) list.Add(c);
-			foreach (var t in g.tr.children) Collect(t.go, type, list);
+			foreach (var t in g.tr.children) Collect(t.go, type, all, list);
 		}
 
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
