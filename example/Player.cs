@@ -90,7 +90,7 @@ public static class Player
 				case "click": Engine.Click(Number(words[1]), Number(words[2])); Frame(); break;
 				case "press": Engine.Press(rest); Frame(); break;
 				case "type": Engine.Type((int)Number(words[1]), rest.Substring(words[1].Length).Trim()); Frame(); break;
-				case "key": Engine.SetKey(words[1]); Frame(); Frame(); break;
+				case "key": Engine.SetKey(words[1], true); Frames(0.2f); Engine.SetKey(words[1], false); Frame(); break;
 				case "tilt": Engine.SetAcceleration(new Vector3(Number(words[1]), Number(words[2]), Number(words[3]))); Frame(); break;
 				case "wait": Frames(Number(words[1])); break;
 				case "screen": Screen(); break;

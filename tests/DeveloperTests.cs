@@ -42,7 +42,8 @@ public class DeveloperTests
 	{
 		Play.Start(2);
 		Model pet = Get<Model>("Garsadex");
-		Play.Type("wait 1.1", "key i", "press item2", "wait 1");
+		Play.Type("key right", "wait 1.1", "key i", "press item2", "wait 1");
+		Assert.Equal(-0.07f, Go("Garsadex").transform.position.x, 2);
 		Assert.Equal("\nGARSADEX SAYS: Nice food!!", pet.statusMessage);
 		Assert.True(pet.hunger > 60);
 		Play.Type("click 150 775", "wait 5");

@@ -28,8 +28,8 @@ namespace UnityEngine
 		internal static Vector3 mouse, accel;
 		internal static bool held, downEdge, upEdge;
 		static bool pendDown, pendUp, mouseUpCall, mouseDownCall;
-		internal static HashSet<string> keysDown = new HashSet<string>(), keysUp = new HashSet<string>();
-		static HashSet<string> pendKeys = new HashSet<string>(), lastKeys = new HashSet<string>();
+		internal static HashSet<string> keysDown = new HashSet<string>(), keysUp = new HashSet<string>(), lastKeys = new HashSet<string>();
+		static HashSet<string> pendKeys = new HashSet<string>();
 
 		// ---------------- host API ----------------
 
@@ -62,9 +62,9 @@ namespace UnityEngine
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 			realtime += dt;
-			keysUp = lastKeys;
-			keysDown = lastKeys = pendKeys;
-			pendKeys = new HashSet<string>();
+			keysUp = new HashSet<string>(lastKeys.Except(pendKeys));
+			keysDown = new HashSet<string>(pendKeys.Except(lastKeys));
+			lastKeys = new HashSet<string>(pendKeys);
 			downEdge = pendDown; upEdge = pendUp;
 			pendDown = pendUp = false;
 			if (mouseDownCall || mouseUpCall)
@@ -163,7 +163,8 @@ namespace UnityEngine
 			held = down;
 		}
 
-		public static void SetKey(string key) { pendKeys.Add(KeyName(key)); }
+		// a key pressed between frames goes down in the next frame and stays held until it is let go
+		public static void SetKey(string key, bool down) { if (down) pendKeys.Add(KeyName(key)); else pendKeys.Remove(KeyName(key)); }
 		internal static string KeyName(string key) { key = key.Trim().ToLowerInvariant(); return key.EndsWith("arrow") ? key.Substring(0, key.Length - 5) : key; }
 		public static void SetAcceleration(Vector3 a) { accel = a; }
 		public static void SetScreen(int width, int height) { Engine.width = width; Engine.height = height; }

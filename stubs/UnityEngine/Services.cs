@@ -27,7 +27,9 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && Engine.held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.downEdge; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && Engine.upEdge; }
-		public static float GetAxis(string axisName) { return 0; }
+		// Unity's default keyboard axes, unsmoothed: -1 while left or a (down or s) is held, +1 while right or d (up or w)
+		public static float GetAxis(string axisName) { bool h = axisName == "Horizontal"; return (Held(h ? "right" : "up", h ? "d" : "w") ? 1 : 0) - (Held(h ? "left" : "down", h ? "a" : "s") ? 1 : 0); }
+		static bool Held(string arrow, string letter) { return Engine.lastKeys.Contains(arrow) || Engine.lastKeys.Contains(letter); }
 	}
 
 	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3 }
