@@ -124,7 +124,11 @@ public class DeveloperTests
 		Play.Type("wait 0.5", "tap PhoneButton", "wait 0.1");
 		Assert.Equal(new Vector3(0, 1, -10), camera.position);
 		Assert.NotEqual(new Vector3(2, 0, 0), phone.position);
-		Play.Type("wait 1", "drag Cube 50 0", "tap CoinButton", "tap PanelInButton", "tilt 0.1 -0.5 0.2", "wait 1");
+		Play.Type("wait 1", "drag Cube 120 -60");
+		Vector3 dropped = cube.position;
+		Play.Type("drag Cube -200 100");
+		Assert.NotEqual(dropped, cube.position);
+		Play.Type("tap CoinButton", "tap PanelInButton", "tilt 0.1 -0.5 0.2", "wait 1");
 		Assert.Equal(new Vector3(2, 0, 0), phone.position);
 		Assert.Equal(0.49f, cube.position.z, 2);
 		Assert.False(cube.rigidbody.isKinematic);

@@ -8,6 +8,9 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 5;
+		// as in Unity, a new camera is a perspective one with a vertical field of view of 60 degrees
+		public bool orthographic { get; set; }
+		public float fieldOfView { get; set; } = 60;
 
 		// the camera of the active object named "Main Camera", else the first enabled camera
 		public static Camera main
@@ -20,8 +23,13 @@ namespace UnityEngine
 			}
 		}
 
-		// from the screen point's place in the camera's plane, straight ahead
-		public Ray ScreenPointToRay(Vector3 position) { return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, transform.position.z)), transform.forward); }
+		// orthographic: from the screen point's place in the camera's plane, straight ahead; perspective: from the camera through the pixel
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			if (orthographic) return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, transform.position.z)), transform.forward);
+			float tan = (float)Math.Tan(fieldOfView * Math.PI / 360);
+			return new Ray(transform.position, transform.TransformDirection(new Vector3((2 * position.x / Engine.width - 1) * tan * Engine.width / Engine.height, (2 * position.y / Engine.height - 1) * tan, 1)));
+		}
 		// an orthographic view of the camera's position: the screen's height spans twice orthographicSize
 		float UnitsPerPixel { get { return 2 * orthographicSize / Engine.height; } }
 		public Vector3 ScreenToWorldPoint(Vector3 position)
