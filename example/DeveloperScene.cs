@@ -94,6 +94,14 @@ public static class DeveloperScene
 		rest.active = false;
 		PerformanceTests performance = Add<PerformanceTests>(Go("PerformanceTests"));
 		performance.items = new[] { guiTest, pet, rest };
+		// Its Toggle GUI snaps the main GUI in and out: MainGUINavigation's panel and the action menu.
+		GameObject mainGUI = Go("MainGUI", null, 0, -4, 0);
+		Add<LerpObjectPos>(mainGUI).exitPos = new Vector3(0, -3, 0);
+		Add<LoadingScreen>(mainGUI);
+		MainGUINavigation navigation = Add<MainGUINavigation>(mainGUI);
+		navigation.guiCam = Go("GUICamera");
+		navigation.lerpableItems = new[] { mainGUI };
+		Add<ActionsControl>(mainGUI).lerper = Add<LerpObjectPos>(Go("ActionsMenu"));
 
 		// 29. Effects and helpers; the readout shows what they move.
 		Button("ShakeButton", Add<CameraShake>(mainCamera), "Shake");
@@ -136,7 +144,7 @@ public static class DeveloperScene
 		Add<ScaleUpDown>(Button("PanelInButton", lerp, "EnterLerp").gameObject);
 		Add<ScaleUpDown>(Button("PanelOutButton", lerp, "ExitLerp").gameObject);
 
-		Add<Readout>(Go("Readout")).watched = new[] { mainCamera, pet, phone, cube, follower, looker, resolution, backdrop, coin, water, panel, blitting,
+		Add<Readout>(Go("Readout")).watched = new[] { mainCamera, pet, phone, cube, follower, looker, resolution, backdrop, coin, water, panel, mainGUI, blitting,
 			GameObject.Find("XPBar/Glow1"), GameObject.Find("XPBar/Level") };
 	}
 

@@ -243,6 +243,8 @@ public static partial class MainGameScene
 		Touchable(Go("RopeGO", gym.ropeGO.gameObject));
 		gym.machineParticles = Particles("MachineParticles", setup).transform;
 		gym.decorations = Decorations(setup, "Gym");
+		// Hidden until the gym is entered (BaseRoom.ActivateSetup shows a room's props).
+		gym.HideFurniture(false);
 	}
 
 	static void BuildStudy()

@@ -27,6 +27,9 @@ public static class StartupScene
 		PurchasableDB shop = (PurchasableDB)purchasables.AddComponent(typeof(PurchasableDB));
 		shop.db = Tables.Purchasables(purchasables);
 		shop.dbInitialise = Tables.ServerSync(shop.db, false);
+		// Brings the changed catalogue items that the player owns into the inventory.
+		GameObject inventory = new GameObject("InventoryDB");
+		((InventoryDB)inventory.AddComponent(typeof(InventoryDB))).dbInterface = Tables.Inventory(inventory);
 		GameObject tips = new GameObject("Tips");
 		PhoneTipsControl tipsControl = (PhoneTipsControl)tips.AddComponent(typeof(PhoneTipsControl));
 		tipsControl.db = Tables.Tips(tips);
@@ -36,6 +39,13 @@ public static class StartupScene
 		tasksControl.dbTask = Tables.Tasks(tasks);
 		tasksControl.dbTaskHistory = Tables.TaskHistory(tasks);
 		tasksControl.dbInitialise = Tables.ServerSync(tasksControl.dbTask, false);
+		// The countdown copied for each task in progress, a prefab under a hidden holder.
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.active = false;
+		GameObject countdown = new GameObject("ActiveTaskCountdown");
+		countdown.transform.parent = prefabs.transform;
+		tasksControl.activeTaskCountdownGameObject = countdown;
+		countdown.AddComponent(typeof(ActiveTaskCountdown));
 
 		ServerUpdateControl update = (ServerUpdateControl)new GameObject("ServerUpdate").AddComponent(typeof(ServerUpdateControl));
 		update.popupWindow = Popup("SyncPopup", "Updating the shop, tasks and tips...");

@@ -75,7 +75,9 @@ public class DeveloperTests
 		Play.Type("key a", "wait 0.7");
 		Assert.Equal(1, Get<Renderer>("XPBar/Glow1").material.color.a, 2);
 		Assert.True(Get<ParticleEmitter>("XPBar/Sparkles1").emit);
-		string log = Log(() => Play.Type("wait 6", "press Garsadex", "press GUITest", "key i", "press item2", "press Disable Camera", "click 240 -25", "hold TimerButton 1"));
+		string log = Log(() => Play.Type("wait 6", "press Garsadex", "press GUITest", "key i", "press item2", "press Disable Camera", "press Toggle GUI", "click 240 -25", "hold TimerButton 1"));
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(-4, Go("MainGUI").transform.position.y);
 		Assert.Equal("2", Get<SpriteText>("XPBar/Level").Text);
 		Assert.Equal("3", Get<SpriteText>("XPBar/NextLevel").Text);
 		Assert.Equal(1.25f, Go("XPBar/Level").transform.localScale.x, 3);

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -188,5 +189,22 @@ public class PhoneTaskJobsTests
 		Assert.Equal("High sleep", Text("ResultsObjective1"));
 		CheckBox box = ObjectivesControl.inst.checkBoxes[0];
 		Assert.Same(box.crossMaterial, box.renderer.material);
+	}
+
+	// A start with a task in progress counts it down in the start-up scene and again in the main game.
+	[Fact]
+	public void AStartWithATaskInProgressKeepsItsCountdownGoing()
+	{
+		Phone();
+		Open(1);
+		Play.Type("quit");
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { Play.MainGame(2, Engine.DataPath); }
+		finally { Console.SetOut(console); }
+		Assert.DoesNotContain("Exception", log.ToString());
+		ActiveTaskCountdown countdown = (ActiveTaskCountdown)GameObject.Find("ActiveTaskCountdown(Clone)").GetComponent(typeof(ActiveTaskCountdown));
+		Assert.InRange(countdown.GetRemainingTime(), 1, 1200);
 	}
 }

@@ -49,7 +49,9 @@ public class RoomsInventoryJobsTests
 	public void RoomsPopupAndActionMenuSlideThePropsOutAndInAndSaveTheScene()
 	{
 		EnvControl env = Open();
+		Assert.False(env.gymRoom.gymControl.machineGO.gameObject.active);
 		Play.Type("tap RoomsButton", "wait 1", "tap RoomsGymButton", "wait 6");
+		Assert.True(env.gymRoom.gymControl.machineGO.gameObject.active);
 		Assert.Same(env.gymRoom, env.currentRoom);
 		Assert.Equal("sofa_out", Playing(env.livingRoom.loungeControl.sofaGO));
 		Assert.Equal("machine_in", Playing(env.gymRoom.gymControl.machineGO));

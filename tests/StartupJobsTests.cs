@@ -87,4 +87,16 @@ public class StartupJobsTests
 		Play.MainGame(1, data);
 		Assert.Equal(200L, Play.Query("SELECT silver FROM garsadex"));
 	}
+
+	// On the next start, an owned item that the server changed takes the catalogue's fields.
+	[Fact]
+	public void TheStartSyncsAChangedOwnedItemIntoTheInventory()
+	{
+		string data = Play.MainGame(6);
+		Play.Query("UPDATE inventory SET value = 99 WHERE inventoryID = 6");
+		Play.Query("UPDATE purchasables SET lastUpdated = 0");
+		Play.Type("quit");
+		Play.MainGame(1, data);
+		Assert.Equal(15L, Play.Query("SELECT value FROM inventory WHERE inventoryID = 6"));
+	}
 }
