@@ -13,21 +13,11 @@ public class DeveloperTests
 	static T Get<T>(string name) where T : Component { return (T)Go(name).GetComponent(typeof(T)); }
 
 	// What the run prints to the log.
-	static string Log(Action run)
-	{
-		TextWriter was = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { run(); }
-		finally { Console.SetOut(was); }
-		return log.ToString();
-	}
-
 	[Fact]
 	public void TheTableEditorAddsEditsDeletesSearchesAndListsRows()
 	{
 		Play.Start(2);
-		string log = Log(() => Play.Type("press Display : DeveloperDB", "press Edit mode - False", "press Add Entry", "type 1 Bella", "type 2 5", "press Add Entry",
+		string log = Play.Log(() => Play.Type("press Display : DeveloperDB", "press Edit mode - False", "press Add Entry", "type 1 Bella", "type 2 5", "press Add Entry",
 			"type 3 1", "type 4 Max", "press Update Entry", "type 6 2", "press Delete Record", "type 8 Ma", "press <-- Get Records Like", "wait 0.1"));
 		Assert.Contains("We're trying to get like", log);
 		Assert.Contains("Label: Max", Engine.Drawn);
@@ -60,7 +50,7 @@ public class DeveloperTests
 	[Fact]
 	public void TheStateMachineSleepsDressesForTheWeatherAndBreakfasts()
 	{
-		string log = Log(() => { Play.Start(2); Play.Type("wait 14"); });
+		string log = Play.Log(() => { Play.Start(2); Play.Type("wait 14"); });
 		Assert.Contains("DecisionTree decides: raincoat", log);
 		Assert.Equal(5, log.Split('\n').Count(l => l.Trim() == "Zzzzzz"));
 		Assert.Contains("I think i will wear raincoat", log);
@@ -75,7 +65,7 @@ public class DeveloperTests
 		Play.Type("key a", "wait 0.7");
 		Assert.Equal(1, Get<Renderer>("XPBar/Glow1").material.color.a, 2);
 		Assert.True(Get<ParticleEmitter>("XPBar/Sparkles1").emit);
-		string log = Log(() => Play.Type("wait 6", "press Garsadex", "press GUITest", "key i", "press item2", "press Disable Camera", "press Toggle GUI", "click 240 -25", "hold TimerButton 1"));
+		string log = Play.Log(() => Play.Type("wait 6", "press Garsadex", "press GUITest", "key i", "press item2", "press Disable Camera", "press Toggle GUI", "click 240 -25", "hold TimerButton 1"));
 		Assert.DoesNotContain("Exception", log);
 		Assert.Equal(-4, Go("MainGUI").transform.position.y);
 		Assert.Equal("2", Get<SpriteText>("XPBar/Level").Text);
@@ -102,7 +92,7 @@ public class DeveloperTests
 		try
 		{
 			Play.Start(2);
-			string log = Log(() => Play.Type("press RESTClient", "wait 1"));
+			string log = Play.Log(() => Play.Type("press RESTClient", "wait 1"));
 			Assert.Contains("Logged in as admin", log);
 			Assert.StartsWith("session=", RESTClient_WWW.inst.cookie);
 			Assert.Contains("Authenticated", log);
@@ -137,7 +127,7 @@ public class DeveloperTests
 		Assert.Equal(new Vector3(0, -2, 0), Go("Panel").transform.localPosition);
 		Assert.InRange(Go("Coin").transform.rotation.eulerAngles.y, 90, 135);
 		Assert.Contains("Box: (0.1, -0.5, 0.2)", Engine.Drawn);
-		string log = Log(() => Play.Type("key b", "wait 1.2"));
+		string log = Play.Log(() => Play.Type("key b", "wait 1.2"));
 		Assert.Contains("0.4999999", log);
 		Assert.InRange(Get<Renderer>("Particles").material.GetColor("_TintColor").a, 0, 0.1f);
 		Assert.Equal(new Vector3(1, 0, 0), Go("Looker").transform.forward);

@@ -29,12 +29,7 @@ public class MenuJobsTests
 	// What the game logs while the commands run.
 	static string Logged(params string[] commands)
 	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { Play.Type(commands); }
-		finally { Console.SetOut(console); }
-		return log.ToString();
+		return Play.Log(() => Play.Type(commands));
 	}
 
 	// 20: each close moves the first-play chain one tip on; the stats panel alone slides in on

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -198,12 +197,7 @@ public class PhoneTaskJobsTests
 		Phone();
 		Open(1);
 		Play.Type("quit");
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { Play.MainGame(2, Engine.DataPath); }
-		finally { Console.SetOut(console); }
-		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.DoesNotContain("Exception", Play.Log(() => Play.MainGame(2, Engine.DataPath)));
 		ActiveTaskCountdown countdown = (ActiveTaskCountdown)GameObject.Find("ActiveTaskCountdown(Clone)").GetComponent(typeof(ActiveTaskCountdown));
 		Assert.InRange(countdown.GetRemainingTime(), 1, 1200);
 	}

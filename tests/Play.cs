@@ -60,6 +60,17 @@ static class Play
 		return data;
 	}
 
+	// What the game printed while run ran.
+	public static string Log(Action run)
+	{
+		TextWriter was = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { run(); }
+		finally { Console.SetOut(was); }
+		return log.ToString();
+	}
+
 	// The first value of a query on the game's SQLite file.
 	public static object Query(string sql)
 	{
