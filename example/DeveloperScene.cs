@@ -88,9 +88,11 @@ public static class DeveloperScene
 		timerButton.buttonPressType = ButtonPressType.both;
 		timerButton.otherMethodToInvoke = "StartTimer";
 
-		// 28. The REST test client, switched on by its PerformanceTests button.
+		// 28. The REST test client with the account it logs in with, switched on by its PerformanceTests button.
 		GameObject rest = Go("RESTClient");
-		Add<RESTClient_WWW>(rest);
+		RESTClient_WWW restClient = Add<RESTClient_WWW>(rest);
+		restClient.username = "admin";
+		restClient.password = "password";
 		rest.active = false;
 		PerformanceTests performance = Add<PerformanceTests>(Go("PerformanceTests"));
 		performance.items = new[] { guiTest, pet, rest };

@@ -96,6 +96,12 @@ public class DeveloperTests
 			Assert.Contains("Logged in as admin", log);
 			Assert.StartsWith("session=", RESTClient_WWW.inst.cookie);
 			Assert.Contains("Authenticated", log);
+			// A failed login leaves no cookie, and the call after it still runs.
+			Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
+			Play.Start(2);
+			log = Play.Log(() => Play.Type("press RESTClient", "wait 1"));
+			Assert.DoesNotContain("Exception", log);
+			Assert.Equal(2, log.Split(new[] { "Connection refused" }, StringSplitOptions.None).Length - 1);
 		}
 		finally
 		{

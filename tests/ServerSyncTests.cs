@@ -23,5 +23,14 @@ public class ServerSyncTests
 		Assert.True(sync.downloadComplete);
 		Assert.Equal(4L, Play.Query("SELECT COUNT(*) FROM tips"));
 		Assert.Equal("Dress for the part", Play.Query("SELECT title FROM tips WHERE tipsID = 3"));
+		// A sync that brings nothing, and one that fails, leave the next request at one past the
+		// newest row.
+		sync.GetServerRecords();
+		for (int i = 0; i < 300 && !sync.downloadComplete; i++) Engine.Frame(0.1f);
+		RESTClient.inst.baseURL = "http://127.0.0.1:9";
+		sync.GetServerRecords();
+		for (int i = 0; i < 300 && !sync.downloadComplete; i++) Engine.Frame(0.1f);
+		Assert.True(sync.downloadComplete);
+		Assert.Equal(1, PlayerPrefs.GetInt("tipsCacheAppend"));
 	}
 }

@@ -16,9 +16,10 @@ public class RestClientInterface : MonoBehaviour
 
     public virtual IEnumerator Start()
     {
-        // Login waits until the ping finishes. The ping's result is not used.
+        // Login waits until the ping finishes, or a second at most. The ping's result is not used.
         Ping ping = new Ping("http://downloads.example/public/downloads/test.html");
-        while (!ping.isDone)
+        float pingEnd = Time.time + 1;
+        while (!ping.isDone && Time.time < pingEnd)
         {
             yield return new WaitForSeconds(0.1f);
         }

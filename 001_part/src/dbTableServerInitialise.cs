@@ -82,8 +82,8 @@ public class dbTableServerInitialise : MonoBehaviour
 			string filePath = ApplicationPath.GetDocumentsPath() + linkedTableName + ".txt";
 			if(File.Exists(filePath)) File.Delete(filePath);
 		}
-		// This runs even after "Error", so the error text itself is passed to extraction.
-		StartCoroutine("AddNewEntries", pollValue);
+		// This runs even after "Error", with no records, so the sync still ends.
+		StartCoroutine("AddNewEntries", pollValue == "Error" ? string.Empty : pollValue);
 	}
 	
 	//This adds the new server entries to the client database
@@ -117,8 +117,7 @@ public class dbTableServerInitialise : MonoBehaviour
             // outer body runs only once.
             for (i = 0; i < total; i++)
             {
-                // The offset is cleared as soon as any record is applied, so it only builds up
-                // across syncs that returned no records.
+                // The offset is cleared as soon as any record is applied.
                 PlayerPrefs.SetInt(linkedTableName + "CacheAppend", 0);
                 var records = (Array)recordStorage[UnityBuiltins.parseInt(sortedIndices[i].ToString())];
                 
@@ -144,9 +143,9 @@ public class dbTableServerInitialise : MonoBehaviour
 		
 		downloadComplete = true;
         
-        // The offset is incremented after every completed run, so with records it ends at 1 and
-        // with none it grows by 1 each time.
-        PlayerPrefs.SetInt(linkedTableName + "CacheAppend", PlayerPrefs.GetInt(linkedTableName + "CacheAppend", 0) +1);
+        // The offset is incremented after a run that applied records, so it ends at 1; a run with
+        // none leaves it.
+        if(total > 0) PlayerPrefs.SetInt(linkedTableName + "CacheAppend", PlayerPrefs.GetInt(linkedTableName + "CacheAppend", 0) +1);
 	}
 	
 	//This returns the indices of the array ordered by time stamp, oldest first

@@ -107,7 +107,7 @@ using UnityScript.Lang;
 				if(!download.isDone) yield return download; //wait for download
 				isDownloading = false;
 				assetBundles[id] = download.assetBundle;
-				instances[id] = (GameObject)(UnityEngine.Object.Instantiate(assetBundles[id].mainAsset));
+				if(assetBundles[id]) instances[id] = (GameObject)(UnityEngine.Object.Instantiate(assetBundles[id].mainAsset));
 				
 				download.Dispose();
 				download = null;

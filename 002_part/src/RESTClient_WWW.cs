@@ -23,6 +23,8 @@ public class RESTClient_WWW : MonoBehaviour
 	public Hashtable headers;
 	public string cookie;
 	public byte[] rawData;
+	public string username;
+	public string password;
 
 	public virtual void Awake ()
 	{
@@ -34,8 +36,8 @@ public class RESTClient_WWW : MonoBehaviour
 
 		string url= "http://apps.sample-host.example/authenticate/login";
 		this.form= new WWWForm();
-		form.AddField("username","admin");
-		form.AddField("password","password");
+		form.AddField("username",this.username);
+		form.AddField("password",this.password);
 		this.w= new WWW(url,form);
 		
 		yield return this.w;
@@ -43,6 +45,7 @@ public class RESTClient_WWW : MonoBehaviour
 		if (w.error!=null)
 		{
 			Debug.Log(this.w.error);
+			this.cookie= string.Empty;
 		}
 		else
 		{

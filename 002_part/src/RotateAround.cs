@@ -75,9 +75,8 @@ using Boo.Lang.Runtime;
 			transform.rotation = startRot;
 			transform.RotateAround(transform.position, axis, inAngle);
 			rotateTime = 360 / speed;
-			// rotateTimer counts seconds but here gets inAngle/360, so 180 degrees adds only 0.5
-			// seconds.
-			rotateTimer = inAngle/360;
+			// The turn counts as begun by the seconds that inAngle takes at speed.
+			rotateTimer = inAngle/speed;
 			rotating = true;
 			
 		}

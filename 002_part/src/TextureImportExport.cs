@@ -40,10 +40,12 @@ using Boo.Lang.Runtime;
 		{
 			isDownloading = true;
 			WWW www = new WWW(url);
-			// On error nothing is saved and no message is logged.
+			// On error nothing is saved and the error is logged.
 			yield return www;
 			if (String.IsNullOrEmpty(www.error)) 
 				SaveTextureLocally (www.texture, fileName);
+			else
+				Debug.Log(www.error);
 			
 			isDownloading = false;
 		}

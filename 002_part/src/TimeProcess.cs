@@ -24,7 +24,7 @@ public class TimeProcess : MonoBehaviour
 		
 		string logStatement;
 		logStatement=
-			"Time passed - "+elapsedSpan.Minutes+" minutes, "+elapsedSpan.Seconds+" seconds, "+elapsedSpan.Milliseconds+" milliseconds";
+			"Time passed - "+(int)elapsedSpan.TotalMinutes+" minutes, "+elapsedSpan.Seconds+" seconds, "+elapsedSpan.Milliseconds+" milliseconds";
 		Debug.Log(logStatement);
 	}
 	

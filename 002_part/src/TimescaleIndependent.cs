@@ -19,6 +19,7 @@ public class TimescaleIndependent : MonoBehaviour
 	public virtual void Start ()
 	{
 		smoothedDeltaTime= 0.02f;
+		recordedTime= Time.realtimeSinceStartup;
 	}
 
 	public virtual void Update ()

@@ -135,14 +135,16 @@ namespace UnityEngine
 		public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
 	}
 
-	// reachable only when the address is this machine or the server stand-in is set
+	// as in Unity, only an IP address is pinged (anything else never finishes); reachable when it is this
+	// machine or the server stand-in is set
 	public sealed class Ping
 	{
 		readonly float start = Engine.realtime;
 		readonly bool reachable;
 		public Ping(string address)
 		{
-			reachable = address.Contains("127.0.0.1") || address.Contains("localhost") || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER"));
+			IPAddress ip;
+			reachable = IPAddress.TryParse(address, out ip) && (IPAddress.IsLoopback(ip) || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")));
 		}
 		public bool isDone { get { return reachable && Engine.realtime >= start + 0.05f; } }
 	}
