@@ -55,6 +55,24 @@ public class MenuJobsTests
 		Assert.Equal("", Tip());
 	}
 
+	// 20: a tip shown while the closed one still scales down stays up, and it counts as one open
+	// menu: the bear takes input again only once the rooms popup under the tips is closed too.
+	[Fact]
+	public void ATipShownAsTheLastOneClosesStaysUp()
+	{
+		Play.MainGame(15, TutorialDone());
+		Play.Type("tap RoomsButton", "wait 1");
+		TipsHandler.inst.DisplayTip(TipTypes.availableSoon);
+		Play.Type("wait 1", "tap TipCloseButton");
+		TipsHandler.inst.DisplayTip(TipTypes.minHappiness);
+		Play.Type("wait 1");
+		Assert.Equal("Your bear is unhappy. Look after his needs.", Tip());
+		Play.Type("tap TipCloseButton", "wait 1");
+		Assert.False(Controller.instance.canInteract);
+		Play.Type("tap RoomsCloseButton", "wait 1");
+		Assert.True(Controller.instance.canInteract);
+	}
+
 	// 21
 	[Fact]
 	public void SettingsSoundTutorialLinksCreditsQuitAndReset()

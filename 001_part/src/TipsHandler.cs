@@ -109,6 +109,7 @@ public class TipsHandler : MonoBehaviour
         if (!tipScaler.scaling)
         {
             MainGUINavigation.inst.MenuClosed();
+            isOpen = false;
 
             tipScaler.ScaleFromOriginal();
             StartCoroutine(DelayHide());
@@ -132,14 +133,15 @@ public class TipsHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits for the scale-down to finish before deactivating, then clears isOpen so the next
-    /// DisplayTip does not call MenuClosed again.
+    /// Waits for the scale-down to finish before deactivating, unless a tip was shown again
+    /// meanwhile.
     /// </summary>
     public IEnumerator DelayHide()
     {
         yield return new WaitForSeconds(tipScaler.scaleTime);
         
-        thisGUI.SetActiveRecursively(false);
+        if(!isOpen)
+            thisGUI.SetActiveRecursively(false);
 
         switch(currentTipType)
         {
@@ -151,7 +153,5 @@ public class TipsHandler : MonoBehaviour
         }
 
         MainGUINavigation.inst.StartCoroutine(MainGUINavigation.inst.TipClosed());
-
-        isOpen = false;
     }
 }
