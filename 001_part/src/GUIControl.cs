@@ -145,10 +145,10 @@ public class GUIControl : MonoBehaviour {
 		// A left click opens the curtains only while they are closed and the pet is in its sleep
 		// state. Clicks within the bottom 15 percent of the screen are ignored, because
 		// Input.mousePosition.y counts from the bottom, and that strip holds the bottom buttons.
-		if(Input.GetMouseButtonDown( 0 ) && !envControl.curtainOpen && stMng.GetCurrentState()==stMng.sleep){
+		if(Input.GetMouseButtonDown( 0 ) && EnvControlIsSet() && stMng != null && !envControl.curtainOpen && stMng.GetCurrentState()==stMng.sleep){
 			
 			 var downArea = Screen.height - Screen.height*0.15f;
-			 if(!(Input.mousePosition.y >= downArea)){
+			 if(!(Screen.height - Input.mousePosition.y >= downArea)){
 			 	envControl.StartCoroutine_Auto(envControl.OpenCurtains()); 	
 			 }
 		 
