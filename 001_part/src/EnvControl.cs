@@ -239,7 +239,7 @@ public class EnvControl : MonoBehaviour{
 			MaterialsHandler mh = go.GetComponent("MaterialsHandler") as MaterialsHandler;
 			GameObject.Find("CurtainPlane").renderer.sharedMaterial = mh.GetMaterial(0);
 			//need to change to current floor
-			roomFloor.renderer.material = mh.GetMaterial(0);
+			roomFloor.renderer.material = mh.GetMaterial(1);
 			
 			stMng.RunFeedbackState("celebration1", stMng.idle);
 		}
@@ -552,7 +552,7 @@ public class EnvControl : MonoBehaviour{
 		float[] startMultiplier= new float[]{ 1f, 1f, 1f, 1f, 1f, 1f, 1f, 1f};
 		
 		//random a sound from the begin of the game
-		int rdmValue = (int)Mathf.Floor(Random.value * introSounds.Length);
+		int rdmValue = Random.Range(0, introSounds.Length);
 		string rdm = introSounds[rdmValue];
 		//wait sound finish to play music
 		float rdmMultiplier = startMultiplier[rdmValue];
@@ -962,9 +962,7 @@ public class EnvControl : MonoBehaviour{
 	}
 	
 	public virtual string SelectRdmAlt(string con, int numAlt, int startFrom){
-		// Random.value can return 1.0, so with numAlt 3 and startFrom 0 the suffix is usually 0..2
-		// but can rarely be 3, giving a name such as "clip3" that matches no entry.
-		int rdm = (int)(Mathf.Floor(Random.value * numAlt) + startFrom);
+		int rdm = Random.Range(0, numAlt) + startFrom;
 		return con + rdm;
 	}
 
