@@ -21,6 +21,7 @@ public class RoomsControl : MonoBehaviour
 	public void TurnRoomsOn()
 	{
 		AudioHandler.inst.PlayAudio(audioPopup, .5f);
+		StopCoroutine("DelayTurnOff");
 		thisGUI.SetActiveRecursively(true);
 		overlay.SendMessage("FadeToOriginal");
 		// Snapping to the target scale first makes each open animate from the same start.
@@ -37,7 +38,7 @@ public class RoomsControl : MonoBehaviour
 	{
 		// The menu reports closing immediately, before the fade-out ends.
 		MainGUINavigation.inst.MenuClosed();
-		StartCoroutine(DelayTurnOff());
+		StartCoroutine("DelayTurnOff");
 	}
 	
 	public IEnumerator DelayTurnOff()
