@@ -46,10 +46,10 @@ public class StatusBarChanger : MonoBehaviour
 
 		if(tweenTimer < 1)
 		{		
-			offsetCurrentValue = Mathf.Lerp(startEndTween.x, startEndTween.y, tweenTimer);
 			// tweenTime is in seconds; a tweenTime of 0 makes this step infinite, ending the tween
-			// at once.
+			// at once. The last step lerps at 1 or more, which ends on the target.
 			tweenTimer += Time.deltaTime * (1 / tweenTime);
+			offsetCurrentValue = Mathf.Lerp(startEndTween.x, startEndTween.y, tweenTimer);
 			CheckColorChange();
 			RenderTexture();
 		}
