@@ -48,7 +48,7 @@ public class GUIStretchToScreen : MonoBehaviour 					// attach it to an object t
 					stretchToScreen = false;					// back off...
 				}
 				
-			if(ResolutionChange.inst && ResolutionChange.inst.changed)
+			if(cam && ResolutionChange.inst && ResolutionChange.inst.changed)
 				StretchToScreen();	
 		}
 	}	

@@ -248,8 +248,8 @@ public class MainGUINavigation : MonoBehaviour
 				{
 					Controller.instance.DetectPlayer(true);
 					Controller.instance.canInteract = true;
+					Controller.instance.MenuClosed();
 				}
-				Controller.instance.MenuClosed();
 				isDisplayed = true;
 			}
 		}
