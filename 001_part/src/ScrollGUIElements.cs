@@ -76,10 +76,10 @@ public class ScrollGUIElements : MonoBehaviour
 	
 	public void Awake () 
 	{
-		RunSetup();
 		//save a value for easy reset
 		startLocalPos = transform.localPosition;
 		buttonScalers = new ScaleUpDown[0];
+		RunSetup();
 	}
 
 	public void RunSetup () 
@@ -143,9 +143,9 @@ public class ScrollGUIElements : MonoBehaviour
 			for (;i<buttons.Length;++i)
 			{
 				buttonScalers[i]=buttons[i].GetComponent("ScaleUpDown") as ScaleUpDown;
-				// Adds to the button's existing local position, so button i lands i*buttonSpace
-				// further along dir than where it started.
-				if (!manuallySpaceButtons)buttons[i].transform.localPosition= buttons[i].transform.localPosition+buttonSpace*i*dir;
+				// Button i lands i*buttonSpace along dir from the scroller's origin, however often
+				// this runs.
+				if (!manuallySpaceButtons)buttons[i].transform.localPosition= buttonSpace*i*dir;
 			}
 			// Needs buttonScalers filled first. SnapToElement below runs it again for the start
 			// element.
@@ -273,7 +273,7 @@ public class ScrollGUIElements : MonoBehaviour
 	
 	public void MovedBeforeTheStart () 
 	{
-		transform.localPosition = outsideLimits.x*dir;		
+		transform.localPosition = startLocalPos+outsideLimits.x*dir;		
 		momentumSpeed=0;
 	}
 	
@@ -368,7 +368,7 @@ public class ScrollGUIElements : MonoBehaviour
 	{
 		//normally just for tutorials, doesn't do anything special, just mimics a start lerp
 		startAutoLerpPos = transform.localPosition;
-		targetAutoLerpPos = startLocalPos+scrollWidth*f*dir;
+		targetAutoLerpPos = startLocalPos-Mathf.Abs(scrollWidth)*f*dir;
 		// Starting at 0.25 covers a quarter of the distance immediately.
 		autoScrollTimer = 0.25f;
 		autoScrolling = true;
@@ -476,5 +476,7 @@ public class ScrollGUIElements : MonoBehaviour
 		// scrollWidth isn't recomputed, so SetScrollPositionByPercentage keeps the width from
 		// RunSetup.
 		outsideLimits = new Vector2(startLocalPos.x+outsideLimit,endLimit);
+		//these are the vertical scroller's slots; a horizontal one has them the other way round, as in RunSetup
+		if (dir[axis]>0)outsideLimits = new Vector2(outsideLimits.y,outsideLimits.x);
 	}	
 }//end class
