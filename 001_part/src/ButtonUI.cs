@@ -108,7 +108,7 @@ public enum ButtonPressType{ onRelease, onPress, both, repeat };																
 					break;
 
 					case ButtonPressType.repeat:																					// repeat the same action untill the button is released
-						StartCoroutine(RepeatButton());																				// go to coroutine below...
+						StartCoroutine("RepeatButton");																				// go to coroutine below...
 						break;
 				}	
 			}		
@@ -126,8 +126,7 @@ public enum ButtonPressType{ onRelease, onPress, both, repeat };																
 		if(scaler)																														// if scaling script detected, scale up the button back to original
      		scaler.ScaleToOriginal();
 
-		// Also clears the repeat state. buttonActive is already false, so RepeatButton's loop ends
-		// at its next check.
+		// Also clears the repeat state: RepeatButton is started by name, so this stops it.
 		StopCoroutine("RepeatButton");																									// dare to stop a function (by name) in running co-routine too (repeat function)... we don't need it anymore
 	}
 
