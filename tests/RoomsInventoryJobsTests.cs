@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -126,6 +127,10 @@ public class RoomsInventoryJobsTests
 		Play.Type("tap InventoryItem(Clone)#2", "wait 1");
 		Assert.Equal(93L, Play.Query("SELECT livingRoom FROM wallpapers WHERE wallpapersID = 1"));
 		Assert.Equal("Wallpaper (Blue)0", GameObject.Find("CurtainPlane").renderer.material.name);
+
+		// Another category picked while a list is still being filled shows only its own items.
+		Play.Type("tap InventoryButton", "wait 1", "tap InventoryTab", "tap InventoryDecorationButton", "tap MenuBackButton", "tap InventoryClothingButton", "wait 3");
+		Assert.Equal(3, Engine.AllObjects.Count(g => g.name == "InventoryItem(Clone)"));
 	}
 
 	[Fact]

@@ -169,7 +169,7 @@ public class InventoryControl : MonoBehaviour
 		
 		// Any population already running is stopped before the new list starts.
 		StopCoroutine("PopulateDisplayItems");
-		StartCoroutine(PopulateDisplayItems(idArray));
+		StartCoroutine("PopulateDisplayItems", idArray);
 	}
 	
 	
