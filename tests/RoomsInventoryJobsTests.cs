@@ -166,6 +166,10 @@ public class RoomsInventoryJobsTests
 		Assert.True(GameObject.Find("InventoryItemTimer"));
 		Play.Type("tap InventoryItem(Clone)#1", "wait 1");
 		Assert.Equal("Your bear has read this recently. Try again later.", Tip());
+		// Read all but 10 s of its cooldown ago, the listed book's dial runs out in those 10 s.
+		ReadBooksControl.inst.SetValue((int)(long)Play.Query("SELECT readBooksID FROM readBooks WHERE bookID = 24"), ReadBooksFields.dateLastRead, UnixTime.GetUnixTime() - Statics.readRefreshTime + 10);
+		Play.Type("tap TipCloseButton", "tap MenuBackButton", "tap InventoryLibraryButton", "wait 13");
+		Assert.False(GameObject.Find("InventoryItemTimer").renderer.enabled);
 	}
 
 	[Fact]

@@ -94,7 +94,7 @@ public class InventoryGUIItem : MonoBehaviour {
 				CircularTimerControl circularTimer = nextUseTimer.GetComponent("CircularTimerControl") as CircularTimerControl;
 				// Converts the Unix read time into Time.time so the countdown starts at the read
 				// moment.
-				circularTimer.AutoUpdateTimer(Time.time - (UnixTime.GetUnixTime() - lastReadDate), Time.time + Statics.readRefreshTime);
+				circularTimer.AutoUpdateTimer(Time.time - (UnixTime.GetUnixTime() - lastReadDate), Time.time + (nextAvailableDate - UnixTime.GetUnixTime()));
 			}
 		}
 	}
