@@ -190,6 +190,30 @@ public class PhoneTaskJobsTests
 		Assert.Same(box.crossMaterial, box.renderer.material);
 	}
 
+	// The debug key's empty evaluation before any other; an item ID of -1 is no requirement; an
+	// unknown type takes the first item row.
+	[Fact]
+	public void AnItemOfMinusOneIsNoRequirementAndTheDebugResultsShowBeforeAnyTask()
+	{
+		Phone();
+		ObjectivesControl o = ObjectivesControl.inst;
+		Assert.DoesNotContain("Exception", Play.Log(() => Play.Type("key t", "wait 10")));
+		Assert.True(o.closeButton.active);
+
+		Assert.True(o.CheckValidTask("hunger,Low,Wear Hat,-1"));
+		Assert.Equal("Low hunger\n", o.ConvertObjectiveString("hunger,Low,Wear Hat,-1"));
+		Assert.True(o.EvaluateTask("hunger,Low,Wear Hat,-1"));
+		o.StartCoroutine(o.DisplayTaskEvaluation(true, "Fan Convention"));
+		Play.Type("wait 3");
+		Assert.Equal("Page 1 of 1", o.pageText.Text);
+		Assert.False(o.checkBoxes[1].renderer.enabled);
+
+		PhoneTaskRequirementsDisplay reqs = TaskMessageLayout.inst.phoneTaskRequirementsDisplay;
+		reqs.DisplayRequirements("Wear Hat,-1,Wear Gloves,15");
+		Assert.False(reqs.requirementDisplays[7].active);
+		Assert.Equal("Default Outfit", ((PhoneTaskRequirement)reqs.requirementDisplays[6].GetComponent(typeof(PhoneTaskRequirement))).itemText.Text);
+	}
+
 	// A start with a task in progress counts it down in the start-up scene and again in the main game.
 	[Fact]
 	public void AStartWithATaskInProgressKeepsItsCountdownGoing()

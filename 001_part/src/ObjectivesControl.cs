@@ -33,9 +33,9 @@ public class ObjectivesControl : MonoBehaviour {
 	public AudioClip objectiveFailedAudio;
 	
 	private int requirementOutcomesRecorded = 0;
-	private string[] requirementOutcomesDescriptions;
-	private float[] requirementOutcomesPercentages;
-	private bool[] requirementsPassed;
+	private string[] requirementOutcomesDescriptions = new string[0];
+	private float[] requirementOutcomesPercentages = new float[0];
+	private bool[] requirementsPassed = new bool[0];
 	private bool passedLastTask;
 	
 	private string stringType;
@@ -57,7 +57,7 @@ public class ObjectivesControl : MonoBehaviour {
 	
 	/// <summary>
 	/// Debug path started by the T key in Update. It evaluates an empty objectives string, so the
-	/// results arrays keep whatever an earlier evaluation left.
+	/// results arrays keep whatever an earlier evaluation left, and are empty before the first.
 	/// </summary>
 	public IEnumerator RunIt(){
 		MainGUINavigation.inst.HideMainGUI();
@@ -120,7 +120,7 @@ public class ObjectivesControl : MonoBehaviour {
 				case stats.currentMask:
 					int purchasableID = int.Parse(objectiveRequirement[k]);
 					// An ID of -1 or lower skips the requirement entirely. No outcome is recorded,
-					// so its description slot stays null.
+					// and the outcome arrays are cut to those recorded below.
 					if(purchasableID > -1){
 						string name = PurchasableDB.inst.GetValue(purchasableID, PurchasableFields.name, stringType);
 						string objectiveDescription = "Wear the " + name;
@@ -178,6 +178,8 @@ public class ObjectivesControl : MonoBehaviour {
 				break;
 				}
 			}
+			System.Array.Resize(ref requirementOutcomesDescriptions, requirementOutcomesRecorded);
+			System.Array.Resize(ref requirementOutcomesPercentages, requirementOutcomesRecorded);
 			
 		}
         // Stops at the first failed requirement by pushing the index past the end.
@@ -365,12 +367,16 @@ public class ObjectivesControl : MonoBehaviour {
 			for(int i = 0; i < objectiveTypes.Length; i++){
 				if(objectiveTypes[i] == "Wear Suit" || objectiveTypes[i] == "Wear Hat" || objectiveTypes[i] == "Wear Mask"){
 					int purchaseID = int.Parse(objectiveRequirement[i]);
-					string name = PurchasableDB.inst.GetValue(purchaseID, PurchasableFields.name, stringType);
-					allDescription = allDescription + "Wear the " + name + "\n";
+					if(purchaseID > -1){
+						string name = PurchasableDB.inst.GetValue(purchaseID, PurchasableFields.name, stringType);
+						allDescription = allDescription + "Wear the " + name + "\n";
+					}
 				} else if(objectiveTypes[i] == "Read Book"){
 					int bookID = int.Parse(objectiveRequirement[i]);
-					string name = PurchasableDB.inst.GetValue(bookID, PurchasableFields.name, stringType);
-					allDescription = allDescription + "Read " + name + "\n";
+					if(bookID > -1){
+						string name = PurchasableDB.inst.GetValue(bookID, PurchasableFields.name, stringType);
+						allDescription = allDescription + "Read " + name + "\n";
+					}
 				} else if(objectiveTypes[i] == "Read Script"){
 					string name = objectiveRequirement[i];
 					allDescription = allDescription + "Read " + name + " (check your library for script)" + "\n";
@@ -435,7 +441,7 @@ public class ObjectivesControl : MonoBehaviour {
 			for(int i = 0; i < objectiveTypes.Length; i++){
 				if(objectiveTypes[i] == "Wear Suit" || objectiveTypes[i] == "Wear Hat" || objectiveTypes[i] == "Wear Mask"){
 					int purchaseID = int.Parse(objectiveRequirement[i]);
-					if(!PurchasableDB.inst.IsPurchasableAvailable(purchaseID)){
+					if(purchaseID > -1 && !PurchasableDB.inst.IsPurchasableAvailable(purchaseID)){
 						// Pushing the index past the end stops the loop at the first unavailable
 						// item.
 						i = objectiveTypes.Length;
@@ -443,7 +449,7 @@ public class ObjectivesControl : MonoBehaviour {
 					}
 				} else if(objectiveTypes[i] == "Read Book"){
 					int bookID = int.Parse(objectiveRequirement[i]);
-					if(!PurchasableDB.inst.IsPurchasableAvailable(bookID)){
+					if(bookID > -1 && !PurchasableDB.inst.IsPurchasableAvailable(bookID)){
 						i = objectiveTypes.Length;
 						taskOkay = false;
 					}

@@ -77,10 +77,11 @@ public class PhoneTaskRequirementsDisplay : MonoBehaviour
 					statRequirement.SetRequirement(newValue, objectiveValue);
 					worldLength = requirementDisplays[obj].transform.localPosition.y - spacing * 2;
 				}
-				else
+				// An item ID of -1 or lower is no requirement, as in ObjectivesControl: it gets no row.
+				else if ( UnityBuiltins.parseInt(objectiveValue) > -1 )
 				{
 					// Any type not listed here falls to row 6.
-					int obj2 = 0;
+					int obj2 = 6;
 					switch ( objectiveType )
 					{
 						case "Wear Suit":
