@@ -149,6 +149,14 @@ public class PhoneTaskJobsTests
 		Assert.Equal("2", Text("XPLevel"));
 		Assert.Equal("3", Text("XPNextLevel"));
 		Assert.Equal(xp % 100, StatusBarChangerFancy.inst.statusBarChanger.currentValue, 1);
+
+		// With one level text the level-up ends and the bar moves on after it.
+		StatusBarChangerFancy fancy = StatusBarChangerFancy.inst;
+		fancy.levelTexts = new[] { fancy.levelTexts[0] };
+		XPHelper.instance.AddXP(100);
+		Assert.DoesNotContain("Exception", Play.Log(() => Play.Type("wait 6")));
+		Assert.Equal("3", Text("XPLevel"));
+		Assert.Equal(xp % 100, fancy.statusBarChanger.currentValue, 1);
 	}
 
 	[Fact]

@@ -73,7 +73,7 @@ public class StatusBarChangerFancy : MonoBehaviour
         if (levelTexts.Length > 0)
         {
             levelTexts[0].Text = currentLevel;
-            if(levelTexts[1])
+            if(levelTexts.Length > 1 && levelTexts[1])
                 levelTexts[1].Text = nextLevel;
         }
 
@@ -120,7 +120,7 @@ public class StatusBarChangerFancy : MonoBehaviour
         if (levelTexts.Length > 0)
         {
             levelTexts[0].Text = l1;
-            if(levelTexts[1])
+            if(levelTexts.Length > 1 && levelTexts[1])
                 levelTexts[1].Text = l2;
         }
     }
