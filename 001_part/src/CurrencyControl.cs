@@ -40,6 +40,9 @@ public class CurrencyControl : MonoBehaviour
 	//============
 	public virtual  void  IncrementCurrency ( Currencies currencyType , int increment  ){
         Tracker.instance.Log("Gained "+increment+" "+(currencyType));
+		// A spend of more than is held takes only what is held, so the displays stop at zero too.
+		if (currentCurrencies[(int)currencyType]+increment<0)
+			increment = -currentCurrencies[(int)currencyType];
 		if (currencyType==Currencies.silver)
 		{
 			// Only displays that are active animate; inactive ones pick up the value on the next
@@ -64,8 +67,6 @@ public class CurrencyControl : MonoBehaviour
 				}
 			}
 		}
-		// Clamped to zero after the animation starts, so the animation may show a larger drop than
-		// the stored amount.
 		if (currentCurrencies[(int)currencyType]<0)
 		{
 			currentCurrencies[(int)currencyType] = 0;

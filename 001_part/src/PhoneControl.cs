@@ -325,7 +325,7 @@ public class PhoneControl : MonoBehaviour
 					{
 						taskHistoryID = linkedID;
 						taskType = "Tip";
-						taskTitle = PhoneTipsControl.inst.GetTip(linkedID,TipFields.description, stringType);
+						taskTitle = PhoneTipsControl.inst.GetTip(linkedID,TipFields.title, stringType);
 						taskDescription = PhoneTipsControl.inst.GetTip(linkedID,TipFields.description, stringType);
 					}
 					else

@@ -178,7 +178,7 @@ public class StudyControl : RoomControl
 	    break;
 
 	  case "book_case":
-	    temp = bookCaseGO.Find("Bookcase01");
+	    temp = bookCaseGO.Find("DIY Bookshelf");
 	    break;
 	  }
       
