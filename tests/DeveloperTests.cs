@@ -27,6 +27,26 @@ public class DeveloperTests
 		Assert.Equal(1, rows.Cast<object>().Count(r => r != null));
 	}
 
+	// A cleared ID field, a deleted first row, an encrypted name written twice, a stored 0.
+	[Fact]
+	public void TheTableEditorTakesAClearedIdAndKeepsGapsEncryptedValuesAndZeros()
+	{
+		Play.Start(2);
+		dbinterface db = Get<dbinterface>("DeveloperDB");
+		db.encryptionFields[1] = true;
+		string log = Play.Log(() => Play.Type("press Display : DeveloperDB", "press Edit mode - False", "press Add Entry", "type 2 0", "press Add Entry",
+			"type 6", "type 6 1", "press Delete Record", "wait 0.1"));
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(2, db.GetHighestID());
+		Assert.Equal(0, db.GetValueInt(2, 2));
+		db.UpdateValue(2, 1, "Max");
+		Play.Type("wait 0.1");
+		db.UpdateValue(2, 2, 4);
+		Play.Type("wait 0.1");
+		Assert.Contains("Label: Max", Engine.Drawn);
+		Assert.Equal("Max", db.GetRecordValue(2, 1));
+	}
+
 	[Fact]
 	public void ThePrototypePetEatsShowersSleepsAndReactsToThePointer()
 	{

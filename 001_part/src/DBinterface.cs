@@ -193,6 +193,8 @@ public class dbinterface : MonoBehaviour
 		
 		foreach(Array row in databaseData)
 		{
+			// Deleted records leave null slots, which hold no ID.
+			if(row == null) continue;
 			int id = System.Int32.Parse(row[0].ToString());
 			if(id > ret)
 				ret = id;
@@ -312,9 +314,8 @@ public class dbinterface : MonoBehaviour
 	public int GetValueInt(int recordID, int field)
 	{
 		object value = GetValue(recordID, field);
-		// A value the runtime treats as false, such as null or an empty string, gives -1 instead
-		// of a parse.
-		return RuntimeServices.ToBool(value) ? int.Parse(value.ToString()) : -1;
+		// A missing value, null or an empty string, gives -1 instead of a parse; a stored 0 gives 0.
+		return (value != null && value.ToString() != "") ? int.Parse(value.ToString()) : -1;
 	}
 	
 	
@@ -382,14 +383,13 @@ public class dbinterface : MonoBehaviour
 	/*** Update an entire record ***/
 	public void UpdateEntry(Array values)
 	{
-		// Encryption changes the passed array in place, so the cached record held in databaseData
-		// ends up holding ciphertext for encrypted fields after a write.
-		values = EncryptRecord(values);
-		
 		Array copy = new Array();
 		
 		for(int i = 0; i < values.length; i++)
 			copy.Push(values[i]);
+		
+		// The copy is encrypted, so the cached record held in databaseData keeps its plain values.
+		copy = EncryptRecord(copy);
 		
 		for(int i = 0; i < copy.length; i++)
 		{
@@ -688,8 +688,10 @@ public class dbinterface : MonoBehaviour
 	/*** Delete a single record ***/
 	public void DeleteRecord(int id)
 	{
-		// The slot is set to null rather than removed, keeping every other record at index ID-1.
-		databaseData[id-1] = null;
+		// The slot is set to null rather than removed, keeping every other record at index ID-1;
+		// a record inserted since the last read has no slot yet.
+		if(databaseData.Count >= id)
+			databaseData[id-1] = null;
 		db.DeleteRecord(TableName, id + "");
 	}
 	
@@ -777,9 +779,8 @@ public class dbinterface : MonoBehaviour
 				GUILayout.BeginHorizontal();
 				
 				
-				// int.Parse throws while the field is empty or non-numeric, so this GUI pass stops
-				// at that point.
-				recordToDelete = int.Parse(GUILayout.TextField(recordToDelete + ""));
+				// An empty or non-numeric field reads as 0.
+				int.TryParse(GUILayout.TextField(recordToDelete + ""), out recordToDelete);
 				
 				if(GUILayout.Button("Delete Record"))
 				{
@@ -805,7 +806,7 @@ public class dbinterface : MonoBehaviour
 				
 				GUILayout.BeginHorizontal();
 				
-				idToRetrieve = 	int.Parse(GUILayout.TextField(idToRetrieve + ""));
+				int.TryParse(GUILayout.TextField(idToRetrieve + ""), out idToRetrieve);
 				
 				if(GUILayout.Button("<-- Get Record by ID"))
 				{
