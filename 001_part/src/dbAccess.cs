@@ -20,9 +20,16 @@ public class dbAccess{
 
 	}
 	
+	//a new command on the connection, releasing the last query's reader and command first
+	private SqliteCommand NewCommand(){
+		if(reader != null) reader.Close();
+		if(dbcmd != null) dbcmd.Dispose();
+		return dbcon.CreateCommand();
+	}
+	
 	//Query with the text q
 	public virtual SqliteDataReader BasicQuery(string q, bool r){
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = q;
 		reader = dbcmd.ExecuteReader();
 		return reader;
@@ -35,7 +42,7 @@ public class dbAccess{
 		
 		//the line of text we will execute
 		query = "SELECT * FROM " + tableName;
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		reader = dbcmd.ExecuteReader();
 		
@@ -59,7 +66,7 @@ public class dbAccess{
 	public virtual void DeleteTableContents(string tableName){
 		string query;
 		query = "DELETE FROM " + tableName;
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		reader = dbcmd.ExecuteReader();
 	}
@@ -68,7 +75,7 @@ public class dbAccess{
 	public virtual void DeleteRecord(string tableName, string id){
 		string query;
 		query = "DELETE FROM " + tableName + " WHERE " + tableName + "ID = @id";
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@id", id ?? "");
 		reader = dbcmd.ExecuteReader();
@@ -82,7 +89,7 @@ public class dbAccess{
 			query += ", " + col[j] + " " + colType[j];
 		}
 		query += ")";
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		reader = dbcmd.ExecuteReader();
 	}
@@ -91,7 +98,7 @@ public class dbAccess{
 	public virtual void InsertIntoSingle(string tableName, string colName, string value){
 		string query;
 		query = "INSERT INTO " + tableName + "(" + colName + ") " + "VALUES (@value)";
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@value", value ?? "");
 		reader = dbcmd.ExecuteReader();
@@ -109,7 +116,7 @@ public class dbAccess{
 			query = query + ", @v" + j;
 		}
 		query = query + ")";
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		for(int j=0; j < values.length; j++){
 			dbcmd.Parameters.AddWithValue("@v" + j, values[j]);
@@ -126,7 +133,7 @@ public class dbAccess{
 			query = query + ", @v" + j;
 		}
 		query = query + ")";
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		for(int j=0; j < values.length; j++){
 			// A "NULL" value (a default ID) stays SQL NULL, so an integer primary key numbers the row.
@@ -140,7 +147,7 @@ public class dbAccess{
 		string query;
 		query = "SELECT * FROM "+ tableName + " WHERE " + field + " = @value";
 
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@value", value ?? "");
 
@@ -163,7 +170,7 @@ public class dbAccess{
 		string query;
 		query = "SELECT * FROM "+ tableName + " WHERE " + field + " LIKE '%' || @value || '%'";
 
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@value", value ?? "");
 
@@ -186,7 +193,7 @@ public class dbAccess{
 		string query;
 		query = "SELECT * FROM "+ tableName + " WHERE " + tableName + "ID = @id";
 		
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@id", id ?? "");
 		
@@ -207,10 +214,10 @@ public class dbAccess{
 	
 	//closes the database
 	public virtual void CloseDB(){
-		reader.Close();
+		if(reader != null) reader.Close();
 		reader = null;
 		
-		dbcmd.Dispose();
+		if(dbcmd != null) dbcmd.Dispose();
 		dbcmd = null;
 		dbcon.Close();
 		dbcon = null;
@@ -229,7 +236,7 @@ public class dbAccess{
 		}
 		query = query + " WHERE " + tableName + "ID = @id";
 		
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		for(var i=0; i < fieldNames.length; i++){
 			dbcmd.Parameters.AddWithValue("@v" + i, values[i]);
@@ -242,7 +249,7 @@ public class dbAccess{
 	public virtual void UpdateValue(string tableName, string recordID, string colName, string value){
 		string query;
 		query = "UPDATE " + tableName + " SET " + colName + "=@value WHERE " + tableName + "ID = @id";
-		dbcmd = dbcon.CreateCommand();
+		dbcmd = NewCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@value", value ?? "");
 		dbcmd.Parameters.AddWithValue("@id", recordID ?? "");
