@@ -125,7 +125,16 @@ public class RoomsInventoryJobsTests
 		Assert.Equal(0L, Play.Query("SELECT livingRoom1 FROM decorations"));
 		Play.Type("tap InventoryItem(Clone)#2", "wait 1");
 		Assert.Equal(93L, Play.Query("SELECT livingRoom FROM wallpapers WHERE wallpapersID = 1"));
+		Assert.Equal(92L, Play.Query("SELECT livingRoom FROM wallpapers WHERE wallpapersID = 2"));
 		Assert.Equal("Wallpaper (Blue)0", GameObject.Find("CurtainPlane").renderer.material.name);
+
+		// With the first slot emptied, the item in the second keeps that slot and is not copied.
+		DecorationControlDB d = DecorationControlDB.inst;
+		Assert.Equal(0, d.GetDecorationSlotForItem(DecorationTypes.livingRoom, 436));
+		Assert.Equal(1, d.GetDecorationSlotForItem(DecorationTypes.livingRoom, 454));
+		d.RemoveDecoration(436);
+		Assert.Equal(1, d.GetDecorationSlotForItem(DecorationTypes.livingRoom, 454));
+		Assert.Equal(0L, Play.Query("SELECT livingRoom1 FROM decorations"));
 	}
 
 	[Fact]

@@ -38,9 +38,9 @@ public class DecorationControlDB : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the 0-based slot within the type's three slots. It takes the first slot holding 0,
-    /// or the slot already holding recordID. Example for the gym: if index 4 holds 12 and index 5
-    /// holds 0, adding 15 writes index 5 and returns 1.
+    /// Returns the 0-based slot within the type's three slots: the slot already holding recordID,
+    /// else the first slot holding 0. Example for the gym: if index 4 holds 12 and index 5 holds 0,
+    /// adding 15 writes index 5 and returns 1; adding 12 returns 0.
     /// </summary>
     public virtual int GetDecorationSlotForItem(DecorationTypes decorationType, object recordID)
     {
@@ -60,7 +60,8 @@ public class DecorationControlDB : MonoBehaviour
         decorationTypeIndex = typeSlotStartValue;
         for (; decorationTypeIndex < typeSlotMaxValue; decorationTypeIndex++)
         {
-            if (RuntimeServices.EqualityOperator(this.localDecorations[decorationTypeIndex], 0))
+            // An empty slot is taken only when recordID is not placed yet, so a later slot holding it wins.
+            if (RuntimeServices.EqualityOperator(this.localDecorations[decorationTypeIndex], 0) && !this.IsDecorationInScene(UnityBuiltins.parseInt(recordID.ToString())))
             {
                 intSlot = i;
                 this.localDecorations[decorationTypeIndex] = recordID;
@@ -101,10 +102,12 @@ public class DecorationControlDB : MonoBehaviour
 
     public virtual void AssignWallpaper(int wallpaperID, DecorationTypes decorationType, int inScene)
     {
-        // The same id is written to column inScene of both the wallpaper record and the floor
-        // record.
-        this.dbWallpaper.UpdateValue(1, inScene, wallpaperID);
-        this.dbWallpaper.UpdateValue(2, inScene, wallpaperID);
+        // The id is written to column inScene of the wallpaper record or of the floor record, as
+        // decorationType says.
+        if (decorationType == DecorationTypes.wallpaper)
+        {this.dbWallpaper.UpdateValue(1, inScene, wallpaperID);}
+        else if (decorationType == DecorationTypes.floor)
+        {this.dbWallpaper.UpdateValue(2, inScene, wallpaperID);}
     }
 
     public virtual bool IsDecorationInScene(int itemID)
