@@ -166,6 +166,8 @@ public class RoomsInventoryJobsTests
 		Assert.InRange(Controller.instance.smart, 59.5f, 60.5f);
 		long read = (long)Play.Query("SELECT dateLastRead FROM readBooks WHERE bookID = 24");
 		Assert.InRange(UnixTime.GetUnixTime() - read, 0, 60);
+		Assert.Equal((long)Play.Query("SELECT readBooksID FROM readBooks WHERE bookID = 24"), ReadBooksControl.inst.FindReadBook(24));
+		Assert.Equal(-1, ReadBooksControl.inst.FindReadBook(27));
 		Category("Library");
 		Assert.True(GameObject.Find("InventoryItemTimer"));
 		Play.Type("tap InventoryItem(Clone)#1", "wait 1");

@@ -69,9 +69,10 @@ public class ReadBooksControl : MonoBehaviour
 	
 	//============
 	public virtual  int  FindReadBook ( int bookID  ){
-		// Looks up by field index rather than field name, unlike the other lookups here.
-		Array recordFields = new Array((int)ReadBooksFields.bookID);
-		Array recordFieldValues = new Array(bookID);
+		// Looks up by field index rather than field name, unlike the other lookups here. Each
+		// argument is boxed so that it becomes the array's one element, not its length.
+		Array recordFields = new Array((object)(int)ReadBooksFields.bookID);
+		Array recordFieldValues = new Array((object)bookID);
 		Array dbRecordIDs = db.GetRecordIDsWhere(recordFields,recordFieldValues);
 		if (dbRecordIDs.length>0)
 		{
