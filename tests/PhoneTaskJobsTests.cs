@@ -82,7 +82,7 @@ public class PhoneTaskJobsTests
 		ReadBooksControl.inst.ReadBook(24);
 		float fame = Fame(), xp = XPHelper.instance.GetCurrentXP();
 		Open(1);
-		Play.Type("tap PhoneTaskAcceptButton", "tap TaskAcceptPopupYesButton", "wait 0.1");
+		Assert.DoesNotContain("Exception", Play.Log(() => Play.Type("tap PhoneTaskAcceptButton", "tap TaskAcceptPopupYesButton", "wait 0.1")));
 		Assert.Same(s.goForJob, s.currentState);
 		Assert.Equal(2L, History(1));
 		Assert.Equal(450, garsadex.inst.Get(stats.silver));

@@ -86,9 +86,9 @@ public class ReadBooksControl : MonoBehaviour
 	
 	//============
 	public virtual  IEnumerator  ResetBookReadDate ( int bookID  ){
-		// Waits one frame before resetting; the book must already have a record or the [0] lookup
-		// throws.
+		// Waits one frame before resetting; a book never read has no record and no date to reset.
 		yield return null;
+		if (!HasReadBook(bookID)) yield break;
 		int recordID = int.Parse ((db.GetRecordIDsWhere(((System.Enum)ReadBooksFields.bookID).ToString(),(bookID+""))[0]).ToString ());
 		db.UpdateValue(recordID, (int)(ReadBooksFields.dateLastRead),0);
 	}
