@@ -60,6 +60,7 @@ public class PhoneTaskJobsTests
 		Assert.Equal("Acting Basics", Text("ReqReadBookText"));
 		Assert.Matches("^(20:00|19:5.)$", Text("PhoneTaskTimeLeft"));
 		Assert.Equal(1L, History(1));
+		Assert.Equal(0, TasksControl.inst.GetTaskTimeLeft(2));
 		Assert.Equal("", p.unreadMessagesText.Text);
 		Play.Type("tap PhoneMessageBackButton", "tap PhoneCloseButton", "wait 1");
 		Assert.False(p.isPhoneOpen);
@@ -188,6 +189,12 @@ public class PhoneTaskJobsTests
 		Assert.Equal("High sleep", Text("ResultsObjective1"));
 		CheckBox box = ObjectivesControl.inst.checkBoxes[0];
 		Assert.Same(box.crossMaterial, box.renderer.material);
+
+		// A recurring task with a script, issued twice, keeps one script entry in its reqs.
+		TasksControl.inst.SetTask(3, TaskFields.readScript, 1);
+		TasksControl.inst.AddNewTaskHistory(3);
+		TasksControl.inst.AddNewTaskHistory(3);
+		Assert.Equal("entertainment,High,Wear Hat,57,Read Script,442", TasksControl.inst.GetTask(3, TaskFields.reqs, ""));
 	}
 
 	// A start with a task in progress counts it down in the start-up scene and again in the main game.

@@ -31,16 +31,15 @@ public class TasksControl : MonoBehaviour {
 	}
 	public virtual int  GetTaskTimeLeft ( int taskHistoryID  ){
 		var seconds = 0;
-		var activeTaskCountdownID = 0;
+		var activeTaskCountdownID = activeTaskCountdowns.Length;
 		for (var i = 0; i < activeTaskCountdowns.Length; i++) {
 			// The index guard is always true inside this loop; the last matching countdown wins,
-			// and when none matches the index stays 0, so the first countdown's remaining time is
-			// returned, not 0.
+			// and when none matches the index stays past the end, so 0 is returned.
 			if ((i < activeTaskCountdowns.Length && activeTaskCountdowns[i].GetLinkedTaskHistoryID() == taskHistoryID)) {
 				activeTaskCountdownID = i;
 			}
 		}
-		// The bounds check covers an empty countdown array; the second test relies on Unity's
+		// The bounds check covers no matching countdown; the second test relies on Unity's
 		// object truthiness, so a destroyed countdown yields 0 seconds.
 		if ((activeTaskCountdownID < activeTaskCountdowns.Length && activeTaskCountdowns[activeTaskCountdownID])) {
 			seconds = activeTaskCountdowns[activeTaskCountdownID].GetRemainingTime();
@@ -342,10 +341,10 @@ public class TasksControl : MonoBehaviour {
 		dbTaskHistory.defaultValues[2] = 1+"";
 		dbTaskHistory.AddDefaultRecord();
 		if ((GetTask(taskID, TaskFields.readScript, intType) == 1)) {
-			var logReqs = GetTask(taskID, TaskFields.reqs, stringType);
+			var logReqs = GetTask(taskID, TaskFields.reqs, stringType).Split(new string[] {",Read Script,"}, StringSplitOptions.None)[0];
 			var taskName = GetTask(taskID, TaskFields.title, stringType);
-			// The script ID is appended to the task's stored reqs; the task row is rewritten, so
-			// issuing the same task again appends another entry.
+			// The script ID is appended to the task's stored reqs in place of the entry an earlier
+			// issue of the same task appended, so the row keeps one.
 			logReqs = logReqs+(""+",Read Script,"+InventoryControl.inst.GetScriptID());
 			SetTask(taskID, TaskFields.reqs, logReqs);
 			InventoryControl.inst.EnableScript(taskName);
