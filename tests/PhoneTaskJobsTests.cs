@@ -128,6 +128,16 @@ public class PhoneTaskJobsTests
 		Play.Type("wait 0.1");
 		Assert.Equal(490, garsadex.inst.Get(stats.silver));
 		Assert.Equal(40L, Play.Query("SELECT royalties FROM tasks WHERE tasksID = 7"));
+		// An odd remainder loses nothing: 41 pays 20 and leaves 21; 15 pays all 15.
+		TasksControl.inst.SetTask(7, TaskFields.royalties, 41);
+		RoyaltiesControl.inst.StartCoroutine("MonitorRoyaltyPayments");
+		Play.Type("wait 0.1");
+		Assert.Equal(510, garsadex.inst.Get(stats.silver));
+		Assert.Equal(21L, Play.Query("SELECT royalties FROM tasks WHERE tasksID = 7"));
+		TasksControl.inst.SetTask(7, TaskFields.royalties, 15);
+		RoyaltiesControl.inst.StartCoroutine("MonitorRoyaltyPayments");
+		Play.Type("wait 0.1");
+		Assert.Equal(525, garsadex.inst.Get(stats.silver));
 	}
 
 	[Fact]

@@ -65,17 +65,17 @@ public class RoyaltiesControl : MonoBehaviour {
 					if(royaltiesLeft > 0){
 						popLerper.EnterLerp();
 						
-						// Each payment halves what is left, e.g. 100 pays 50 and leaves 50. Once
-						// the half would drop below 10, both halves are paid and the remainder is
-						// zeroed.
+						// Each payment halves what is left, e.g. 100 pays 50 and leaves 50, 81 pays
+						// 40 and leaves 41. Once the half would drop below 10, all that is left is
+						// paid and the remainder is zeroed.
 						int reducedRoyalties = (int)(royaltiesLeft * 0.5f);
 						
 						if(reducedRoyalties < lowestRoyaltyPayment){
-							CurrencyControl.inst.IncrementCurrency(Currencies.silver, reducedRoyalties * 2);
+							CurrencyControl.inst.IncrementCurrency(Currencies.silver, royaltiesLeft);
 							TasksControl.inst.SetTask(taskID, TaskFields.royalties, 0);
 						} else {
 							CurrencyControl.inst.IncrementCurrency(Currencies.silver, reducedRoyalties);
-							TasksControl.inst.SetTask(taskID, TaskFields.royalties, reducedRoyalties);
+							TasksControl.inst.SetTask(taskID, TaskFields.royalties, royaltiesLeft - reducedRoyalties);
 						}
 						
 						// Payments are shown one at a time, each popup held for 3 seconds.
