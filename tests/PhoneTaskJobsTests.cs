@@ -60,6 +60,7 @@ public class PhoneTaskJobsTests
 		Assert.Equal("Acting Basics", Text("ReqReadBookText"));
 		Assert.Matches("^(20:00|19:5.)$", Text("PhoneTaskTimeLeft"));
 		Assert.Equal(1L, History(1));
+		Assert.Equal(0, TasksControl.inst.GetTaskTimeLeft(2));
 		Assert.Equal("", p.unreadMessagesText.Text);
 		Play.Type("tap PhoneMessageBackButton", "tap PhoneCloseButton", "wait 1");
 		Assert.False(p.isPhoneOpen);
@@ -82,7 +83,7 @@ public class PhoneTaskJobsTests
 		ReadBooksControl.inst.ReadBook(24);
 		float fame = Fame(), xp = XPHelper.instance.GetCurrentXP();
 		Open(1);
-		Play.Type("tap PhoneTaskAcceptButton", "tap TaskAcceptPopupYesButton", "wait 0.1");
+		Assert.DoesNotContain("Exception", Play.Log(() => Play.Type("tap PhoneTaskAcceptButton", "tap TaskAcceptPopupYesButton", "wait 0.1")));
 		Assert.Same(s.goForJob, s.currentState);
 		Assert.Equal(2L, History(1));
 		Assert.Equal(450, garsadex.inst.Get(stats.silver));
@@ -127,6 +128,16 @@ public class PhoneTaskJobsTests
 		Play.Type("wait 0.1");
 		Assert.Equal(490, garsadex.inst.Get(stats.silver));
 		Assert.Equal(40L, Play.Query("SELECT royalties FROM tasks WHERE tasksID = 7"));
+		// An odd remainder loses nothing: 41 pays 20 and leaves 21; 15 pays all 15.
+		TasksControl.inst.SetTask(7, TaskFields.royalties, 41);
+		RoyaltiesControl.inst.StartCoroutine("MonitorRoyaltyPayments");
+		Play.Type("wait 0.1");
+		Assert.Equal(510, garsadex.inst.Get(stats.silver));
+		Assert.Equal(21L, Play.Query("SELECT royalties FROM tasks WHERE tasksID = 7"));
+		TasksControl.inst.SetTask(7, TaskFields.royalties, 15);
+		RoyaltiesControl.inst.StartCoroutine("MonitorRoyaltyPayments");
+		Play.Type("wait 0.1");
+		Assert.Equal(525, garsadex.inst.Get(stats.silver));
 	}
 
 	[Fact]
@@ -196,6 +207,12 @@ public class PhoneTaskJobsTests
 		Assert.Equal("High sleep", Text("ResultsObjective1"));
 		CheckBox box = ObjectivesControl.inst.checkBoxes[0];
 		Assert.Same(box.crossMaterial, box.renderer.material);
+
+		// A recurring task with a script, issued twice, keeps one script entry in its reqs.
+		TasksControl.inst.SetTask(3, TaskFields.readScript, 1);
+		TasksControl.inst.AddNewTaskHistory(3);
+		TasksControl.inst.AddNewTaskHistory(3);
+		Assert.Equal("entertainment,High,Wear Hat,57,Read Script,442", TasksControl.inst.GetTask(3, TaskFields.reqs, ""));
 	}
 
 	// The debug key's empty evaluation before any other; an item ID of -1 is no requirement; an

@@ -126,7 +126,16 @@ public class RoomsInventoryJobsTests
 		Assert.Equal(0L, Play.Query("SELECT livingRoom1 FROM decorations"));
 		Play.Type("tap InventoryItem(Clone)#2", "wait 1");
 		Assert.Equal(93L, Play.Query("SELECT livingRoom FROM wallpapers WHERE wallpapersID = 1"));
+		Assert.Equal(92L, Play.Query("SELECT livingRoom FROM wallpapers WHERE wallpapersID = 2"));
 		Assert.Equal("Wallpaper (Blue)0", GameObject.Find("CurtainPlane").renderer.material.name);
+
+		// With the first slot emptied, the item in the second keeps that slot and is not copied.
+		DecorationControlDB d = DecorationControlDB.inst;
+		Assert.Equal(0, d.GetDecorationSlotForItem(DecorationTypes.livingRoom, 436));
+		Assert.Equal(1, d.GetDecorationSlotForItem(DecorationTypes.livingRoom, 454));
+		d.RemoveDecoration(436);
+		Assert.Equal(1, d.GetDecorationSlotForItem(DecorationTypes.livingRoom, 454));
+		Assert.Equal(0L, Play.Query("SELECT livingRoom1 FROM decorations"));
 
 		// Another category picked while a list is still being filled shows only its own items.
 		Play.Type("tap InventoryButton", "wait 1", "tap InventoryTab", "tap InventoryDecorationButton", "tap MenuBackButton", "tap InventoryClothingButton", "wait 3");
@@ -162,6 +171,8 @@ public class RoomsInventoryJobsTests
 		Assert.InRange(Controller.instance.smart, 59.5f, 60.5f);
 		long read = (long)Play.Query("SELECT dateLastRead FROM readBooks WHERE bookID = 24");
 		Assert.InRange(UnixTime.GetUnixTime() - read, 0, 60);
+		Assert.Equal((long)Play.Query("SELECT readBooksID FROM readBooks WHERE bookID = 24"), ReadBooksControl.inst.FindReadBook(24));
+		Assert.Equal(-1, ReadBooksControl.inst.FindReadBook(27));
 		Category("Library");
 		Assert.True(GameObject.Find("InventoryItemTimer"));
 		Play.Type("tap InventoryItem(Clone)#1", "wait 1");

@@ -69,9 +69,10 @@ public class ReadBooksControl : MonoBehaviour
 	
 	//============
 	public virtual  int  FindReadBook ( int bookID  ){
-		// Looks up by field index rather than field name, unlike the other lookups here.
-		Array recordFields = new Array((int)ReadBooksFields.bookID);
-		Array recordFieldValues = new Array(bookID);
+		// Looks up by field index rather than field name, unlike the other lookups here. Each
+		// argument is boxed so that it becomes the array's one element, not its length.
+		Array recordFields = new Array((object)(int)ReadBooksFields.bookID);
+		Array recordFieldValues = new Array((object)bookID);
 		Array dbRecordIDs = db.GetRecordIDsWhere(recordFields,recordFieldValues);
 		if (dbRecordIDs.length>0)
 		{
@@ -85,9 +86,9 @@ public class ReadBooksControl : MonoBehaviour
 	
 	//============
 	public virtual  IEnumerator  ResetBookReadDate ( int bookID  ){
-		// Waits one frame before resetting; the book must already have a record or the [0] lookup
-		// throws.
+		// Waits one frame before resetting; a book never read has no record and no date to reset.
 		yield return null;
+		if (!HasReadBook(bookID)) yield break;
 		int recordID = int.Parse ((db.GetRecordIDsWhere(((System.Enum)ReadBooksFields.bookID).ToString(),(bookID+""))[0]).ToString ());
 		db.UpdateValue(recordID, (int)(ReadBooksFields.dateLastRead),0);
 	}
