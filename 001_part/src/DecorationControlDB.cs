@@ -105,9 +105,9 @@ public class DecorationControlDB : MonoBehaviour
         // The id is written to column inScene of the wallpaper record or of the floor record, as
         // decorationType says.
         if (decorationType == DecorationTypes.wallpaper)
-        {this.dbWallpaper.UpdateValue(1, inScene, wallpaperID);}
+            this.dbWallpaper.UpdateValue(1, inScene, wallpaperID);
         else if (decorationType == DecorationTypes.floor)
-        {this.dbWallpaper.UpdateValue(2, inScene, wallpaperID);}
+            this.dbWallpaper.UpdateValue(2, inScene, wallpaperID);
     }
 
     public virtual bool IsDecorationInScene(int itemID)

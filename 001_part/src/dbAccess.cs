@@ -20,16 +20,9 @@ public class dbAccess{
 
 	}
 	
-	//a new command on the connection, releasing the last query's reader and command first
-	private SqliteCommand NewCommand(){
-		if(reader != null) reader.Close();
-		if(dbcmd != null) dbcmd.Dispose();
-		return dbcon.CreateCommand();
-	}
-	
 	//Query with the text q
 	public virtual SqliteDataReader BasicQuery(string q, bool r){
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = q;
 		reader = dbcmd.ExecuteReader();
 		return reader;
@@ -42,7 +35,7 @@ public class dbAccess{
 		
 		//the line of text we will execute
 		query = "SELECT * FROM " + tableName;
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		reader = dbcmd.ExecuteReader();
 		
@@ -66,7 +59,7 @@ public class dbAccess{
 	public virtual void DeleteTableContents(string tableName){
 		string query;
 		query = "DELETE FROM " + tableName;
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		reader = dbcmd.ExecuteReader();
 	}
@@ -75,7 +68,7 @@ public class dbAccess{
 	public virtual void DeleteRecord(string tableName, string id){
 		string query;
 		query = "DELETE FROM " + tableName + " WHERE " + tableName + "ID = @id";
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@id", id ?? "");
 		reader = dbcmd.ExecuteReader();
@@ -89,7 +82,7 @@ public class dbAccess{
 			query += ", " + col[j] + " " + colType[j];
 		}
 		query += ")";
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		reader = dbcmd.ExecuteReader();
 	}
@@ -98,7 +91,7 @@ public class dbAccess{
 	public virtual void InsertIntoSingle(string tableName, string colName, string value){
 		string query;
 		query = "INSERT INTO " + tableName + "(" + colName + ") " + "VALUES (@value)";
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@value", value ?? "");
 		reader = dbcmd.ExecuteReader();
@@ -116,7 +109,7 @@ public class dbAccess{
 			query = query + ", @v" + j;
 		}
 		query = query + ")";
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		for(int j=0; j < values.length; j++){
 			dbcmd.Parameters.AddWithValue("@v" + j, values[j]);
@@ -133,7 +126,7 @@ public class dbAccess{
 			query = query + ", @v" + j;
 		}
 		query = query + ")";
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		for(int j=0; j < values.length; j++){
 			// A "NULL" value (a default ID) stays SQL NULL, so an integer primary key numbers the row.
@@ -147,7 +140,7 @@ public class dbAccess{
 		string query;
 		query = "SELECT * FROM "+ tableName + " WHERE " + field + " = @value";
 
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@value", value ?? "");
 
@@ -170,7 +163,7 @@ public class dbAccess{
 		string query;
 		query = "SELECT * FROM "+ tableName + " WHERE " + field + " LIKE '%' || @value || '%'";
 
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@value", value ?? "");
 
@@ -193,7 +186,7 @@ public class dbAccess{
 		string query;
 		query = "SELECT * FROM "+ tableName + " WHERE " + tableName + "ID = @id";
 		
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@id", id ?? "");
 		
@@ -236,7 +229,7 @@ public class dbAccess{
 		}
 		query = query + " WHERE " + tableName + "ID = @id";
 		
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		for(var i=0; i < fieldNames.length; i++){
 			dbcmd.Parameters.AddWithValue("@v" + i, values[i]);
@@ -249,7 +242,7 @@ public class dbAccess{
 	public virtual void UpdateValue(string tableName, string recordID, string colName, string value){
 		string query;
 		query = "UPDATE " + tableName + " SET " + colName + "=@value WHERE " + tableName + "ID = @id";
-		dbcmd = NewCommand();
+		dbcmd = dbcon.CreateCommand();
 		dbcmd.CommandText = query;
 		dbcmd.Parameters.AddWithValue("@value", value ?? "");
 		dbcmd.Parameters.AddWithValue("@id", recordID ?? "");
