@@ -144,6 +144,11 @@ public class ActivityJobsTests
 		St.playConsole.Execute();
 		Play.Type("wait 1");
 		Assert.Same(St.idle, St.currentState);
+
+		// Sitting on the couch, WATCH TV turns the TV on without a walk.
+		Play.Type("press actions", "press SIT ON COUCH", "wait 3", "press actions", "press WATCH TV", "wait 1");
+		Assert.Same(St.watchTV, St.currentState);
+		Assert.False(St.watchTV.walkToSofa);
 	}
 
 	// The developer HUD: EAT's window takes the touches until its CLOSE, DANCE dances, and WATCH TV,

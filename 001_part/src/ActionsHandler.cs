@@ -190,7 +190,7 @@ public class ActionsHandler : MonoBehaviour
 	{
 		ActionsHandler actionsHandler = this;
 
-		if (stMng.GetCurrentState() == (BaseState)stMng.sitOnCouch || stMng.GetCurrentState() == (BaseState)stMng.watchTV)
+		if (stMng.GetCurrentState() == (BaseState)stMng.watchTV)
 			return;
 
 		if (actionsHandler.CantChangeStateImmediately())
