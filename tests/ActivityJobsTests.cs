@@ -110,6 +110,14 @@ public class ActivityJobsTests
 		Bear.fitness = 50;
 		St.jumpRope.Execute();
 		Assert.Equal(50 + Bear.fitnessGain * StatMods.def * St.jumpRope.rope_mod, Bear.fitness, 3);
+
+		// A tap on the same thing seconds after the last one starts it again.
+		Bear.fitness = 100;
+		St.jumpRope.Execute();
+		Assert.Same(St.idle, St.currentState);
+		Bear.fitness = 50;
+		Play.Type("wait 2", "tap RopeGO", "wait 3");
+		Assert.Same(St.jumpRope, St.currentState);
 	}
 
 	[Fact]

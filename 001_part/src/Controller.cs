@@ -888,8 +888,8 @@ public class Controller : MonoBehaviour
 			return;
 		}
 		Debug.Log(RuntimeServices.op_Addition("Action from object selected: ", obStrg));
-		// The timer is started and stopped by its string name, so a new tap cancels the pending
-		// one-second reset.
+		// The timer is started and stopped by its string name, so each tap restarts the one-second
+		// reset.
 		StopCoroutine("ResetLastColliderSelected");
 		bool flag = obStrg != "Shower";
 		if (flag)
@@ -906,6 +906,7 @@ public class Controller : MonoBehaviour
 		}
 		else
 		{
+			StartCoroutine("ResetLastColliderSelected");
 			// Welcoming is cancelled for every new tap, including ones then dropped because
 			// interaction is off or the curtains are closed.
 			EnvControl.instance.canWelcome = false;
