@@ -55,6 +55,23 @@ public class BearJobsTests
 		Assert.Equal(EmoticonControl.inst.emoticonTextures[0], EmoticonControl.inst.renderComponent.material.mainTexture);
 	}
 
+	// The happiness checked a second into a start counts the saved fitness: a fit bear that has
+	// read nothing is not put in its depressed look.
+	[Fact]
+	public void TheStartCountsTheSavedFitnessInHappiness()
+	{
+		StatesManager s = Bear();
+		Controller c = Controller.instance;
+		c.hunger = c.hygiene = c.entertainment = c.smart = 0;
+		c.sleep = 60;
+		c.fitness = 100;
+		s.idle.Execute();
+		Play.Type("wait 5.5", "quit");
+		Play.MainGame(2, Engine.DataPath);
+		Assert.True(HappinessClass.instance.GotMinimumTaskHappiness());
+		Assert.False(GameObject.Find("Depressed(Clone)"));
+	}
+
 	[Fact]
 	public void PokesHighFiveTickleAndDanceEachEndBackInIdleAndRepeatedPokesKnockTheBearBack()
 	{

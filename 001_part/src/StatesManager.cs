@@ -226,8 +226,7 @@ public class StatesManager : MonoBehaviour
 		var hunger = garsadex.inst.Get( stats.hunger );
 		var hygiene = garsadex.inst.Get( stats.hygiene );
 		var entertainment = garsadex.inst.Get( stats.entertainment );
-		// Fitness is read from the smart stat, so fitness and smart start equal.
-		var fitness = garsadex.inst.Get( stats.smart );
+		var fitness = garsadex.inst.Get( stats.fitness );
 		var smart = garsadex.inst.Get( stats.smart );
 		var social = garsadex.inst.Get( stats.social );
 	                        
