@@ -140,8 +140,8 @@ public class StatesManager : MonoBehaviour
 		// hygiene, entertainment, fitness, smart, social.
 		happiness.Init(0.1f, 0.1f, 0.1f, 0.18f, 0.1f, 0.17f, 0.25f);
 		
-		// lastUpdate is still 0 here, so timerTick starts at the full current Unix time and the
-		// first tick fires on the first Update.
+		// lastUpdate is still 0 here, so timerTick starts at the full current Unix time and no
+		// tick fires until Start, once the saved stats are read, or a state change resets it.
 		ResetTimeTick();
 		// Set after ResetTimeTick; from here delta in Update counts seconds since this instance
 		// woke.
@@ -218,8 +218,9 @@ public class StatesManager : MonoBehaviour
 		previousState = null;
 		nextState = idle;
 		
-		// One second's delay before reading saved stats and enabling the minimum-happiness check;
-		// Update can tick before this, with happiness still on its initial values.
+		// One second's delay before reading saved stats, enabling the minimum-happiness check and
+		// starting the ticks; a state change can start them earlier, with happiness still on its
+		// initial values.
 		yield return new WaitForSeconds(1);
 		
 		var sleep = garsadex.inst.Get( stats.sleep );
@@ -232,6 +233,7 @@ public class StatesManager : MonoBehaviour
 	                        
 	   	HappinessClass.instance.UpdateValues( sleep, hunger, hygiene, entertainment, fitness, smart, social );
 	   	HappinessClass.instance.AllowCheckForMinHappiness();
+	   	ResetTimeTick();
 	}
 	
 	/// <summary>
