@@ -217,7 +217,9 @@ public class HeadController : MonoBehaviour
 	public virtual void SetFacialExpression(string exp)
 	{
 		currentExpression = exp;
-		FExpression lastReqExp = null;
+		// Stands for the request until an entry matches, so an unknown name still picks the
+		// accessories' textures below by its name.
+		FExpression lastReqExp = new FExpression(exp, null, null, false);
 		FExpression[] array = expressions;
 		// If several expressions share a name, the last one in the array decides.
 		for (int i = 0; i < array.Length; i++)
@@ -233,8 +235,6 @@ public class HeadController : MonoBehaviour
 				lastReqExp = fExpression;
 			}
 		}
-		// If no expression matched, lastReqExp is null and reading its name throws while a hat or
-		// mask is worn.
 		if (!RuntimeServices.EqualityOperator(currentHat, null))
 		{
 			Texture2D texture2D = currentHat.texFront;
