@@ -226,9 +226,9 @@ openBook.gameObject.SetActiveRecursively(false);
 		cyclesCounter = 0;
 		playReadingAnimation = false;
 		ActionTimerControl.inst.HideTimer();
-		// Reads control.currentBook.id directly, so leaving this state expects a current book to
-		// be set.
-		AssetBundleHandler.inst.UnloadResource(control.currentBook.id);
+		// With no current book there is no book resource to unload.
+		if(control.currentBook != null)
+			AssetBundleHandler.inst.UnloadResource(control.currentBook.id);
 		// Stops the return coroutines so a pending state change cannot run after a new state has
 		// taken over.
 		StopAllCoroutines();
