@@ -42,6 +42,11 @@ public class DeveloperTests
 		Assert.Equal(State.Sleeping, Model.currentState);
 		Play.Type("tap HeadCollider");
 		Assert.Equal("\nGARSADEX SAYS: Ouchh, that hurts!", pet.statusMessage);
+		// Pulled below where it stood, it keeps that height and follows the pointer sideways.
+		float x = Go("Garsadex").transform.position.x;
+		Play.Type("drag Garsadex 100 -50");
+		Assert.InRange(Go("Garsadex").transform.position.x, x + 0.1f, x + 5);
+		Assert.Equal(0, Go("Garsadex").transform.position.y);
 		Play.Type("drag Garsadex 0 100");
 		Assert.Equal(1.25f, Go("Garsadex").transform.position.y, 3);
 		Assert.Equal(AnimState.dragged, Get<CharacterControl>("Garsadex").state);

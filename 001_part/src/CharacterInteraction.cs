@@ -48,6 +48,8 @@ public class CharacterInteraction : MonoBehaviour {
 					
 			if(curPosition.y < initPosY) {
 				curPosition.y = initPosY;
+				temp = transform.position - curPosition;
+				transform.position = curPosition;
 			} else {	
 				// Lifting more than 0.5 units above the start switches to the hanging animation.
 				if(curPosition.y > initPosY + 0.5f) charControl.SetState(AnimState.dragged);
