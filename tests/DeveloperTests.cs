@@ -125,9 +125,11 @@ public class DeveloperTests
 		Vector3 dropped = cube.position;
 		Play.Type("drag Cube -200 100");
 		Assert.NotEqual(dropped, cube.position);
+		dropped = cube.position;
 		Play.Type("tap CoinButton", "tap PanelInButton", "tilt 0.1 -0.5 0.2", "wait 1");
 		Assert.Equal(new Vector3(2, 0, 0), phone.position);
-		Assert.Equal(0.49f, cube.position.z, 2);
+		// Released, the cube stays where it was dropped while the taps land elsewhere.
+		Assert.Equal(dropped, cube.position);
 		Assert.False(cube.rigidbody.isKinematic);
 		Assert.Equal(new Vector3(0, -2, 0), Go("Panel").transform.localPosition);
 		Assert.InRange(Go("Coin").transform.rotation.eulerAngles.y, 90, 135);

@@ -51,10 +51,10 @@ public class DragGarsadex : MonoBehaviour {
 			
 			
         } else if(go) {
- 			// Releases physics, but go stays set so the same object is held again on the next
- 			// press.
+ 			// Releases physics and the object, so the next press picks again.
  			go.rigidbody.isKinematic=false;
 			offsetSet=false;
+			go = null;
 
 		}
 	
