@@ -66,9 +66,9 @@ public class VibrateObject : MonoBehaviour {
 
 	public virtual void  Reset (){
 		transform.localPosition = startPos;
-		// Only the controller stops here, so a running Vibrate keeps moving the object and
-		// isVibrating stays true.
 		StopCoroutine ("ControlVibrate");
+		StopCoroutine ("Vibrate");
+		isVibrating = false;
 	}
 
 	public virtual void  Main (){
