@@ -49,6 +49,11 @@ public class RoomsInventoryJobsTests
 	public void RoomsPopupAndActionMenuSlideThePropsOutAndInAndSaveTheScene()
 	{
 		EnvControl env = Open();
+		// A decoration's clips drive its local position, so they start and end in its parent's space.
+		Transform slot = env.livingRoom.loungeControl.decorations[0];
+		MoveEffect move = (MoveEffect)slot.GetComponent(typeof(MoveEffect));
+		Assert.Equal(slot.localPosition, new Vector3(move.curveInX.Evaluate(0), move.curveInY.Evaluate(0), move.curveInZ.Evaluate(0)));
+		Assert.Equal(slot.localPosition, new Vector3(move.curveOutX.Evaluate(0), move.curveOutY.Evaluate(0), move.curveOutZ.Evaluate(0)));
 		Assert.False(env.gymRoom.gymControl.machineGO.gameObject.active);
 		Play.Type("tap RoomsButton", "wait 1", "tap RoomsGymButton", "wait 6");
 		Assert.True(env.gymRoom.gymControl.machineGO.gameObject.active);

@@ -32,15 +32,18 @@ public class MoveEffect : MonoBehaviour
 	
 	public virtual void  SetInAnimation (float  t)
 	{
+		// The clip drives localPosition, so both ends are in the parent's space: FinalPos's offset
+		// is turned and scaled as this object is. Needs a child named FinalPos; without it, Find
+		// returns null and this line throws.
+		Vector3 finalPos = transform.localPosition + transform.localRotation * Vector3.Scale(transform.localScale, transform.Find("FinalPos").localPosition);
 		// AddKey appends to any keys already set on the curve, so calling this again adds more
 		// keys.
-		curveInX.AddKey(0f,transform.position.x);
-		// Needs a child named FinalPos; without it, Find returns null and this line throws.
-		curveInX.AddKey(t,transform.TransformDirection(transform.Find("FinalPos").position).x);
-		curveInY.AddKey(0f,transform.position.y);
-		curveInY.AddKey(t,transform.TransformDirection(transform.Find("FinalPos").position).y);
-		curveInZ.AddKey(0f,transform.position.z);
-		curveInZ.AddKey(t,transform.TransformDirection(transform.Find("FinalPos").position).z);
+		curveInX.AddKey(0f,transform.localPosition.x);
+		curveInX.AddKey(t,finalPos.x);
+		curveInY.AddKey(0f,transform.localPosition.y);
+		curveInY.AddKey(t,finalPos.y);
+		curveInZ.AddKey(0f,transform.localPosition.z);
+		curveInZ.AddKey(t,finalPos.z);
 		
 		AnimationClip clip = new AnimationClip();
 		// The empty path makes the curves drive this object's own Transform.
@@ -53,12 +56,13 @@ public class MoveEffect : MonoBehaviour
 	
 	public virtual void  SetOutAnimation (float  t)
 	{
-		curveOutX.AddKey(0f,transform.TransformDirection(transform.Find("FinalPos").position).x);
-		curveOutX.AddKey(t,transform.position.x);
-		curveOutY.AddKey(0f,transform.TransformDirection(transform.Find("FinalPos").position).y);
-		curveOutY.AddKey(t,transform.position.y);
-		curveOutZ.AddKey(0f,transform.TransformDirection(transform.Find("FinalPos").position).z);
-		curveOutZ.AddKey(t,transform.position.z);
+		Vector3 finalPos = transform.localPosition + transform.localRotation * Vector3.Scale(transform.localScale, transform.Find("FinalPos").localPosition);
+		curveOutX.AddKey(0f,finalPos.x);
+		curveOutX.AddKey(t,transform.localPosition.x);
+		curveOutY.AddKey(0f,finalPos.y);
+		curveOutY.AddKey(t,transform.localPosition.y);
+		curveOutZ.AddKey(0f,finalPos.z);
+		curveOutZ.AddKey(t,transform.localPosition.z);
 		
 		AnimationClip clip = new AnimationClip();
 		clip.SetCurve(string.Empty,typeof(Transform),"localPosition.x",curveOutX);

@@ -141,6 +141,8 @@ namespace UnityEngine
 			return new Vector3(v.x + q.w * tx + (q.y * tz - q.z * ty), v.y + q.w * ty + (q.z * tx - q.x * tz), v.z + q.w * tz + (q.x * ty - q.y * tx));
 		}
 
+		public static Vector3 operator *(Quaternion q, Vector3 v) { return Rotate(q, v); }
+
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(

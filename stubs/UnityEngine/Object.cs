@@ -210,7 +210,7 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
-		internal Quaternion localRotation { get { return lr; } set { lr = value; } }
+		public Quaternion localRotation { get { return lr; } set { lr = value; } }
 		internal Vector3 lossyScale { get { return parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls); } }
 
 		public Vector3 position
