@@ -184,14 +184,14 @@ public class CharacterControl : MonoBehaviour {
 	
 	void ChangeFaceTexture () {
 
-		// timerChange steps by 2, so the face changes every 2 seconds of game time while idle;
-		// lagging frames catch up one step per frame.
+		// The next change is due 2 seconds of game time after this one, so the face changes every
+		// 2 seconds while idle, even after time spent in other states.
 		if(Time.time >= timerChange) {
 		// Wraps to the first texture after the last one.
 		if(currentTexture >= faceExpressions.Length -1) currentTexture = 0;
 		else currentTexture++;
 		headPlane.Find("Plane").renderer.material.mainTexture = faceExpressions[currentTexture];
-		timerChange+=2;
+		timerChange = (int)Time.time + 2;
 		
 		} else {
 			timerCount++;
@@ -214,10 +214,10 @@ public class CharacterControl : MonoBehaviour {
 				rotDirection = Vector3.right;
 				tex = sideTextureRight;
 				
-				// Within 0.1 units of the start the x is snapped to 0 and walking stops.
+				// Within 0.1 units of the start the x is snapped to the start's and walking stops.
 				if(DistanceToInitialPosition() < 0.1f) {
 					Vector3 pos = transform.position;
-					pos.x = 0;
+					pos.x = initPos.x;
 					transform.position = pos;
 					state = AnimState.lookFront;
 				}
@@ -229,7 +229,7 @@ public class CharacterControl : MonoBehaviour {
 				tex = sideTextureLeft;
 				if(DistanceToInitialPosition() < 0.1f) {
 					Vector3 pos = transform.position;
-					pos.x = 0;
+					pos.x = initPos.x;
 					transform.position = pos;
 					state = AnimState.lookFront;
 				}

@@ -262,7 +262,7 @@ public class Model : MonoBehaviour
 	{
 						
 		//Randomly get a message of the master
-        float rand = Mathf.Floor(Random.value * idleMessages.Count);
+        float rand = Random.Range(0, idleMessages.Count);
 		
         SetStatusMessage(idleMessages[((int)rand)].ToString());
         

@@ -45,9 +45,10 @@ public class ParticleManager : MonoBehaviour
 		int num = effect;
 		if (num == 1)
 		{
-			// Stopping the coroutine early leaves the shock object active and its animation
-			// running.
+			// Stopping the coroutine early also hides the shock, as its end would.
 			StopCoroutine("PlayShockAnimation");
+			shockEffect.animation.Stop();
+			shockEffect.gameObject.SetActiveRecursively(false);
 		}
 		else if (num == 2)
 		{

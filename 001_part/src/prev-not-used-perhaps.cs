@@ -13,10 +13,11 @@ public class JiggleBone : MonoBehaviour
 	public virtual void Awake () {
 		// The object needs a parent and a Rigidbody.
 		thisParent = transform.parent;
+		parentPosLastFrame = thisParent.position;
 	}
 	public virtual void FixedUpdate () {
-		// The force opposes the parent's movement since the last physics step. On the first step,
-		// the whole parent position counts as movement.
+		// The force opposes the parent's movement since the last physics step, or since Awake on
+		// the first step.
 		rigidbody.AddForce((parentPosLastFrame - thisParent.position) * 200.0f);
 		parentPosLastFrame = thisParent.position;
 	}
