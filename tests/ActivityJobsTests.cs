@@ -116,6 +116,14 @@ public class ActivityJobsTests
 		Bear.fitness = 50;
 		St.jumpRope.Execute();
 		Assert.Equal(50 + Bear.fitnessGain * StatMods.def * St.jumpRope.rope_mod, Bear.fitness, 3);
+
+		// A tap on the same thing seconds after the last one starts it again.
+		Bear.fitness = 100;
+		St.jumpRope.Execute();
+		Assert.Same(St.idle, St.currentState);
+		Bear.fitness = 50;
+		Play.Type("wait 2", "tap RopeGO", "wait 3");
+		Assert.Same(St.jumpRope, St.currentState);
 	}
 
 	[Fact]
@@ -150,6 +158,11 @@ public class ActivityJobsTests
 		St.playConsole.Execute();
 		Play.Type("wait 1");
 		Assert.Same(St.idle, St.currentState);
+
+		// Sitting on the couch, WATCH TV turns the TV on without a walk.
+		Play.Type("press actions", "press SIT ON COUCH", "wait 3", "press actions", "press WATCH TV", "wait 1");
+		Assert.Same(St.watchTV, St.currentState);
+		Assert.False(St.watchTV.walkToSofa);
 	}
 
 	// The developer HUD: EAT's window takes the touches until its CLOSE, DANCE dances, and WATCH TV,

@@ -62,6 +62,11 @@ public class DeveloperTests
 		Assert.Equal(State.Sleeping, Model.currentState);
 		Play.Type("tap HeadCollider");
 		Assert.Equal("\nGARSADEX SAYS: Ouchh, that hurts!", pet.statusMessage);
+		// Pulled below where it stood, it keeps that height and follows the pointer sideways.
+		float x = Go("Garsadex").transform.position.x;
+		Play.Type("drag Garsadex 100 -50");
+		Assert.InRange(Go("Garsadex").transform.position.x, x + 0.1f, x + 5);
+		Assert.Equal(0, Go("Garsadex").transform.position.y);
 		Play.Type("drag Garsadex 0 100");
 		Assert.Equal(1.25f, Go("Garsadex").transform.position.y, 3);
 		Assert.Equal(AnimState.dragged, Get<CharacterControl>("Garsadex").state);
@@ -146,9 +151,11 @@ public class DeveloperTests
 		Vector3 dropped = cube.position;
 		Play.Type("drag Cube -200 100");
 		Assert.NotEqual(dropped, cube.position);
+		dropped = cube.position;
 		Play.Type("tap CoinButton", "tap PanelInButton", "tilt 0.1 -0.5 0.2", "wait 1");
 		Assert.Equal(new Vector3(2, 0, 0), phone.position);
-		Assert.Equal(0.49f, cube.position.z, 2);
+		// Released, the cube stays where it was dropped while the taps land elsewhere.
+		Assert.Equal(dropped, cube.position);
 		Assert.False(cube.rigidbody.isKinematic);
 		Assert.Equal(new Vector3(0, -2, 0), Go("Panel").transform.localPosition);
 		Assert.InRange(Go("Coin").transform.rotation.eulerAngles.y, 90, 135);
