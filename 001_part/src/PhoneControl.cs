@@ -304,8 +304,8 @@ public class PhoneControl : MonoBehaviour
 				
 			// Display or hide elements depending on read message value
 					bool isNewMessage = false;
-					// The read field is compared to 1 here to mark a message as new. Everywhere
-					// else in this class, 0 is treated as unread.
+					// Despite its name, isNewMessage holds whether the message was read (field 1):
+					// SetupPhoneMessage takes it as its read flag and hides the unread mark.
 					if(GetMessage(k,PhoneMessageFields.read, intType) == 1)
 						isNewMessage = true;
 					MessageTypes messageType = (MessageTypes)GetMessage(k,PhoneMessageFields.typeID, intType);
