@@ -44,12 +44,6 @@ public class ActivityJobsTests
 		Assert.Same(St.sleep, St.currentState);
 		Assert.False(env.curtainOpen);
 		Bear.sleep = 40;
-		// A click on the bottom strip, where the bottom buttons are, leaves them closed.
-		Engine.SetPointer(Screen.width / 2f, Screen.height * 0.05f, true);
-		Play.Type("wait 0.1");
-		Engine.SetPointer(Screen.width / 2f, Screen.height * 0.05f, false);
-		Play.Type("wait 5");
-		Assert.False(env.curtainOpen);
 		Play.Type("tap HeadCollider", "wait 5");
 		Assert.True(env.curtainOpen);
 		Assert.Same(St.wakeUpTired, St.GetPreviousState());

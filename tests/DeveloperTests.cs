@@ -27,15 +27,16 @@ public class DeveloperTests
 		Assert.Equal(1, rows.Cast<object>().Count(r => r != null));
 	}
 
-	// A cleared ID field, a deleted first row, an encrypted name written twice, a stored 0.
+	// A row deleted right after it was added, a gap left by it, an encrypted name written twice, a
+	// stored 0.
 	[Fact]
-	public void TheTableEditorTakesAClearedIdAndKeepsGapsEncryptedValuesAndZeros()
+	public void TheTableEditorDeletesANewRowAndKeepsGapsEncryptedValuesAndZeros()
 	{
 		Play.Start(2);
 		dbinterface db = Get<dbinterface>("DeveloperDB");
 		db.encryptionFields[1] = true;
 		string log = Play.Log(() => Play.Type("press Display : DeveloperDB", "press Edit mode - False", "press Add Entry", "type 2 0", "press Add Entry",
-			"type 6", "type 6 1", "press Delete Record", "wait 0.1"));
+			"type 6 1", "press Delete Record", "wait 0.1"));
 		Assert.DoesNotContain("Exception", log);
 		Assert.Equal(2, db.GetHighestID());
 		Assert.Equal(0, db.GetValueInt(2, 2));

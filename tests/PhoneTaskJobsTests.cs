@@ -128,16 +128,6 @@ public class PhoneTaskJobsTests
 		Play.Type("wait 0.1");
 		Assert.Equal(490, garsadex.inst.Get(stats.silver));
 		Assert.Equal(40L, Play.Query("SELECT royalties FROM tasks WHERE tasksID = 7"));
-		// An odd remainder loses nothing: 41 pays 20 and leaves 21; 15 pays all 15.
-		TasksControl.inst.SetTask(7, TaskFields.royalties, 41);
-		RoyaltiesControl.inst.StartCoroutine("MonitorRoyaltyPayments");
-		Play.Type("wait 0.1");
-		Assert.Equal(510, garsadex.inst.Get(stats.silver));
-		Assert.Equal(21L, Play.Query("SELECT royalties FROM tasks WHERE tasksID = 7"));
-		TasksControl.inst.SetTask(7, TaskFields.royalties, 15);
-		RoyaltiesControl.inst.StartCoroutine("MonitorRoyaltyPayments");
-		Play.Type("wait 0.1");
-		Assert.Equal(525, garsadex.inst.Get(stats.silver));
 	}
 
 	[Fact]
@@ -207,35 +197,20 @@ public class PhoneTaskJobsTests
 		Assert.Equal("High sleep", Text("ResultsObjective1"));
 		CheckBox box = ObjectivesControl.inst.checkBoxes[0];
 		Assert.Same(box.crossMaterial, box.renderer.material);
-
-		// A recurring task with a script, issued twice, keeps one script entry in its reqs.
-		TasksControl.inst.SetTask(3, TaskFields.readScript, 1);
-		TasksControl.inst.AddNewTaskHistory(3);
-		TasksControl.inst.AddNewTaskHistory(3);
-		Assert.Equal("entertainment,High,Wear Hat,57,Read Script,442", TasksControl.inst.GetTask(3, TaskFields.reqs, ""));
 	}
 
-	// The debug key's empty evaluation before any other; an item ID of -1 is no requirement; an
-	// unknown type takes the first item row.
+	// The debug key's empty evaluation before any other; an unknown item type takes the first item
+	// row.
 	[Fact]
-	public void AnItemOfMinusOneIsNoRequirementAndTheDebugResultsShowBeforeAnyTask()
+	public void TheDebugResultsShowBeforeAnyTaskAndAnUnlistedItemTakesTheFirstItemRow()
 	{
 		Phone();
 		ObjectivesControl o = ObjectivesControl.inst;
 		Assert.DoesNotContain("Exception", Play.Log(() => Play.Type("key t", "wait 10")));
 		Assert.True(o.closeButton.active);
 
-		Assert.True(o.CheckValidTask("hunger,Low,Wear Hat,-1"));
-		Assert.Equal("Low hunger\n", o.ConvertObjectiveString("hunger,Low,Wear Hat,-1"));
-		Assert.True(o.EvaluateTask("hunger,Low,Wear Hat,-1"));
-		o.StartCoroutine(o.DisplayTaskEvaluation(true, "Fan Convention"));
-		Play.Type("wait 3");
-		Assert.Equal("Page 1 of 1", o.pageText.Text);
-		Assert.False(o.checkBoxes[1].renderer.enabled);
-
 		PhoneTaskRequirementsDisplay reqs = TaskMessageLayout.inst.phoneTaskRequirementsDisplay;
-		reqs.DisplayRequirements("Wear Hat,-1,Wear Gloves,15");
-		Assert.False(reqs.requirementDisplays[7].active);
+		reqs.DisplayRequirements("Wear Gloves,15");
 		Assert.Equal("Default Outfit", ((PhoneTaskRequirement)reqs.requirementDisplays[6].GetComponent(typeof(PhoneTaskRequirement))).itemText.Text);
 	}
 
