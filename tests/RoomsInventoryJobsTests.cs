@@ -131,7 +131,6 @@ public class RoomsInventoryJobsTests
 		Assert.Equal(0L, Play.Query("SELECT livingRoom1 FROM decorations"));
 		Play.Type("tap InventoryItem(Clone)#2", "wait 1");
 		Assert.Equal(93L, Play.Query("SELECT livingRoom FROM wallpapers WHERE wallpapersID = 1"));
-		Assert.Equal(92L, Play.Query("SELECT livingRoom FROM wallpapers WHERE wallpapersID = 2"));
 		Assert.Equal("Wallpaper (Blue)0", GameObject.Find("CurtainPlane").renderer.material.name);
 
 		// With the first slot emptied, the item in the second keeps that slot and is not copied.

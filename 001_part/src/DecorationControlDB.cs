@@ -102,12 +102,10 @@ public class DecorationControlDB : MonoBehaviour
 
     public virtual void AssignWallpaper(int wallpaperID, DecorationTypes decorationType, int inScene)
     {
-        // The id is written to column inScene of the wallpaper record or of the floor record, as
-        // decorationType says.
-        if (decorationType == DecorationTypes.wallpaper)
-            this.dbWallpaper.UpdateValue(1, inScene, wallpaperID);
-        else if (decorationType == DecorationTypes.floor)
-            this.dbWallpaper.UpdateValue(2, inScene, wallpaperID);
+        // The same id is written to column inScene of both the wallpaper record and the floor
+        // record, as using the item sets both the wall and the floor, and the restore uses each.
+        this.dbWallpaper.UpdateValue(1, inScene, wallpaperID);
+        this.dbWallpaper.UpdateValue(2, inScene, wallpaperID);
     }
 
     public virtual bool IsDecorationInScene(int itemID)
