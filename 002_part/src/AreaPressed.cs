@@ -16,12 +16,12 @@ public class AreaPressed : MonoBehaviour
 
 	public virtual void CalculateRects ()
 	{
-		for (int _n_= 0; _n_ < this.buttonRect.Length; _n_++)
+		for (int i= 0; i < this.buttonRect.Length; i++)
 		{
-			this.buttonRect[_n_].x = this.buttonRect[_n_].x * Screen.width;
-			this.buttonRect[_n_].y = this.buttonRect[_n_].y * Screen.height;
-			this.buttonRect[_n_].width = this.buttonRect[_n_].width * Screen.width;
-			this.buttonRect[_n_].height = this.buttonRect[_n_].height * Screen.height;
+			this.buttonRect[i].x = this.buttonRect[i].x * Screen.width;
+			this.buttonRect[i].y = this.buttonRect[i].y * Screen.height;
+			this.buttonRect[i].width = this.buttonRect[i].width * Screen.width;
+			this.buttonRect[i].height = this.buttonRect[i].height * Screen.height;
 		}
 	}
 
@@ -29,9 +29,9 @@ public class AreaPressed : MonoBehaviour
 	{
 		if (this.debugDraw)
 		{
-			for (int _n_= 0; _n_ < this.buttonRect.Length; _n_++)
+			for (int i= 0; i < this.buttonRect.Length; i++)
 			{
-				GUI.Box(this.buttonRect[_n_],""+(_n_+1));
+				GUI.Box(this.buttonRect[i],""+(i+1));
 			}
 		}
 	}
@@ -40,11 +40,11 @@ public class AreaPressed : MonoBehaviour
 	{
 		Vector3 screenPos= Input.mousePosition;
 		screenPos.y= Screen.height-screenPos.y;
-		for (int _n_= 0; _n_ < this.buttonRect.Length; _n_++)
+		for (int i= 0; i < this.buttonRect.Length; i++)
 		{
-			if (screenPos.x > this.buttonRect[_n_].x && screenPos.x < this.buttonRect[_n_].x+this.buttonRect[_n_].width && screenPos.y > this.buttonRect[_n_].y && screenPos.y < this.buttonRect[_n_].y+this.buttonRect[_n_].height)
+			if (screenPos.x > this.buttonRect[i].x && screenPos.x < this.buttonRect[i].x+this.buttonRect[i].width && screenPos.y > this.buttonRect[i].y && screenPos.y < this.buttonRect[i].y+this.buttonRect[i].height)
 			{
-				this.currentButton= _n_;
+				this.currentButton= i;
 				return true;
 			}
 		}

@@ -78,9 +78,8 @@ using UnityScript.Lang;
 				instances[id] = (GameObject)(UnityEngine.Object.Instantiate(Resources.Load(fileName)as GameObject));
 				// Parks the new instance far below the scene at y = -10000 so it is not visible
 				// until moved.
-				int y = -10000;
 				Vector3 pos = instances[id].transform.position;
-				pos.y = y;
+				pos.y = -10000;
 				instances[id].transform.position = pos;
 			}
 			

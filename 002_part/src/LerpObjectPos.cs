@@ -55,7 +55,7 @@ using Boo.Lang.Runtime;
 			{
 				// Reversing mid-slide mirrors progress, so after 30% of one direction the other
 				// starts at 70%; the same direction again goes on from where it is.
-				if(timer > 0 && target != displayPos + startPos) timer = 1 - (timer);
+				if(timer > 0 && target != displayPos + startPos) timer = 1 - timer;
 				
 				start = exitPos + startPos;
 				target = displayPos + startPos;
@@ -73,7 +73,7 @@ using Boo.Lang.Runtime;
 		{
 			if(!AlreadyInPosition(startPos + exitPos))
 			{
-				if(timer > 0 && target != exitPos + startPos) timer = 1 - (timer);
+				if(timer > 0 && target != exitPos + startPos) timer = 1 - timer;
 				
 				start = displayPos + startPos;
 				target = exitPos + startPos;

@@ -134,9 +134,8 @@ using Boo.Lang.Runtime;
 			if(!disableFunctionality)
 			{
 				// Only alpha is set to zero; the RGB values of the current colour are kept.
-				int a = 0;
 				Color c = thisRenderer.material.color;
-				c.a = a;
+				c.a = 0;
 				thisRenderer.material.color = c;
 			}
 		}

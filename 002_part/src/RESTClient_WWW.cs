@@ -8,7 +8,7 @@ using UnityScript.Lang;
 public enum PlayModes
 {    
 	once=	1,
-	loop=	3 - 1,
+	loop=	2,
 	pingPong=	3,
 	elastic=	4,
 }
@@ -52,8 +52,7 @@ public class RESTClient_WWW : MonoBehaviour
 			this.cookie= this.w.responseHeaders["SET-COOKIE"];
 		}
 		
-		this.cookie= this.cookie.ToString();
-		this.cookie= this.cookie.Split(new char[]{";"[0]})[0];
+		this.cookie= this.cookie.Split(';')[0];
 		
 		Debug.Log(this.w.text);
 		Debug.Log("----------------------");
@@ -81,11 +80,11 @@ public class RESTClient_WWW : MonoBehaviour
 
 	public virtual void debugDict (object d)
 	{
-		object _item;
-		IEnumerator _enumerator= UnityRuntimeServices.GetEnumerator(d);
-        while (_enumerator.MoveNext()) {
-        	_item =_enumerator.Current;
-			Debug.Log(_item);
+		object item;
+		IEnumerator enumerator= UnityRuntimeServices.GetEnumerator(d);
+        while (enumerator.MoveNext()) {
+        	item =enumerator.Current;
+			Debug.Log(item);
 		}
 	}
 

@@ -43,9 +43,8 @@ using UnityScript.Lang;
 				
 				//workaround needed to initiate the aspect ratio change - the position is rounded by the engine so it doesn't
 				//update the scene on screen size change.
-				float y = transform.position.y + 0.1f;
 				Vector3 pos = transform.position;
-				pos.y = y;
+				pos.y += 0.1f;
 				transform.position = pos;
 			}
 		}

@@ -21,19 +21,18 @@ using Boo.Lang.Runtime;
 		/// </summary>
 		public void SaveTextureLocally (Texture2D tex, String fileName)
 		{
-			String filePath = (
-				ApplicationPath.GetDocumentsPath() + (fileName) + ".txt");
+			String filePath = ApplicationPath.GetDocumentsPath() + fileName + ".txt";
 			
 			// Deletes any old file first because FileMode.CreateNew throws if the file exists.
 			if(File.Exists(filePath)) File.Delete (filePath);
 	
 			byte[] bytes = tex.EncodeToPNG();
 			
-			FileStream a = new FileStream(filePath, FileMode.CreateNew);
-			BinaryWriter b = new BinaryWriter(a);
-			b.Write(bytes);
-			b.Close();
-			a.Close();
+			FileStream stream = new FileStream(filePath, FileMode.CreateNew);
+			BinaryWriter writer = new BinaryWriter(stream);
+			writer.Write(bytes);
+			writer.Close();
+			stream.Close();
 		}
 		
 		public IEnumerator DownloadAndSaveTexture (String url, String fileName)
@@ -52,17 +51,16 @@ using Boo.Lang.Runtime;
 		
 		public Texture2D RetrieveLocalTexture (String fileName)
 		{
-			String filePath = (
-				ApplicationPath.GetDocumentsPath() + (fileName) + ".txt");
+			String filePath = ApplicationPath.GetDocumentsPath() + fileName + ".txt";
 			
 			if(File.Exists(filePath))
 			{
-				FileStream a = new FileStream(filePath, FileMode.Open);
-				BinaryReader b = new BinaryReader(a);
-				byte[] bytes = b.ReadBytes((int)a.Length);
+				FileStream stream = new FileStream(filePath, FileMode.Open);
+				BinaryReader reader = new BinaryReader(stream);
+				byte[] bytes = reader.ReadBytes((int)stream.Length);
 				
-				b.Close();
-				a.Close();
+				reader.Close();
+				stream.Close();
 				
 				if(bytes != null)
 				{
@@ -88,8 +86,7 @@ using Boo.Lang.Runtime;
 		
 		public bool FileExists(String fileName)
 		{
-			String filePath = (
-				ApplicationPath.GetDocumentsPath() + (fileName) + ".txt");
+			String filePath = ApplicationPath.GetDocumentsPath() + fileName + ".txt";
 			
 			return (File.Exists(filePath));
 		}

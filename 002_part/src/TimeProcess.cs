@@ -16,14 +16,11 @@ public class TimeProcess : MonoBehaviour
 	
 	public virtual void PrintTimePassed ()
 	{
-		System.DateTime dateTimeSpan;
-		dateTimeSpan= System.DateTime.Now;
+		System.DateTime now= System.DateTime.Now;
 		
-		System.TimeSpan elapsedSpan;
-		elapsedSpan= dateTimeSpan.Subtract(this.startDateTime);
+		System.TimeSpan elapsedSpan= now.Subtract(this.startDateTime);
 		
-		string logStatement;
-		logStatement=
+		string logStatement=
 			"Time passed - "+(int)elapsedSpan.TotalMinutes+" minutes, "+elapsedSpan.Seconds+" seconds, "+elapsedSpan.Milliseconds+" milliseconds";
 		Debug.Log(logStatement);
 	}
