@@ -38,7 +38,7 @@ public class ActionsHandler : MonoBehaviour
 		// Start runs or every Go method will throw.
 		control = (Controller)garsadexGO.GetComponent(typeof(Controller));
 		stMng = (StatesManager)garsadexGO.GetComponent(typeof(StatesManager));
-		guiControl = (GUIControl)((Component)this).GetComponent(typeof(GUIControl));
+		guiControl = (GUIControl)GetComponent(typeof(GUIControl));
 	}
 
 	public virtual void DoAction(ButtonActions id)
@@ -47,7 +47,7 @@ public class ActionsHandler : MonoBehaviour
 		if (envControl != null)
 			envControl.canWelcome = false;
 
-		Debug.Log((object)("ActionsHandler.js/DoAction/id:" + id));
+		Debug.Log("ActionsHandler.js/DoAction/id:" + id);
 
 		switch (id)
 		{
@@ -93,20 +93,18 @@ public class ActionsHandler : MonoBehaviour
 
 	public virtual void GoPlayConsole()
 	{
-		ActionsHandler actionsHandler = this;
-
-		if (stMng.GetCurrentState() != (BaseState)stMng.playConsole)
+		if (stMng.GetCurrentState() != stMng.playConsole)
 		{
-			if (stMng.GetCurrentState() == (BaseState)stMng.sitOnCouch)
+			if (stMng.GetCurrentState() == stMng.sitOnCouch)
 			{
 				// The character is already on the couch, so the walk is skipped and the state
 				// starts in place.
 				stMng.playConsole.walkFirst = false;
-				stMng.ChangeState((BaseState)stMng.playConsole);
+				stMng.ChangeState(stMng.playConsole);
 			}
 			else
 			{
-				actionsHandler.WalkToAndChangeState("Wp_SitOnCouch", (BaseState)stMng.playConsole);
+				WalkToAndChangeState("Wp_SitOnCouch", stMng.playConsole);
 			}
 
 			guiControl.showActions = false;
@@ -120,16 +118,16 @@ public class ActionsHandler : MonoBehaviour
 		// is queued on idle to run after landing.
 		if (control.stateContext == "Trampoline")
 		{
-			control.Jump(new Vector3(0, 0.8f, 0), new Vector3(0, 30, 0), (BaseState)stMng.drag);
+			control.Jump(new Vector3(0, 0.8f, 0), new Vector3(0, 30, 0), stMng.drag);
 			// Clearing the landing feedback keeps it from playing over the queued action.
 			stMng.land.feedbackAfterlanding = string.Empty;
 			stMng.jumpTrampoline.ResetState();
-			stMng.idle.SetEmergentState((BaseState)stMng.dance,"WaypointInit");
+			stMng.idle.SetEmergentState(stMng.dance,"WaypointInit");
 		}
 		else
 		{
-			if (stMng.GetCurrentState() != (BaseState)stMng.dance)
-				stMng.ChangeStateAfterCheck((BaseState)stMng.dance, "WaypointInit");
+			if (stMng.GetCurrentState() != stMng.dance)
+				stMng.ChangeStateAfterCheck(stMng.dance, "WaypointInit");
 			guiControl.showActions = false;
 			control.canInteract = true;
 		}
@@ -141,75 +139,61 @@ public class ActionsHandler : MonoBehaviour
 	/// </summary>
 	private bool CantChangeStateImmediately()
 	{
-		bool flag = stMng.GetCurrentState() == (BaseState)stMng.screenBump;
-		if (!flag)
-		{
-			flag = stMng.GetCurrentState() == (BaseState)stMng.screenBack;
-		}
-		if (!flag)
-		{
-			flag = stMng.GetCurrentState() == (BaseState)stMng.fallBack;
-		}
-		if (!flag)
-		{
-			flag = stMng.GetCurrentState() == (BaseState)stMng.feedback;
-		}
-		return flag;
+		return stMng.GetCurrentState() == stMng.screenBump
+			|| stMng.GetCurrentState() == stMng.screenBack
+			|| stMng.GetCurrentState() == stMng.fallBack
+			|| stMng.GetCurrentState() == stMng.feedback;
 	}
 
 	public virtual void GoSitOnCouch()
 	{
-		ActionsHandler actionsHandler = this;
-
 		// Sitting and watching TV share the couch, so a request from either state is ignored.
-		if (stMng.GetCurrentState() == (BaseState)stMng.sitOnCouch || stMng.GetCurrentState() == (BaseState)stMng.watchTV)
+		if (stMng.GetCurrentState() == stMng.sitOnCouch || stMng.GetCurrentState() == stMng.watchTV)
 			return;
 
-		if (actionsHandler.CantChangeStateImmediately())
+		if (CantChangeStateImmediately())
 		{
-			stMng.idle.SetEmergentState((BaseState)stMng.sitOnCouch, "Wp_SitOnCouch");
+			stMng.idle.SetEmergentState(stMng.sitOnCouch, "Wp_SitOnCouch");
 		}
 		else
 		{
 			// After the early return this condition is always true, so the idle branch below never
 			// runs.
-			if (stMng.GetCurrentState() != (BaseState)stMng.sitOnCouch && stMng.GetCurrentState() != (BaseState)stMng.watchTV)
+			if (stMng.GetCurrentState() != stMng.sitOnCouch && stMng.GetCurrentState() != stMng.watchTV)
 			{
-				actionsHandler.WalkToAndChangeState("Wp_SitOnCouch", (BaseState)stMng.sitOnCouch);
+				WalkToAndChangeState("Wp_SitOnCouch", stMng.sitOnCouch);
 				guiControl.showActions = false;
 				control.canInteract = true;
 			}
 			else
 			{
-				stMng.ChangeStateAfterCheck((BaseState)stMng.idle);
+				stMng.ChangeStateAfterCheck(stMng.idle);
 			}
 		}
 	}
 
 	public virtual void GoWatchTV()
 	{
-		ActionsHandler actionsHandler = this;
-
-		if (stMng.GetCurrentState() == (BaseState)stMng.watchTV)
+		if (stMng.GetCurrentState() == stMng.watchTV)
 			return;
 
-		if (actionsHandler.CantChangeStateImmediately())
+		if (CantChangeStateImmediately())
 		{
-			stMng.idle.SetEmergentState((BaseState)stMng.watchTV,"Wp_SitOnCouch");
+			stMng.idle.SetEmergentState(stMng.watchTV,"Wp_SitOnCouch");
 		}
 		else
 		{
-			if (stMng.GetCurrentState() != (BaseState)stMng.watchTV)
+			if (stMng.GetCurrentState() != stMng.watchTV)
 			{
-				if (stMng.GetCurrentState() == (BaseState)stMng.sitOnCouch)
+				if (stMng.GetCurrentState() == stMng.sitOnCouch)
 				{
 					// Already on the sofa, so watchTV must not walk there again.
 					stMng.watchTV.walkToSofa = false;
-					stMng.ChangeState((BaseState)stMng.watchTV);
+					stMng.ChangeState(stMng.watchTV);
 				}
 				else
 				{
-					actionsHandler.WalkToAndChangeState("Wp_SitOnCouch", (BaseState)stMng.watchTV);
+					WalkToAndChangeState("Wp_SitOnCouch", stMng.watchTV);
 				}
 
 				guiControl.showActions = false;
@@ -217,33 +201,31 @@ public class ActionsHandler : MonoBehaviour
 			}
 			else
 			{
-				stMng.ChangeStateAfterCheck((BaseState)stMng.idle);
+				stMng.ChangeStateAfterCheck(stMng.idle);
 			}
 		}
 	}
 
 	public virtual void GoToSleep()
 	{
-		ActionsHandler actionsHandler = this;
-
 		if (control.stateContext == "Trampoline")
 		{
-			control.Jump(new Vector3(0, 0.8f, 0), new Vector3(0, 30, 0), (BaseState)stMng.drag);
+			control.Jump(new Vector3(0, 0.8f, 0), new Vector3(0, 30, 0), stMng.drag);
 			stMng.land.feedbackAfterlanding = string.Empty;
 			stMng.jumpTrampoline.ResetState();
-			stMng.idle.SetEmergentState((BaseState)stMng.sleep,"WaypointInit");
+			stMng.idle.SetEmergentState(stMng.sleep,"WaypointInit");
 		}
 		else
 		{
-			if (actionsHandler.CantChangeStateImmediately())
+			if (CantChangeStateImmediately())
 			{
-				stMng.idle.SetEmergentState((BaseState)stMng.sleep, "WaypointInit");
+				stMng.idle.SetEmergentState(stMng.sleep, "WaypointInit");
 			}
 			else
 			{
-				if (stMng.GetCurrentState() != (BaseState)stMng.sleep)
+				if (stMng.GetCurrentState() != stMng.sleep)
 				{
-					stMng.ChangeStateAfterCheck((BaseState)stMng.sleep);
+					stMng.ChangeStateAfterCheck(stMng.sleep);
 					guiControl.showActions = false;
 					control.canInteract = true;
 				}
@@ -253,26 +235,24 @@ public class ActionsHandler : MonoBehaviour
 
 	public virtual void GoHaveShower()
 	{
-		ActionsHandler actionsHandler = this;
-
 		if (control.stateContext == "Trampoline")
 		{
-			control.Jump(new Vector3(0, 0.8f, 0), new Vector3(0, 30, 0), (BaseState)stMng.drag);
+			control.Jump(new Vector3(0, 0.8f, 0), new Vector3(0, 30, 0), stMng.drag);
 			stMng.land.feedbackAfterlanding = string.Empty;
 			stMng.jumpTrampoline.ResetState();
-			stMng.idle.SetEmergentState((BaseState)stMng.shower,"WaypointInit");
+			stMng.idle.SetEmergentState(stMng.shower,"WaypointInit");
 		}
 		else
 		{
-			if (actionsHandler.CantChangeStateImmediately())
+			if (CantChangeStateImmediately())
 			{
-				stMng.idle.SetEmergentState((BaseState)stMng.shower, "WaypointInit");
+				stMng.idle.SetEmergentState(stMng.shower, "WaypointInit");
 			}
 			else
 			{
-				if (stMng.GetCurrentState() != (BaseState)stMng.shower)
+				if (stMng.GetCurrentState() != stMng.shower)
 				{
-					stMng.ChangeStateAfterCheck((BaseState)stMng.shower, "WaypointInit");
+					stMng.ChangeStateAfterCheck(stMng.shower, "WaypointInit");
 					guiControl.showActions = false;
 					control.canInteract = true;
 				}
@@ -282,32 +262,30 @@ public class ActionsHandler : MonoBehaviour
 
 	public virtual void GoJumpRope()
 	{
-		ActionsHandler actionsHandler = this;
-
 		if (control.stateContext == "Trampoline")
 		{
-			Debug.Log((object)"jump rope state called while jumping on trampoline");
+			Debug.Log("jump rope state called while jumping on trampoline");
 			stMng.jumpTrampoline.ResetState();
 			// Unlike dance, sleep and shower, the rope leaves the trampoline through
 			// JumpAtRoomChange rather than a jump into drag.
 			control.JumpAtRoomChange();
-			stMng.idle.SetEmergentState((BaseState)stMng.jumpRope,"WaypointInit");
+			stMng.idle.SetEmergentState(stMng.jumpRope,"WaypointInit");
 		}
 		else
 		{
-			if (actionsHandler.CantChangeStateImmediately())
+			if (CantChangeStateImmediately())
 			{
-				Debug.Log((object)("ActionsHandler > idle emergent state set to: " + stMng.jumpRope));
-				stMng.idle.SetEmergentState((BaseState)stMng.jumpRope, "WaypointInit");
+				Debug.Log("ActionsHandler > idle emergent state set to: " + stMng.jumpRope);
+				stMng.idle.SetEmergentState(stMng.jumpRope, "WaypointInit");
 			}
 			else
 			{
-				Debug.Log((object)("current state is " + stMng.GetCurrentState()));
+				Debug.Log("current state is " + stMng.GetCurrentState());
 				// Pressing the rope button while already skipping stops it and goes back to idle.
-				if (stMng.GetCurrentState() != (BaseState)stMng.jumpRope)
-					stMng.ChangeStateAfterCheck((BaseState)stMng.jumpRope, "WaypointInit");
+				if (stMng.GetCurrentState() != stMng.jumpRope)
+					stMng.ChangeStateAfterCheck(stMng.jumpRope, "WaypointInit");
 				else
-					stMng.ChangeStateAfterCheck((BaseState)stMng.idle);
+					stMng.ChangeStateAfterCheck(stMng.idle);
 				guiControl.showActions = false;
 				control.canInteract = true;
 			}
@@ -316,17 +294,16 @@ public class ActionsHandler : MonoBehaviour
 
 	public virtual void GoRunInMachine()
 	{
-		ActionsHandler actionsHandler = this;
-		if (actionsHandler.CantChangeStateImmediately())
+		if (CantChangeStateImmediately())
 		{
-			stMng.idle.SetEmergentState((BaseState)stMng.runInMachine, "Wp_RunInMachine");
+			stMng.idle.SetEmergentState(stMng.runInMachine, "Wp_RunInMachine");
 		}
 		else
 		{
-			if (stMng.GetCurrentState() == (BaseState)stMng.runInMachine)
+			if (stMng.GetCurrentState() == stMng.runInMachine)
 				return;
 
-			actionsHandler.WalkToAndChangeState("Wp_RunInMachine", (BaseState)stMng.runInMachine);
+			WalkToAndChangeState("Wp_RunInMachine", stMng.runInMachine);
 			guiControl.showActions = false;
 			control.canInteract = true;
 		}
@@ -334,20 +311,19 @@ public class ActionsHandler : MonoBehaviour
 
 	public virtual void GoJumpTrampoline()
 	{
-		ActionsHandler actionsHandler = this;
-		if (actionsHandler.CantChangeStateImmediately())
+		if (CantChangeStateImmediately())
 		{
-			stMng.idle.SetEmergentState((BaseState)stMng.jumpTrampoline, "WaypointInit");
+			stMng.idle.SetEmergentState(stMng.jumpTrampoline, "WaypointInit");
 		}
 		else
 		{
 			// A second press while on the trampoline sends another jump instead of restarting the
 			// state.
-			if (stMng.GetCurrentState() == (BaseState)stMng.jumpTrampoline)
+			if (stMng.GetCurrentState() == stMng.jumpTrampoline)
 				stMng.jumpTrampoline.StartCoroutine_Auto(stMng.jumpTrampoline.HandleMessage("jump"));
 			else
 			{
-				actionsHandler.WalkToAndChangeState("WaypointInit", (BaseState)stMng.jumpTrampoline);
+				WalkToAndChangeState("WaypointInit", stMng.jumpTrampoline);
 				guiControl.showActions = false;
 				control.canInteract = true;
 			}
@@ -356,27 +332,26 @@ public class ActionsHandler : MonoBehaviour
 
 	public virtual void GoPlayComputer()
 	{
-		ActionsHandler actionsHandler = this;
-		if (actionsHandler.CantChangeStateImmediately())
+		if (CantChangeStateImmediately())
 		{
-			stMng.idle.SetEmergentState((BaseState)stMng.playComputer, "Wp_PlayComputer");
+			stMng.idle.SetEmergentState(stMng.playComputer, "Wp_PlayComputer");
 		}
 		else
 		{
-			if (stMng.GetCurrentState() == (BaseState)stMng.playComputer)
+			if (stMng.GetCurrentState() == stMng.playComputer)
 				return;
 
-			if (stMng.GetCurrentState() != (BaseState)stMng.playComputer)
+			if (stMng.GetCurrentState() != stMng.playComputer)
 			{
 				// Chair, computer and book share one seat, so switching between them skips the
 				// walk and passes the waypoint to the state check.
-				if (stMng.GetCurrentState() == (BaseState)stMng.sitOnChair || stMng.GetCurrentState() == (BaseState)stMng.readBook)
-					stMng.ChangeStateAfterCheck((BaseState)stMng.playComputer, "Wp_PlayComputer");
+				if (stMng.GetCurrentState() == stMng.sitOnChair || stMng.GetCurrentState() == stMng.readBook)
+					stMng.ChangeStateAfterCheck(stMng.playComputer, "Wp_PlayComputer");
 				else
-					actionsHandler.WalkToAndChangeState("Wp_PlayComputer", (BaseState)stMng.playComputer);
+					WalkToAndChangeState("Wp_PlayComputer", stMng.playComputer);
 			}
 			else
-				stMng.ChangeStateAfterCheck((BaseState)stMng.idle);
+				stMng.ChangeStateAfterCheck(stMng.idle);
 			guiControl.showActions = false;
 			control.canInteract = true;
 		}
@@ -384,27 +359,25 @@ public class ActionsHandler : MonoBehaviour
 
 	public virtual void GoReadBook()
 	{
-		ActionsHandler actionsHandler = this;
-
-		if (actionsHandler.CantChangeStateImmediately())
+		if (CantChangeStateImmediately())
 		{
-			stMng.idle.SetEmergentState((BaseState)stMng.readBook, "Wp_ReadBook");
+			stMng.idle.SetEmergentState(stMng.readBook, "Wp_ReadBook");
 		}
 		else
 		{
-			if (stMng.GetCurrentState() == (BaseState)stMng.readBook)
+			if (stMng.GetCurrentState() == stMng.readBook)
 			{
-				Debug.Log((object)"Actionshandler > asking to read another book");
+				Debug.Log("Actionshandler > asking to read another book");
 				// Pressing read while already reading only flags that another book was asked for;
 				// the state keeps running.
 				stMng.readBook.anotherBookCalled = true;
 			}
 			else
 			{
-				if (stMng.GetCurrentState() == (BaseState)stMng.sitOnChair || stMng.GetCurrentState() == (BaseState)stMng.playComputer)
-					stMng.ChangeStateAfterCheck((BaseState)stMng.readBook, "Wp_ReadBook");
+				if (stMng.GetCurrentState() == stMng.sitOnChair || stMng.GetCurrentState() == stMng.playComputer)
+					stMng.ChangeStateAfterCheck(stMng.readBook, "Wp_ReadBook");
 				else
-					actionsHandler.WalkToAndChangeState("Wp_ReadBook", (BaseState)stMng.readBook);
+					WalkToAndChangeState("Wp_ReadBook", stMng.readBook);
 				guiControl.showActions = false;
 				control.canInteract = true;
 			}
@@ -413,25 +386,24 @@ public class ActionsHandler : MonoBehaviour
 
 	public virtual void GoSitOnChair()
 	{
-		ActionsHandler actionsHandler = this;
-		if (actionsHandler.CantChangeStateImmediately())
+		if (CantChangeStateImmediately())
 		{
-			stMng.idle.SetEmergentState((BaseState)stMng.sitOnChair, "Wp_SitOnChair");
+			stMng.idle.SetEmergentState(stMng.sitOnChair, "Wp_SitOnChair");
 		}
 		else
 		{
-			if (stMng.GetCurrentState() == (BaseState)stMng.sitOnChair)
+			if (stMng.GetCurrentState() == stMng.sitOnChair)
 				return;
 
-			if (stMng.GetCurrentState() != (BaseState)stMng.sitOnChair)
+			if (stMng.GetCurrentState() != stMng.sitOnChair)
 			{
-				if (stMng.GetCurrentState() == (BaseState)stMng.playComputer || stMng.GetCurrentState() == (BaseState)stMng.readBook)
-					stMng.ChangeStateAfterCheck((BaseState)stMng.sitOnChair, "Wp_SitOnChair");
+				if (stMng.GetCurrentState() == stMng.playComputer || stMng.GetCurrentState() == stMng.readBook)
+					stMng.ChangeStateAfterCheck(stMng.sitOnChair, "Wp_SitOnChair");
 				else
-					actionsHandler.WalkToAndChangeState("Wp_SitOnChair", (BaseState)stMng.sitOnChair);
+					WalkToAndChangeState("Wp_SitOnChair", stMng.sitOnChair);
 			}
 			else
-				stMng.ChangeStateAfterCheck((BaseState)stMng.idle);
+				stMng.ChangeStateAfterCheck(stMng.idle);
 			guiControl.showActions = false;
 			control.canInteract = true;
 		}
@@ -439,8 +411,7 @@ public class ActionsHandler : MonoBehaviour
 
 	public virtual void GoEducate()
 	{
-		ActionsHandler actionsHandler = this;
-		actionsHandler.WalkToAndChangeState("Waypoint1", (BaseState)stMng.idle);
+		WalkToAndChangeState("Waypoint1", stMng.idle);
 		guiControl.showActions = false;
 		control.canInteract = true;
 	}
@@ -463,7 +434,7 @@ public class ActionsHandler : MonoBehaviour
 			// when walking finishes.
 			stMng.SetNextState(nextState);
 			stMng.walkTo.SetDestination(position);
-			stMng.ChangeState((BaseState)stMng.walkTo);
+			stMng.ChangeState(stMng.walkTo);
 		}
 	}
 
