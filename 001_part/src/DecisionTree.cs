@@ -119,25 +119,25 @@ public class DecisionTree
 	{
 		// Walks from the first node pushed, so the root must be added before any other node; an
 		// empty tree throws here.
-		BaseDecisionNode baseDecisionNode = nodes[0] as BaseDecisionNode;
+		BaseDecisionNode current = nodes[0] as BaseDecisionNode;
 		// If no node carries the id returned by GetNextNode, the current node stays the same and
 		// this loop never ends.
-		while (baseDecisionNode.hasNext)
+		while (current.hasNext)
 		{
-			baseDecisionNode.MakeDecision();
-			int num = 0;
+			current.MakeDecision();
+			int i = 0;
 			// Every node is scanned each step; if two nodes share an id, the last match in push
 			// order wins.
-			while (num < nodes.length)
+			while (i < nodes.length)
 			{
-				BaseDecisionNode baseDecisionNode2 = nodes[num] as BaseDecisionNode;
-				if (!RuntimeServices.EqualityOperator(baseDecisionNode2, baseDecisionNode) && baseDecisionNode2.GetID() == baseDecisionNode.GetNextNode())
+				BaseDecisionNode candidate = nodes[i] as BaseDecisionNode;
+				if (!RuntimeServices.EqualityOperator(candidate, current) && candidate.GetID() == current.GetNextNode())
 				{
-					baseDecisionNode = baseDecisionNode2;
+					current = candidate;
 				}
-				num = num + 1;
+				i = i + 1;
 			}
 		}
-		return baseDecisionNode.GetDecision();
+		return current.GetDecision();
 	}
 }
