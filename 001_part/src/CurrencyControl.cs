@@ -22,8 +22,8 @@ public class CurrencyControl : MonoBehaviour
 		
 		currentCurrencies = new int[2];
 		// Index 0 is silver and 1 is gold, matching how the Currencies enum is used as an index.
-		currentCurrencies[0] = (int)garsadex.inst.Get(stats.silver);
-		currentCurrencies[1] = (int)garsadex.inst.Get(stats.gold);
+		currentCurrencies[(int)Currencies.silver] = (int)garsadex.inst.Get(stats.silver);
+		currentCurrencies[(int)Currencies.gold] = (int)garsadex.inst.Get(stats.gold);
 	    SyncCurrencyDisplays();
 	}
 
