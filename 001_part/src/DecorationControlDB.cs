@@ -44,20 +44,17 @@ public class DecorationControlDB : MonoBehaviour
     /// </summary>
     public virtual int GetDecorationSlotForItem(DecorationTypes decorationType, object recordID)
     {
-        int decorationTypeIndex = default(int);
         int typeSlotStartValue = default(int);
-        int typeSlotMaxValue = default(int);
-        DecorationTypes selectedType = decorationType;
-        if (selectedType == DecorationTypes.livingRoom)
+        if (decorationType == DecorationTypes.livingRoom)
         {typeSlotStartValue = 1;}
-        else if (selectedType == DecorationTypes.gym)
+        else if (decorationType == DecorationTypes.gym)
         {typeSlotStartValue = 4;}
-        else if (selectedType == DecorationTypes.study)
+        else if (decorationType == DecorationTypes.study)
         {typeSlotStartValue = 7;}
-        typeSlotMaxValue = (typeSlotStartValue + 3);
+        int typeSlotMaxValue = (typeSlotStartValue + 3);
         int intSlot = 0;
         int i = 0;
-        decorationTypeIndex = typeSlotStartValue;
+        int decorationTypeIndex = typeSlotStartValue;
         for (; decorationTypeIndex < typeSlotMaxValue; decorationTypeIndex++)
         {
             // An empty slot is taken only when recordID is not placed yet, so a later slot holding it wins.
@@ -87,12 +84,11 @@ public class DecorationControlDB : MonoBehaviour
     public virtual object GetDecorationID(DecorationTypes decorationType, int slot)
     {
         int typeSlot = default(int);
-        DecorationTypes selectedType = decorationType;
-        if (selectedType == DecorationTypes.livingRoom)
+        if (decorationType == DecorationTypes.livingRoom)
         {typeSlot = 1;}
-        else if (selectedType == DecorationTypes.gym)
+        else if (decorationType == DecorationTypes.gym)
         {typeSlot = 4;}
-        else if (selectedType == DecorationTypes.study)
+        else if (decorationType == DecorationTypes.study)
         {typeSlot = 7;}
         // slot is 0-based, matching GetDecorationSlotForItem. For example, study slot 2 reads
         // index 9.
