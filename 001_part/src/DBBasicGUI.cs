@@ -12,8 +12,7 @@ public class DBBasicGUI : MonoBehaviour
 
 	//============
 	public virtual  void  Start (){
-		Vector2  tempVector2  = new Vector2 ();
-		scrollPosition = tempVector2;
+		scrollPosition = new Vector2 ();
 	}
 	
 	//============
