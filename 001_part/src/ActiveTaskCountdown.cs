@@ -30,9 +30,8 @@ public class ActiveTaskCountdown : MonoBehaviour
 
     public virtual int GetRemainingTime()
     {
-        int remainingTime = default(int);
         int timePassed = UnixTime.GetUnixTime() - dateIssued;
-        remainingTime = trainingTime - timePassed;
+        int remainingTime = trainingTime - timePassed;
         // Clamped at zero; e.g. issued at 1000 with 60 to train, checked at 1100, gives -40 and so
         // 0.
         if (remainingTime < 0)
