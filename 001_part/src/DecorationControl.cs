@@ -42,7 +42,7 @@ public class DecorationControl : MonoBehaviour {
 		if (gameObject.active && EnvControl.instance.FrontCurtainsOpen()) {
 			((ScaleEffect) GetComponent(typeof(ScaleEffect))).PlayScaleUpDown();
 			
-			EnvControl.instance.StartCoroutine_Auto(EnvControl.instance.PlayFXAudio("sparkles_alt1", false, (int) waitTime));
+			EnvControl.instance.StartCoroutine_Auto(EnvControl.instance.PlayFXAudio("sparkles_alt1", false, waitTime));
 			((ParticleSystem) decoParticles.GetComponent(typeof(ParticleSystem))).Play();
 		}
 	}
