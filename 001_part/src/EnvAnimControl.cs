@@ -17,7 +17,7 @@ public class EnvAnimControl : MonoBehaviour
 	public Transform officeTvTransform;
 	public Transform officeChairTransform;
 	
-	int num;
+	int step;
 	
 	public EnvAnimControl()
 	{
@@ -31,12 +31,12 @@ public class EnvAnimControl : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Each call plays the step for num and then advances it, cycling 0, 1, 2, 0: bring the gym in,
+	/// Each call plays the current step and then advances it, cycling 0, 1, 2, 0: bring the gym in,
 	/// swap the gym for the office, send the office out.
 	/// </summary>
 	public virtual  System.Collections.IEnumerator runBathAnimation()
 	{
-		switch (num) {
+		switch (step) {
 			case 0:
 			officeBackTransform.renderer.enabled = false;
 			officeDeskTransform.renderer.enabled = false;
@@ -90,12 +90,12 @@ public class EnvAnimControl : MonoBehaviour
 		break;
 		}
 		
-		// num advances only after the last wait, so a press during the waits starts the same case
+		// step advances only after the last wait, so a press during the waits starts the same case
 		// again.
-		if (num > 1) 
-			num = 0;
+		if (step > 1) 
+			step = 0;
 		else
-			num ++;
+			step ++;
 		
 	}
 	
