@@ -11,13 +11,13 @@ public class CharacterInteraction : MonoBehaviour {
 	private float initPosY;
 	private CharacterControl charControl;
 	private Model charModel;
-	private Vector3 temp;
-	private float tempMouseX;
+	private Vector3 dragDelta;
+	private float lastMouseX;
 	private float rotX;
 	public float mouseXOffset = 0;
 	
 	public CharacterInteraction () {
-		temp = Vector3.zero;
+		dragDelta = Vector3.zero;
 	}
 	
 	public virtual void Start() {
@@ -48,7 +48,7 @@ public class CharacterInteraction : MonoBehaviour {
 					
 			if(curPosition.y < initPosY) {
 				curPosition.y = initPosY;
-				temp = transform.position - curPosition;
+				dragDelta = transform.position - curPosition;
 				transform.position = curPosition;
 			} else {	
 				// Lifting more than 0.5 units above the start switches to the hanging animation.
@@ -57,7 +57,7 @@ public class CharacterInteraction : MonoBehaviour {
 				
 				// Last frame's motion; on release it is negated and scaled by 20 to throw the body
 				// in the drag direction.
-				temp = transform.position - curPosition;
+				dragDelta = transform.position - curPosition;
 				transform.position = curPosition;				
 				// Tilts around z by three times the horizontal mouse delta, smoothed over time.
 				rotX = Mathf.Lerp(rotX, mouseXOffset * 3, Time.deltaTime * 10);
@@ -70,14 +70,14 @@ public class CharacterInteraction : MonoBehaviour {
         }
 		charControl.isDragged=false;
 		rigidbody.isKinematic=false;
-		rigidbody.velocity = temp * -20.0f;
+		rigidbody.velocity = dragDelta * -20.0f;
 	}
 	
 	public virtual void Update()
 	{
 		// Horizontal mouse movement since the previous frame, in pixels.
-		mouseXOffset = Input.mousePosition.x -tempMouseX;
-		tempMouseX = Input.mousePosition.x;
+		mouseXOffset = Input.mousePosition.x -lastMouseX;
+		lastMouseX = Input.mousePosition.x;
 		
 		
 		if (Input.GetMouseButton(0)) 
