@@ -142,8 +142,7 @@ public class dbinterface : MonoBehaviour
 	/****  Returns A full array of the table in its current state ****/
 	public ArrayList ReadFullTable()
 	{
-		ArrayList ret = new ArrayList();
-		ret = db.ReadFullTable(TableName);
+		ArrayList ret = db.ReadFullTable(TableName);
 		
 		// Decryption happens before IDs are parsed, so field 0 must be parseable after decryption.
 		ret = DecryptRecords(ret);
@@ -506,8 +505,7 @@ public class dbinterface : MonoBehaviour
 	/*** (String) Get a single record's field value ***/
 	public string GetRecordValue(int recordIndex, int fieldIndex)
 	{
-		ArrayList rec = new ArrayList();
-		rec = db.GetByID(TableName, recordIndex + "");	
+		ArrayList rec = db.GetByID(TableName, recordIndex + "");	
 		
 		string retValue = string.Empty;
 		
@@ -563,8 +561,7 @@ public class dbinterface : MonoBehaviour
 	/*** Get Record IDs (by passed in column fieldname) whose value matches the string stored in whereValue ***/
 	public Array GetRecordIDsWhere(string whereField, string whereValue)
 	{
-		ArrayList retArray = new ArrayList();
-		retArray = db.SelectWhere(TableName, whereField, whereValue);
+		ArrayList retArray = db.SelectWhere(TableName, whereField, whereValue);
 		
 		retArray = DecryptRecords(retArray);
 		
@@ -620,8 +617,7 @@ public class dbinterface : MonoBehaviour
 	{
 		print("We're trying to get like");
 
-		ArrayList retArray = new ArrayList();
-		retArray = db.SelectLike(TableName, likeField, likeValue);
+		ArrayList retArray = db.SelectLike(TableName, likeField, likeValue);
 		
 		retArray = DecryptRecords(retArray);
 		
