@@ -231,9 +231,7 @@ public class InventoryControl : MonoBehaviour
 					yield return null;
 
 					scrollItem.transform.parent = itemScroller.buttons[scrollerButtonInd].transform;
-					Transform scrollPos = scrollItem.transform;
-					Vector3 zeroPos = Vector3.zero;
-					scrollPos.localPosition = zeroPos;
+					scrollItem.transform.localPosition = Vector3.zero;
 
 					ScaleUpDown scaleUpDown = (ScaleUpDown)scrollItem.GetComponent(typeof(ScaleUpDown));
 					// Snapping to the target scale and then scaling back to the original makes
@@ -242,15 +240,15 @@ public class InventoryControl : MonoBehaviour
 					scaleUpDown.ScaleToOriginal();
           
 					// now use the item data we have to set the item data
-					int itemID = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][0].ToString());
-					string itemDescription = InventoryDB.inst.displayedItems[scrollerButtonInd][3].ToString();
-					int itemTypeID = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][1].ToString());
-					int itemSubTypeID = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][2].ToString());
+					int itemID = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][(int)InventoryFields.id].ToString());
+					string itemName = InventoryDB.inst.displayedItems[scrollerButtonInd][(int)InventoryFields.name].ToString();
+					int itemTypeID = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][(int)InventoryFields.typeID].ToString());
+					int itemSubTypeID = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][(int)InventoryFields.subTypeID].ToString());
 					Texture2D itemImage = InventoryDB.inst.displayedImages[scrollerButtonInd];
 					if(!itemImage){ itemImage = defaultItemTexture; }
-					int itemValue = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][4].ToString());
-					int quantity = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][7].ToString());
-					int deleteFlag = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][12].ToString());
+					int quantity = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][(int)InventoryFields.quantity].ToString());
+					int itemValue = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][(int)InventoryFields.value].ToString());
+					int isConsumable = int.Parse(InventoryDB.inst.displayedItems[scrollerButtonInd][(int)InventoryFields.isConsumable].ToString());
 					// if the item is equipped, we don't want to be able to remove it, so enable it or not based on its current equip status.
 					bool itemEquipped = IsItemAlreadyEquipped(itemID, (ItemTypes)itemTypeID, itemSubTypeID);
 					//disable removal of some furniture types
@@ -269,7 +267,7 @@ public class InventoryControl : MonoBehaviour
 						}						
 					}
 					
-					inventoryItem.SetupInventoryItem(gameObject, itemID, itemDescription, itemTypeID, itemSubTypeID, itemImage, itemValue, quantity, deleteFlag, enableRemove);
+					inventoryItem.SetupInventoryItem(gameObject, itemID, itemName, itemTypeID, itemSubTypeID, itemImage, quantity, itemValue, isConsumable, enableRemove);
 					
 					yield return new WaitForSeconds(0.1f); //if we don't wait 2 frames, our removebutton obj never gets instantiated into the inventory item
 					
@@ -563,9 +561,7 @@ public class InventoryControl : MonoBehaviour
 		return alreadyOn;
 	}
 	
-	public virtual void RemoveItem ( int n  ){
-		
-		int recordID = n;
+	public virtual void RemoveItem ( int recordID  ){
 		
 		ItemTypes itemType = (ItemTypes)InventoryDB.inst.GetValue(recordID, InventoryFields.typeID, intType);
 		int itemSubTypeID = InventoryDB.inst.GetValue(recordID, InventoryFields.subTypeID, intType);
