@@ -24,7 +24,7 @@ public class InventoryDB : MonoBehaviour
 	private int intType;
 	private string stringType;
 	private float floatType;
-	private int[] defaultItemNames;
+	private int[] defaultItemIDs;
 	private bool[] defaultUse;
 
 	public virtual void Awake()
@@ -32,8 +32,8 @@ public class InventoryDB : MonoBehaviour
 		inst = this;
 		// Each entry is a purchasable recordID granted on first play; it must stay index-aligned
 		// with defaultUse, and both arrays hold 24 entries.
-		defaultItemNames = new int[]{15, 57, 68, 77, 78, 79, 80, 69, 92, 93, 94, 74, 6, 16, 24, 27, 30, 436, 437, 438, 439, 440, 441, 442};
-		// defaultUse[k] says whether defaultItemNames[k] is applied after being granted, so the
+		defaultItemIDs = new int[]{15, 57, 68, 77, 78, 79, 80, 69, 92, 93, 94, 74, 6, 16, 24, 27, 30, 436, 437, 438, 439, 440, 441, 442};
+		// defaultUse[k] says whether defaultItemIDs[k] is applied after being granted, so the
 		// first, third to eighth entries (15, 68, 77, 78, 79, 80, 69) are used at once.
 		defaultUse = new bool[]{true,false,true, true, true, true, true, true, false, false, false, false, false, false, false, false, false, false, false, false, false, false, false, false};
 	}
@@ -100,10 +100,10 @@ public class InventoryDB : MonoBehaviour
 		for(cnt = 0; cnt < displayedItems.Length; cnt++)
 		{
 			// Get current purchasableID and imgFile location
-			int currentPurchasableID = UnityBuiltins.parseInt(displayedItems[cnt][0].ToString());
+			int currentPurchasableID = UnityBuiltins.parseInt(displayedItems[cnt][(int)InventoryFields.id].ToString());
 			// Column 0 holds the recordID, column 1 the type ID and column 5 the image file of a
 			// record.
-			var imgFile = displayedItems[cnt][5].ToString();
+			var imgFile = displayedItems[cnt][(int)InventoryFields.imgFile].ToString();
 
 			// Check if image file is a URL, then assign image to the purchasable item
 			// Else load from the default directories, using the relevant sub-directory for the item type
@@ -117,8 +117,8 @@ public class InventoryDB : MonoBehaviour
 			}
 			else
 			{
-				ItemTypes id = (ItemTypes)UnityBuiltins.parseInt(displayedItems[cnt][1].ToString());
-				var strType = id.ToString();
+				ItemTypes itemType = (ItemTypes)UnityBuiltins.parseInt(displayedItems[cnt][(int)InventoryFields.typeID].ToString());
+				var strType = itemType.ToString();
 				displayedImages[cnt] = (Texture2D)Resources.Load("ItemPreviewImages/" + strType + "/" + imgFile);
 			}
 		}
@@ -144,7 +144,6 @@ public class InventoryDB : MonoBehaviour
 
 	public virtual UnityScript.Lang.Array GetItemIDListWhere(InventoryFields fieldType, object fieldValue)
 	{
-		var strFieldType = fieldType.ToString();
 		return dbInterface.GetRecordIDsWhere(fieldType.ToString(), fieldValue.ToString());
 	}
 
@@ -168,8 +167,7 @@ public class InventoryDB : MonoBehaviour
 
 	public virtual UnityScript.Lang.Array[] GetSelectedItems(InventoryFields fieldType, object fieldValue)
 	{
-		var itemArrayPositions = new UnityScript.Lang.Array();
-		itemArrayPositions = dbInterface.GetRecordIDsWhere(fieldType.ToString(), fieldValue.ToString());
+		var itemArrayPositions = dbInterface.GetRecordIDsWhere(fieldType.ToString(), fieldValue.ToString());
 		displayedItems = dbInterface.GetTableRecords(itemArrayPositions);
 		AssignImages();
 
@@ -278,10 +276,10 @@ public class InventoryDB : MonoBehaviour
 			yield return new WaitForSeconds(0.1f);
 
 		// Grant default items - go through the recordIDs contained in the default items array
-		for(int k = 0; k < defaultItemNames.Length; k++)
+		for(int k = 0; k < defaultItemIDs.Length; k++)
 		{
 			// Shop purchase
-			int recordID = defaultItemNames[k];
+			int recordID = defaultItemIDs[k];
 			// Granting goes through the shop so the item is recorded the same way as a purchase;
 			// the frame wait lets that finish before the item is read or used.
 			ShopControl.inst.UpdateInventory(recordID, 1);
@@ -301,7 +299,7 @@ public class InventoryDB : MonoBehaviour
 			// floor to the same index, red 1, blue 2, green 3, and any other name is ignored.
 			if(itemType == ItemTypes.decoration)
 			{
-				var decorationName = PurchasableDB.inst.GetValue(defaultItemNames[k], PurchasableFields.name, stringType);
+				var decorationName = PurchasableDB.inst.GetValue(defaultItemIDs[k], PurchasableFields.name, stringType);
 				switch(decorationName)
 				{
 					case "Wallpaper (Red)":
