@@ -24,7 +24,6 @@ public class FurnitureControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         yield return null;
-        int i = default(int);
         this.SetupFurnitureTables();
         this.StartCoroutine_Auto(this.InstantiateFurniture());
     }
@@ -63,26 +62,21 @@ public class FurnitureControl : MonoBehaviour
 
     public virtual int GetCurrentFurniture(ItemTypes roomType, int furnitureType)
     {
-        int roomTypeArray = default(int);
         int dbId = 1;
         // Any other item type returns -1.
         int outID = -1;
-        ItemTypes selectedType = roomType;
-        if (selectedType == ItemTypes.livingRoomFurniture)
+        if (roomType == ItemTypes.livingRoomFurniture)
         {
-            roomTypeArray = 1;
             LivingRoomFurnitureTypes livingRoomFurnitureType = (LivingRoomFurnitureTypes)furnitureType;
             outID = UnityBuiltins.parseInt(this.dbs[0].GetValue(dbId, (int)livingRoomFurnitureType + 1).ToString());
         }
-        else if (selectedType == ItemTypes.gymFurniture)
+        else if (roomType == ItemTypes.gymFurniture)
         {
-            roomTypeArray = 2;
             GymFurnitureTypes gymFurnitureType = (GymFurnitureTypes)furnitureType;
             outID = UnityBuiltins.parseInt(this.dbs[1].GetValue(dbId, (int)gymFurnitureType + 1).ToString());
         }
-        else if (selectedType == ItemTypes.studyFurniture)
+        else if (roomType == ItemTypes.studyFurniture)
         {
-            roomTypeArray = 3;
             StudyFurnitureTypes studyFurnitureType = (StudyFurnitureTypes)furnitureType;
             outID = UnityBuiltins.parseInt(this.dbs[2].GetValue(dbId, (int)studyFurnitureType + 1).ToString());
         }
@@ -91,25 +85,19 @@ public class FurnitureControl : MonoBehaviour
 
     public virtual void SetFurniture(ItemTypes roomType, int furnitureType, object updatedValue)
     {
-        int roomTypeArray = default(int);
         int dbId = 1;
-        int outID = -1;
-        ItemTypes selectedType = roomType;
-        if (selectedType == ItemTypes.livingRoomFurniture)
+        if (roomType == ItemTypes.livingRoomFurniture)
         {
-            roomTypeArray = 1;
             LivingRoomFurnitureTypes livingRoomFurnitureType = (LivingRoomFurnitureTypes)furnitureType;
             this.dbs[0].UpdateValue(dbId, (int)livingRoomFurnitureType + 1, updatedValue);
         }
-        else if (selectedType == ItemTypes.gymFurniture)
+        else if (roomType == ItemTypes.gymFurniture)
         {
-            roomTypeArray = 2;
             GymFurnitureTypes gymFurnitureType = (GymFurnitureTypes)furnitureType;
             this.dbs[1].UpdateValue(dbId, (int)gymFurnitureType + 1, updatedValue);
         }
-        else if (selectedType == ItemTypes.studyFurniture)
+        else if (roomType == ItemTypes.studyFurniture)
         {
-            roomTypeArray = 3;
             StudyFurnitureTypes studyFurnitureType = (StudyFurnitureTypes)furnitureType;
             this.dbs[2].UpdateValue(dbId, (int)studyFurnitureType + 1, updatedValue);
         }
