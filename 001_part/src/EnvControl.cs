@@ -600,12 +600,12 @@ public class EnvControl : MonoBehaviour{
 		switch (subType){
 		case LivingRoomFurnitureTypes.sofa:
 			//set all the stats that can be modified
-			stMng.watchTV.sofa_mod = SetModifierValue(itemValue);
-			stMng.sitOnCouch.sofa_mod = SetModifierValue(itemValue);
+			stMng.watchTV.sofa_mod = GetModifierValue(itemValue);
+			stMng.sitOnCouch.sofa_mod = GetModifierValue(itemValue);
 		break;
 		case LivingRoomFurnitureTypes.tv:
 			//set the watch tv state
-			stMng.watchTV.tv_mod = SetModifierValue(itemValue);
+			stMng.watchTV.tv_mod = GetModifierValue(itemValue);
 		break;
 		}
 	}
@@ -617,11 +617,11 @@ public class EnvControl : MonoBehaviour{
 			
 		case GymFurnitureTypes.gymSlot1:
 			//set all the stats that can be modified
-			stMng.jumpRope.rope_mod = SetModifierValue(itemValue);
+			stMng.jumpRope.rope_mod = GetModifierValue(itemValue);
 		break;
 		case GymFurnitureTypes.gymSlot2:
 			//set all the stats that can be modified
-			stMng.runInMachine.machine_mod = SetModifierValue(itemValue);
+			stMng.runInMachine.machine_mod = GetModifierValue(itemValue);
 		break;
 		}
 	}
@@ -631,17 +631,17 @@ public class EnvControl : MonoBehaviour{
 		switch (subType){
 		case StudyFurnitureTypes.studyChair:
 			//set all the stats that can be modified
-			stMng.playComputer.chair_mod = SetModifierValue(itemValue);
-			stMng.readBook.chair_mod = SetModifierValue(itemValue);
-			stMng.sitOnChair.chair_mod = SetModifierValue(itemValue);
+			stMng.playComputer.chair_mod = GetModifierValue(itemValue);
+			stMng.readBook.chair_mod = GetModifierValue(itemValue);
+			stMng.sitOnChair.chair_mod = GetModifierValue(itemValue);
 		break;
 		case StudyFurnitureTypes.desk:
 			//set the desk modifier of the computer state
-			stMng.playComputer.desk_mod = SetModifierValue(itemValue);
+			stMng.playComputer.desk_mod = GetModifierValue(itemValue);
 		break;
 		case StudyFurnitureTypes.computerChair:
 			//set the computer chair modifier of the computer state
-			stMng.playComputer.compChair_mod = SetModifierValue(itemValue);
+			stMng.playComputer.compChair_mod = GetModifierValue(itemValue);
 		break;
 		}
 	}
@@ -650,7 +650,7 @@ public class EnvControl : MonoBehaviour{
 	///<summary>
 	///Supposed that max number of value is 10, the modifier value is calculated.
 	///</summary>
-	private float SetModifierValue(int value){
+	private float GetModifierValue(int value){
 		float ret = value;
 		float maxMod = 0.75f;
 		float aux = ret / 10;
@@ -739,10 +739,10 @@ public class EnvControl : MonoBehaviour{
 			MainGUINavigation.inst.StartCoroutine_Auto(MainGUINavigation.inst.DisplayMainGUI());
 			
 			//the idle state has an boolean that wait for garsadex waking up. Than garsadex welcomes the player
-			if(stMng.GetCurrentState()== (BaseState)stMng.wakeUpTired || stMng.GetCurrentState()== (BaseState)stMng.wakeUpFresh){
+			if(stMng.GetCurrentState()== stMng.wakeUpTired || stMng.GetCurrentState()== stMng.wakeUpFresh){
 				stMng.idle.WelcomePlayerWhenFirstEnter();
 			}
-			else if(stMng.GetCurrentState()== (BaseState)stMng.goForJob){
+			else if(stMng.GetCurrentState()== stMng.goForJob){
 				stMng.ChangeState(stMng.idle); //garsadex will return to idle after finish the job
 			}
 			
@@ -805,18 +805,15 @@ public class EnvControl : MonoBehaviour{
 		// 0.5; any other string leaves the offset unchanged.
 		switch(str){
 			case "normal":
-				float y = 0f;
 				Vector2 curtainOffset = curtainMat.mainTextureOffset;
-				curtainOffset.y = y;
+				curtainOffset.y = 0f;
 				curtainMat.mainTextureOffset = curtainOffset;
 			
 			break;
 			
 			case "sleep":
-				float y2 = 0.5f;
-				
 				Vector2 curtainOffset2 = curtainMat.mainTextureOffset;
-				curtainOffset2.y = y2;
+				curtainOffset2.y = 0.5f;
 				curtainMat.mainTextureOffset = curtainOffset2;
 			
 			break;
@@ -845,8 +842,7 @@ public class EnvControl : MonoBehaviour{
 	}
 	
 	public virtual bool FrontCurtainsOpen(){
-		bool setState= true; //open
-		return curtainOpen == setState;
+		return curtainOpen;
 	}
 
 	
