@@ -24,7 +24,7 @@ public class HappinessClass
 	public float currentHappiness;
 	[NonSerialized]
 	public static HappinessClass instance;
-	private float temp;
+	private float happinessOffset;
 	private float lastCheckedHappiness;
 	private float minTaskHappiness;
 	private bool checkMinHappiness;
@@ -79,11 +79,11 @@ public class HappinessClass
 		varTemp.fit = fitness / 100 * varTotal.fit;
 		varTemp.smart = smart / 100 * varTotal.smart;
 		varTemp.social = social / 100 * varTotal.social;
-		float num = varTemp.sleep + varTemp.hunger + varTemp.hygiene + varTemp.ent + varTemp.fit + varTemp.smart + varTemp.social;
+		float weightedSum = varTemp.sleep + varTemp.hunger + varTemp.hygiene + varTemp.ent + varTemp.fit + varTemp.smart + varTemp.social;
 		// The offset set by ModCurrentHappiness is subtracted from the 0 to 1 ratio before
 		// clamping. Init must run first, or totalHappiness is 0 and the division gives NaN or
 		// infinity.
-		currentHappiness = num / totalHappiness - temp;
+		currentHappiness = weightedSum / totalHappiness - happinessOffset;
 		currentHappiness = Mathf.Clamp(currentHappiness, 0, 1);
 		// Enters sad mode only when falling, and only on the update that crosses from at or above
 		// the threshold to below it.
@@ -118,7 +118,7 @@ public class HappinessClass
 
 	public virtual void ModCurrentHappiness(float f)
 	{
-		temp = f;
+		happinessOffset = f;
 	}
 
 	public virtual bool GotMinimumTaskHappiness()
