@@ -311,8 +311,8 @@ public class GUIControl : MonoBehaviour {
 		GUI.EndGroup();
 		
 		// Rounds up to two decimals. Example: 42.341 becomes 42.35.
-		var num = Mathf.Ceil( percent * 100 ) / 100;
-		var label = lbl+": "+num.ToString();
+		var rounded = Mathf.Ceil( percent * 100 ) / 100;
+		var label = lbl+": "+rounded.ToString();
 		
 		GUI.Label(new Rect(posX+8, posY+3, 150, 25),label,customBarLabel);
 	}
