@@ -100,10 +100,10 @@ public class GUITest : MonoBehaviour {
            
                 if (GUILayout.Button (Resources.Load (tex) as Texture, customButtom, GUILayout.Width (60), GUILayout.Height (60))){          
                     if( ( itemsID - 1 ) < items.length )  {
-						Item item2 = items[itemsID - 1] as Item; 
-						if (item2.num > 1 ) {
-							item2.num = item2.num - 1;
- 							Debug.Log ( "now you have  " + item2.num + " of this item" );
+						Item clickedItem = items[itemsID - 1] as Item; 
+						if (clickedItem.num > 1 ) {
+							clickedItem.num = clickedItem.num - 1;
+ 							Debug.Log ( "now you have  " + clickedItem.num + " of this item" );
 						}
 						else {
                     		// Later items shift left one slot after the removal.
