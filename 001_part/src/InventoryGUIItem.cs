@@ -52,7 +52,7 @@ public class InventoryGUIItem : MonoBehaviour {
 		
 		// Hidden first so only a book still inside its reuse period shows the countdown.
 		nextUseTimer.SetActiveRecursively(false);
-		if(itemType == 7)
+		if(itemType == (int)ItemTypes.book)
 		{	
 			SetupBookDisplay();
 		}
@@ -71,7 +71,7 @@ public class InventoryGUIItem : MonoBehaviour {
 	}
 	public void RefreshItem ()
 	{
-		if(thisItemType == 7)
+		if(thisItemType == (int)ItemTypes.book)
 		{	
 			SetupBookDisplay();
 		}
