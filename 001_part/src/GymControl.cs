@@ -32,8 +32,8 @@ using UnityEngine;
 			Transform machineTransform = machineGO.Find("RunningMachine01");
 			init_machine = new ObjectInit(machineTransform, machineTransform.position, machineTransform.rotation, machineTransform.parent);
 			// Save the original position of the trampoline for updating
-			ScaleEffect scaleEffect1 = (ScaleEffect)machineGO.GetComponent(typeof(ScaleEffect));
-			scaleEffect1.SetScaleAnimationCurve(0.5f, 1.2f);
+			ScaleEffect scaleEffect = (ScaleEffect)machineGO.GetComponent(typeof(ScaleEffect));
+			scaleEffect.SetScaleAnimationCurve(0.5f, 1.2f);
 			// Saved after the scale curve is set, and used both by MoveTrampolineBack and by
 			// CheckAndResetPosition to undo MoveTrampoline.
 			machineGOInitPosition = machineGO.position;
@@ -65,8 +65,7 @@ using UnityEngine;
 			// once.
 			yield return new WaitForSeconds(sec);
 			// and play the particle effect of the decoration in this slot
-			DecorationControl decorationControl2 = (DecorationControl)decorations[slot].GetComponent(typeof(DecorationControl));
-			decorationControl2.PlayParticleEffect();
+			((DecorationControl)decorations[slot].GetComponent(typeof(DecorationControl))).PlayParticleEffect();
 		}
 		public override IEnumerator MoveTrampoline()
 		{
@@ -86,12 +85,12 @@ using UnityEngine;
 		public override void MoveTrampolineBack(){StartCoroutine("MoveTrampolineBackCO");}
 		IEnumerator MoveTrampolineBackCO()
 		{
-			float distb = Vector3.Distance(machineGO.position, machineGOInitPosition);
+			float dist = Vector3.Distance(machineGO.position, machineGOInitPosition);
 			// Stops within 0.1 units of the saved start position, not on it; PlayObjectsOut stops
 			// this coroutine by name, which only works because it was started with a string.
-			while(distb > 0.1f)
+			while(dist > 0.1f)
 			{
-				distb = Vector3.Distance(machineGO.position, machineGOInitPosition);
+				dist = Vector3.Distance(machineGO.position, machineGOInitPosition);
 				machineGO.position = Vector3.Lerp(machineGO.position, machineGOInitPosition, (Time.deltaTime * 15));
 				yield return null;
 			}
@@ -176,10 +175,10 @@ using UnityEngine;
 		{
 			// Array of names that need a position reset; a name absent from it leaves machineGO
 			// where it is.
-			string[] stringArray = new string[] {"Trampoline(Clone)"};
-			for (int i = 0; i < stringArray.Length; i++)
+			string[] namesToReset = new string[] {"Trampoline(Clone)"};
+			for (int i = 0; i < namesToReset.Length; i++)
 			{
-				if(init_machine.initTransform.name == stringArray[i])
+				if(init_machine.initTransform.name == namesToReset[i])
 				{
 					machineGO.position = machineGOInitPosition;
 					break;
