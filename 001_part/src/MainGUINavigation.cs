@@ -17,11 +17,10 @@ public class MainGUINavigation : MonoBehaviour
 	public virtual void  Awake()
 	{
 		MainGUINavigation.inst = this;
-		int i;
 		// Entries line up with lerpableItems. Index 1 is the stats panel and index 2 the currency
 		// panel.
 		this.lerpers = new LerpObjectPos[lerpableItems.Length];
-		i = 0;
+		int i = 0;
 		while (i < lerpers.Length)
 		{
 			lerpers[i] = lerpableItems[i].GetComponent("LerpObjectPos") as LerpObjectPos;
