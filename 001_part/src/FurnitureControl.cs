@@ -33,28 +33,26 @@ public class FurnitureControl : MonoBehaviour
         // Saved furniture is placed through InventoryControl one second after startup.
         yield return new WaitForSeconds(1f);
         int recordID = 1;
-        int furnitureID = default(int);
-        int i = default(int);
         // Two living-room types, two gym types and four study types are read here. Ids of 0 or
         // below mean nothing is placed.
-        for (i = 0; i < 2; i++)
+        for (int i = 0; i < 2; i++)
         {
             LivingRoomFurnitureTypes livingRoomFurnitureType = (LivingRoomFurnitureTypes)i;
-            furnitureID = UnityBuiltins.parseInt(this.dbs[0].GetValue(recordID, (int)livingRoomFurnitureType + 1).ToString());
+            int furnitureID = UnityBuiltins.parseInt(this.dbs[0].GetValue(recordID, (int)livingRoomFurnitureType + 1).ToString());
             if (furnitureID > 0)
             {InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem(furnitureID));}
         }
-        for (i = 0; i < 2; i++)
+        for (int i = 0; i < 2; i++)
         {
             GymFurnitureTypes gymFurnitureType = (GymFurnitureTypes)i;
-            furnitureID = UnityBuiltins.parseInt(this.dbs[1].GetValue(recordID, (int)gymFurnitureType + 1).ToString());
+            int furnitureID = UnityBuiltins.parseInt(this.dbs[1].GetValue(recordID, (int)gymFurnitureType + 1).ToString());
             if (furnitureID > 0)
             {InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem(furnitureID));}
         }
-        for (i = 0; i < 4; i++)
+        for (int i = 0; i < 4; i++)
         {
             StudyFurnitureTypes studyFurnitureType = (StudyFurnitureTypes)i;
-            furnitureID = UnityBuiltins.parseInt(this.dbs[2].GetValue(recordID, (int)studyFurnitureType + 1).ToString());
+            int furnitureID = UnityBuiltins.parseInt(this.dbs[2].GetValue(recordID, (int)studyFurnitureType + 1).ToString());
             if (furnitureID > 0)
             {InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem(furnitureID));}
         }
@@ -105,10 +103,9 @@ public class FurnitureControl : MonoBehaviour
 
     public virtual void SetupFurnitureTables()
     {
-        int i = default(int);
-        bool setupBase = default(bool);
+        bool setupBase = false;
         // Any table with no rows gets a default record.
-        for (i = 0; i < this.dbs.Length; i++)
+        for (int i = 0; i < this.dbs.Length; i++)
         {
             if (this.dbs[i].GetTotalRecords() == 0)
             {
