@@ -24,7 +24,6 @@ public class FurnitureControl : MonoBehaviour
     public virtual IEnumerator Start()
     {
         yield return null;
-        int i = default(int);
         this.SetupFurnitureTables();
         this.StartCoroutine_Auto(this.InstantiateFurniture());
     }
@@ -34,28 +33,26 @@ public class FurnitureControl : MonoBehaviour
         // Saved furniture is placed through InventoryControl one second after startup.
         yield return new WaitForSeconds(1f);
         int recordID = 1;
-        int furnitureID = default(int);
-        int i = default(int);
         // Two living-room types, two gym types and four study types are read here. Ids of 0 or
         // below mean nothing is placed.
-        for (i = 0; i < 2; i++)
+        for (int i = 0; i < 2; i++)
         {
             LivingRoomFurnitureTypes livingRoomFurnitureType = (LivingRoomFurnitureTypes)i;
-            furnitureID = UnityBuiltins.parseInt(this.dbs[0].GetValue(recordID, (int)livingRoomFurnitureType + 1).ToString());
+            int furnitureID = UnityBuiltins.parseInt(this.dbs[0].GetValue(recordID, (int)livingRoomFurnitureType + 1).ToString());
             if (furnitureID > 0)
             {InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem(furnitureID));}
         }
-        for (i = 0; i < 2; i++)
+        for (int i = 0; i < 2; i++)
         {
             GymFurnitureTypes gymFurnitureType = (GymFurnitureTypes)i;
-            furnitureID = UnityBuiltins.parseInt(this.dbs[1].GetValue(recordID, (int)gymFurnitureType + 1).ToString());
+            int furnitureID = UnityBuiltins.parseInt(this.dbs[1].GetValue(recordID, (int)gymFurnitureType + 1).ToString());
             if (furnitureID > 0)
             {InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem(furnitureID));}
         }
-        for (i = 0; i < 4; i++)
+        for (int i = 0; i < 4; i++)
         {
             StudyFurnitureTypes studyFurnitureType = (StudyFurnitureTypes)i;
-            furnitureID = UnityBuiltins.parseInt(this.dbs[2].GetValue(recordID, (int)studyFurnitureType + 1).ToString());
+            int furnitureID = UnityBuiltins.parseInt(this.dbs[2].GetValue(recordID, (int)studyFurnitureType + 1).ToString());
             if (furnitureID > 0)
             {InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem(furnitureID));}
         }
@@ -63,26 +60,21 @@ public class FurnitureControl : MonoBehaviour
 
     public virtual int GetCurrentFurniture(ItemTypes roomType, int furnitureType)
     {
-        int roomTypeArray = default(int);
         int dbId = 1;
         // Any other item type returns -1.
         int outID = -1;
-        ItemTypes selectedType = roomType;
-        if (selectedType == ItemTypes.livingRoomFurniture)
+        if (roomType == ItemTypes.livingRoomFurniture)
         {
-            roomTypeArray = 1;
             LivingRoomFurnitureTypes livingRoomFurnitureType = (LivingRoomFurnitureTypes)furnitureType;
             outID = UnityBuiltins.parseInt(this.dbs[0].GetValue(dbId, (int)livingRoomFurnitureType + 1).ToString());
         }
-        else if (selectedType == ItemTypes.gymFurniture)
+        else if (roomType == ItemTypes.gymFurniture)
         {
-            roomTypeArray = 2;
             GymFurnitureTypes gymFurnitureType = (GymFurnitureTypes)furnitureType;
             outID = UnityBuiltins.parseInt(this.dbs[1].GetValue(dbId, (int)gymFurnitureType + 1).ToString());
         }
-        else if (selectedType == ItemTypes.studyFurniture)
+        else if (roomType == ItemTypes.studyFurniture)
         {
-            roomTypeArray = 3;
             StudyFurnitureTypes studyFurnitureType = (StudyFurnitureTypes)furnitureType;
             outID = UnityBuiltins.parseInt(this.dbs[2].GetValue(dbId, (int)studyFurnitureType + 1).ToString());
         }
@@ -91,25 +83,19 @@ public class FurnitureControl : MonoBehaviour
 
     public virtual void SetFurniture(ItemTypes roomType, int furnitureType, object updatedValue)
     {
-        int roomTypeArray = default(int);
         int dbId = 1;
-        int outID = -1;
-        ItemTypes selectedType = roomType;
-        if (selectedType == ItemTypes.livingRoomFurniture)
+        if (roomType == ItemTypes.livingRoomFurniture)
         {
-            roomTypeArray = 1;
             LivingRoomFurnitureTypes livingRoomFurnitureType = (LivingRoomFurnitureTypes)furnitureType;
             this.dbs[0].UpdateValue(dbId, (int)livingRoomFurnitureType + 1, updatedValue);
         }
-        else if (selectedType == ItemTypes.gymFurniture)
+        else if (roomType == ItemTypes.gymFurniture)
         {
-            roomTypeArray = 2;
             GymFurnitureTypes gymFurnitureType = (GymFurnitureTypes)furnitureType;
             this.dbs[1].UpdateValue(dbId, (int)gymFurnitureType + 1, updatedValue);
         }
-        else if (selectedType == ItemTypes.studyFurniture)
+        else if (roomType == ItemTypes.studyFurniture)
         {
-            roomTypeArray = 3;
             StudyFurnitureTypes studyFurnitureType = (StudyFurnitureTypes)furnitureType;
             this.dbs[2].UpdateValue(dbId, (int)studyFurnitureType + 1, updatedValue);
         }
@@ -117,10 +103,9 @@ public class FurnitureControl : MonoBehaviour
 
     public virtual void SetupFurnitureTables()
     {
-        int i = default(int);
-        bool setupBase = default(bool);
+        bool setupBase = false;
         // Any table with no rows gets a default record.
-        for (i = 0; i < this.dbs.Length; i++)
+        for (int i = 0; i < this.dbs.Length; i++)
         {
             if (this.dbs[i].GetTotalRecords() == 0)
             {
