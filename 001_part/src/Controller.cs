@@ -381,14 +381,14 @@ public class Controller : MonoBehaviour
 			Debug.Log("Controlled/Start: Screen bounds couldn't be found");
 		}
 		GetParticleComponents();
-		footAudioControl = (FootAudioControl)((Component)transform.Find("FootAudioSource")).GetComponent(typeof(FootAudioControl));
+		footAudioControl = (FootAudioControl)transform.Find("FootAudioSource").GetComponent(typeof(FootAudioControl));
 		rightHandCollider = transform.Find("garsadex_armature/Root/Spine_1/Spine_2/Spine_3/Spine_4/Right_shoulder/Right_arm/Right_forearm/Right_hand/HandCollider_Right");
 		leftHandCollider = transform.Find("garsadex_armature/Root/Spine_1/Spine_2/Spine_3/Spine_4/Left_shoulder/Left_arm/Left_forearm/Left_hand/HandCollider_Left");
 		rightHand = transform.Find("garsadex_armature/Root/Spine_1/Spine_2/Spine_3/Spine_4/Right_shoulder/Right_arm/Right_forearm/Right_hand");
 		leftHandHolder = transform.Find("garsadex_armature/Root/Spine_1/Spine_2/Spine_3/Spine_4/Left_shoulder/Left_arm/Left_forearm/Left_hand/Left_drinkHolder");
 		SetupAnimations();
-		stMng = (StatesManager)((Component)this).GetComponent(typeof(StatesManager));
-		headController = (HeadController)((Component)this).GetComponent(typeof(HeadController));
+		stMng = (StatesManager)GetComponent(typeof(StatesManager));
+		headController = (HeadController)GetComponent(typeof(HeadController));
 		// Each direction is the world-space axis of the character's own facing at startup. Adding
 		// and then subtracting position leaves only the direction. SetBodyRotation aims at these
 		// later, so they stay fixed even after the body turns.
@@ -402,12 +402,12 @@ public class Controller : MonoBehaviour
 		StartCoroutine_Auto(SetGarsadexDBValues());
 		// Index 1 must exist in bookInventory, or Start throws here and the steps below never run.
 		SetCurrentBook(bookInventory[1]);
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		if (!HappinessClass.instance.IsGarsadexSad())
 		{
 			StartCoroutine_Auto(SwitchToNormalMode());
 		}
-		yield return (object)new WaitForSeconds(3f);
+		yield return new WaitForSeconds(3f);
 		blockGarsadexSounds = false;
 	}
 
@@ -442,7 +442,7 @@ public class Controller : MonoBehaviour
 		// Unit vector from the neck toward the camera. The head plane sits distFromBone.x along it
 		// and is raised by distFromBone.y. The hat sits 0.35 further out along the same line, so
 		// it always renders in front of the head.
-		Vector3 normalized = Vector3.Normalize(((Component)Camera.main).transform.position - neckBone.position);
+		Vector3 normalized = Vector3.Normalize(Camera.main.transform.position - neckBone.position);
 		headPlane.position = neckBone.position + normalized * distFromBone.x + new Vector3(0f, distFromBone.y, 0f) + headPositionTweaker;
 		headController.SetHatPosition(neckBone.position + normalized * (distFromBone.x + 0.35f) + headPositionTweaker, Quaternion.Euler(90f, -180f, 0f));
 		// A new CheckInteraction coroutine starts every frame. It usually finishes in the same
@@ -470,8 +470,8 @@ public class Controller : MonoBehaviour
 		}
 		if (Input.GetMouseButtonUp(0))
 		{
-			((Component)this).rigidbody.WakeUp();
-			((Component)this).rigidbody.isKinematic = false;
+			rigidbody.WakeUp();
+			rigidbody.isKinematic = false;
 			tempClickedCollider = string.Empty;
 			Tracker.instance.Log("Click obj on scene");
 			if (Physics.Raycast(mainCamera.ScreenPointToRay(Input.mousePosition), out hitInfo, 100f))
@@ -506,15 +506,15 @@ public class Controller : MonoBehaviour
 				initPos = transform.position;
 				initPositionSet = true;
 			}
-			((Component)this).rigidbody.isKinematic = true;
+			rigidbody.isKinematic = true;
 			// The body turns 5*deltaTime of the way toward bodyRotation each frame, so
 			// SetBodyRotation turns smoothly and SetInstantBodyRotation turns at once.
 			transform.rotation = Quaternion.Slerp(transform.rotation, bodyRotation, Time.deltaTime * 5f);
 		}
 		else
 		{
-			((Component)this).rigidbody.WakeUp();
-			((Component)this).rigidbody.isKinematic = false;
+			rigidbody.WakeUp();
+			rigidbody.isKinematic = false;
 		}
 		SetLeftLandscape(Screen.orientation == ScreenOrientation.LandscapeLeft);
 		controller.CheckTilt(debugMode);
@@ -732,7 +732,7 @@ public class Controller : MonoBehaviour
 		Debug.Log(RuntimeServices.op_Addition("Controller > wentForJob: ", wentForJob));
 		stMng.runInMachine.nextState = stMng.goForJob;
 		stMng.ChangeStateAfterCheck(stMng.goForJob);
-		yield return (object)new WaitForSeconds(3f);
+		yield return new WaitForSeconds(3f);
 		AudioHandler.inst.PlayAudio(drumRoll, 1f);
 		Action_CloseCurtains("normal");
 	}
@@ -763,7 +763,7 @@ public class Controller : MonoBehaviour
 	private IEnumerator CheckInteraction()
 	{
 		string actionSelected = string.Empty;
-		Collider obj2 = ((Component)this).collider;
+		Collider obj2 = collider;
 		bool flag = !stMng.IsBehindFrontLine();
 		if (flag)
 		{
@@ -787,9 +787,9 @@ public class Controller : MonoBehaviour
 						stMng.currentState.OnColliderClick(tempClickedCollider);
 					}
 					actionSelected = "poking";
-					yield return (object)new WaitForSeconds(0.045f);
+					yield return new WaitForSeconds(0.045f);
 				}
-				UnityEngine.Debug.DrawLine(((Component)mainCamera).transform.position, hit.point, Color.red);
+				UnityEngine.Debug.DrawLine(mainCamera.transform.position, hit.point, Color.red);
 				// mouseActive is reset only on mouse up, so a head press starts the click handler
 				// once per press. Behind the front line the character first jumps forward.
 				if (mouseActive && tempClickedCollider == "HeadCollider" && !wentForJob)
@@ -877,7 +877,7 @@ public class Controller : MonoBehaviour
 	private void SetAllAdioVolume(float vol)
 	{
 		((AudioSource)GetComponent(typeof(AudioSource))).volume = vol;
-		((AudioSource)((Component)transform.Find("FootAudioSource")).GetComponent(typeof(AudioSource))).volume = vol;
+		((AudioSource)transform.Find("FootAudioSource").GetComponent(typeof(AudioSource))).volume = vol;
 		((AudioSource)GameObject.Find("EnvironmentGO").GetComponent(typeof(AudioSource))).volume = vol;
 	}
 
@@ -980,7 +980,7 @@ public class Controller : MonoBehaviour
 
 	private IEnumerator ResetLastColliderSelected()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		lastActionSelected = string.Empty;
 	}
 
@@ -1134,9 +1134,9 @@ public class Controller : MonoBehaviour
 		// Performance is turned off before the saved items are reapplied, so restoring the outfit
 		// plays no clothes-change show.
 		stMng.changeClothes.SetPlayPerformance(false);
-		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentOutfit)) as IEnumerator);
-		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentHat)) as IEnumerator);
-		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentMask)) as IEnumerator);
+		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentOutfit)));
+		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentHat)));
+		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentMask)));
 		if (debugDB)
 		{
 			Debug.Log(RuntimeServices.op_Addition(">>> DB last room: ", garsadex.inst.Get(stats.currentScene)));
@@ -1167,77 +1167,77 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	private void SetupAnimations()
 	{
-		((Component)this).animation["Idle_Loop"].speed = 0.5f;
-		((Component)this).animation["Idle_Loop"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Walk"].speed = 2f;
-		((Component)this).animation["Walk"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Dragging"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Dragging_2"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["High_five_part_1"].wrapMode = WrapMode.Once;
-		((Component)this).animation["High_five_part_1"].speed = 2f;
-		((Component)this).animation["Landing_get_up"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Landing_get_up"].speed = 1.5f;
-		((Component)this).animation["Tickling"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Eating_1"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Landing_get_up"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Landing_get_up"].speed = 2f;
-		((Component)this).animation["Get_up_right"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Get_up_right"].speed = 1.5f;
-		((Component)this).animation["Get_up_left"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Get_up_left"].speed = 1.5f;
-		((Component)this).animation["Stagger_right"].speed = 1.5f;
-		((Component)this).animation["Stagger_left"].speed = 1.5f;
-		((Component)this).animation["Stagger_right"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Stagger_left"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Wobble_right"].wrapMode = WrapMode.ClampForever;
-		((Component)this).animation["Wobble_left"].wrapMode = WrapMode.ClampForever;
-		((Component)this).animation["Wobble_right"].speed = 1.5f;
-		((Component)this).animation["Wobble_left"].speed = 1.5f;
-		((Component)this).animation["Fall_right"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Fall_forwards"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Falling_state"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Idle_gesture_2"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Idle_gesture_3"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Jump_rope"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Walk_to_couch"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_to_couch"].speed = 2f;
-		((Component)this).animation["Walk_from_couch"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_from_couch"].speed = 2f;
-		((Component)this).animation["Walk_to_machine"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_to_machine"].speed = 2f;
-		((Component)this).animation["Walk_from_machine"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_from_machine"].speed = 2f;
-		((Component)this).animation["Walk_to_computer_edit"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_to_computer_edit"].speed = 2f;
-		((Component)this).animation["Walk_from_computer_edit"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_from_computer_edit"].speed = 2f;
-		((Component)this).animation["Walk_to_chair"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_to_chair"].speed = 2f;
-		((Component)this).animation["Walk_from_chair"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_from_chair"].speed = 2f;
-		((Component)this).animation["Picking_up_book"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Picking_up_book"].speed = 1.5f;
-		((Component)this).animation["Putting_down_book"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Putting_down_book"].speed = 1.5f;
-		((Component)this).animation["Shower"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Damce"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Start_Dance"].wrapMode = WrapMode.ClampForever;
-		((Component)this).animation["End_Dance"].wrapMode = WrapMode.ClampForever;
-		((Component)this).animation["Dance"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Playing_games_console"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Sit_on_couch"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Tired_after_excercise"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Pike_Jump"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Pike_Jump"].speed = 0.7f;
-		((Component)this).animation["Pose_Jump"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Pose_Jump"].speed = 0.5f;
-		((Component)this).animation["Starjump"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Starjump"].speed = 0.5f;
-		((Component)this).animation["Spin_Jump"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Spin_Jump"].speed = 1.2f;
-		((Component)this).animation["Idle_Bounce"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Land"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Land"].speed = 1.5f;
+		animation["Idle_Loop"].speed = 0.5f;
+		animation["Idle_Loop"].wrapMode = WrapMode.Loop;
+		animation["Walk"].speed = 2f;
+		animation["Walk"].wrapMode = WrapMode.Loop;
+		animation["Dragging"].wrapMode = WrapMode.Loop;
+		animation["Dragging_2"].wrapMode = WrapMode.Loop;
+		animation["High_five_part_1"].wrapMode = WrapMode.Once;
+		animation["High_five_part_1"].speed = 2f;
+		animation["Landing_get_up"].wrapMode = WrapMode.Once;
+		animation["Landing_get_up"].speed = 1.5f;
+		animation["Tickling"].wrapMode = WrapMode.Loop;
+		animation["Eating_1"].wrapMode = WrapMode.Loop;
+		animation["Landing_get_up"].wrapMode = WrapMode.Once;
+		animation["Landing_get_up"].speed = 2f;
+		animation["Get_up_right"].wrapMode = WrapMode.Once;
+		animation["Get_up_right"].speed = 1.5f;
+		animation["Get_up_left"].wrapMode = WrapMode.Once;
+		animation["Get_up_left"].speed = 1.5f;
+		animation["Stagger_right"].speed = 1.5f;
+		animation["Stagger_left"].speed = 1.5f;
+		animation["Stagger_right"].wrapMode = WrapMode.Loop;
+		animation["Stagger_left"].wrapMode = WrapMode.Loop;
+		animation["Wobble_right"].wrapMode = WrapMode.ClampForever;
+		animation["Wobble_left"].wrapMode = WrapMode.ClampForever;
+		animation["Wobble_right"].speed = 1.5f;
+		animation["Wobble_left"].speed = 1.5f;
+		animation["Fall_right"].wrapMode = WrapMode.Once;
+		animation["Fall_forwards"].wrapMode = WrapMode.Loop;
+		animation["Falling_state"].wrapMode = WrapMode.Loop;
+		animation["Idle_gesture_2"].wrapMode = WrapMode.Once;
+		animation["Idle_gesture_3"].wrapMode = WrapMode.Once;
+		animation["Jump_rope"].wrapMode = WrapMode.Loop;
+		animation["Walk_to_couch"].wrapMode = WrapMode.Default;
+		animation["Walk_to_couch"].speed = 2f;
+		animation["Walk_from_couch"].wrapMode = WrapMode.Default;
+		animation["Walk_from_couch"].speed = 2f;
+		animation["Walk_to_machine"].wrapMode = WrapMode.Default;
+		animation["Walk_to_machine"].speed = 2f;
+		animation["Walk_from_machine"].wrapMode = WrapMode.Default;
+		animation["Walk_from_machine"].speed = 2f;
+		animation["Walk_to_computer_edit"].wrapMode = WrapMode.Default;
+		animation["Walk_to_computer_edit"].speed = 2f;
+		animation["Walk_from_computer_edit"].wrapMode = WrapMode.Default;
+		animation["Walk_from_computer_edit"].speed = 2f;
+		animation["Walk_to_chair"].wrapMode = WrapMode.Default;
+		animation["Walk_to_chair"].speed = 2f;
+		animation["Walk_from_chair"].wrapMode = WrapMode.Default;
+		animation["Walk_from_chair"].speed = 2f;
+		animation["Picking_up_book"].wrapMode = WrapMode.Default;
+		animation["Picking_up_book"].speed = 1.5f;
+		animation["Putting_down_book"].wrapMode = WrapMode.Default;
+		animation["Putting_down_book"].speed = 1.5f;
+		animation["Shower"].wrapMode = WrapMode.Loop;
+		animation["Damce"].wrapMode = WrapMode.Loop;
+		animation["Start_Dance"].wrapMode = WrapMode.ClampForever;
+		animation["End_Dance"].wrapMode = WrapMode.ClampForever;
+		animation["Dance"].wrapMode = WrapMode.Loop;
+		animation["Playing_games_console"].wrapMode = WrapMode.Loop;
+		animation["Sit_on_couch"].wrapMode = WrapMode.Loop;
+		animation["Tired_after_excercise"].wrapMode = WrapMode.Loop;
+		animation["Pike_Jump"].wrapMode = WrapMode.Default;
+		animation["Pike_Jump"].speed = 0.7f;
+		animation["Pose_Jump"].wrapMode = WrapMode.Default;
+		animation["Pose_Jump"].speed = 0.5f;
+		animation["Starjump"].wrapMode = WrapMode.Default;
+		animation["Starjump"].speed = 0.5f;
+		animation["Spin_Jump"].wrapMode = WrapMode.Default;
+		animation["Spin_Jump"].speed = 1.2f;
+		animation["Idle_Bounce"].wrapMode = WrapMode.Loop;
+		animation["Land"].wrapMode = WrapMode.Default;
+		animation["Land"].speed = 1.5f;
 	}
 
 	/// <summary>
@@ -1287,9 +1287,9 @@ public class Controller : MonoBehaviour
 			return;
 		}
 		headController.PlayNewItemParticles();
-		SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)((Component)transform.Find("garsadex")).GetComponent(typeof(SkinnedMeshRenderer));
+		SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)transform.Find("garsadex").GetComponent(typeof(SkinnedMeshRenderer));
 		skinnedMeshRenderer.sharedMesh = newOutfit.mesh;
-		((Renderer)skinnedMeshRenderer).material = newOutfit.material;
+		skinnedMeshRenderer.material = newOutfit.material;
 		currentOutfit = newOutfit;
 		if (!changeState)
 		{
@@ -1740,9 +1740,9 @@ public class Controller : MonoBehaviour
 		{
 			if (!(garsadexSound.name != text))
 			{
-				((Component)this).audio.loop = false;
-				((Component)this).audio.clip = garsadexSound.sound;
-				((Component)this).audio.Play();
+				audio.loop = false;
+				audio.clip = garsadexSound.sound;
+				audio.Play();
 			}
 		}
 	}
@@ -1754,9 +1754,9 @@ public class Controller : MonoBehaviour
 	{
 		if ((bool)storedAudioClip && !blockGarsadexSounds)
 		{
-			((Component)this).audio.loop = false;
-			((Component)this).audio.clip = storedAudioClip;
-			((Component)this).audio.Play();
+			audio.loop = false;
+			audio.clip = storedAudioClip;
+			audio.Play();
 			AudioClip audioClip = null;
 			storedAudioClip = audioClip;
 		}
@@ -1770,7 +1770,7 @@ public class Controller : MonoBehaviour
 	public virtual IEnumerator BlockGarsadexSounds(float timeDelay)
 	{
 		blockGarsadexSounds = true;
-		yield return (object)new WaitForSeconds(timeDelay);
+		yield return new WaitForSeconds(timeDelay);
 		blockGarsadexSounds = false;
 	}
 
@@ -1808,20 +1808,20 @@ public class Controller : MonoBehaviour
 			{
 				if (doLoop)
 				{
-					((Component)this).audio.loop = true;
+					audio.loop = true;
 				}
 				else
 				{
-					((Component)this).audio.loop = false;
+					audio.loop = false;
 				}
-				((Component)this).audio.clip = garsadexSound.sound;
+				audio.clip = garsadexSound.sound;
 				// The clip and loop mode are set before the wait, so the source already holds the
 				// new clip while it waits.
 				if (waitTime > 0)
 				{
-					yield return (object)new WaitForSeconds(waitTime);
+					yield return new WaitForSeconds(waitTime);
 				}
-				((Component)this).audio.Play();
+				audio.Play();
 			}
 		}
 	}
@@ -1841,18 +1841,18 @@ public class Controller : MonoBehaviour
 		{
 			if (!(garsadexSound.name != clipName))
 			{
-				((Component)this).audio.loop = false;
-				((Component)this).audio.clip = garsadexSound.sound;
-				((Component)this).audio.Play();
+				audio.loop = false;
+				audio.clip = garsadexSound.sound;
+				audio.Play();
 			}
 		}
 	}
 
 	public virtual void PlayAudioClip(AudioClip audioClip)
 	{
-		((Component)this).audio.loop = false;
-		((Component)this).audio.clip = audioClip;
-		((Component)this).audio.Play();
+		audio.loop = false;
+		audio.clip = audioClip;
+		audio.Play();
 	}
 
 	/// <summary>
@@ -2042,7 +2042,7 @@ public class Controller : MonoBehaviour
 				temp = Vector3.zero;
 				offset = new Vector3(0f, -1f, 0f);
 			}
-			((Component)this).rigidbody.isKinematic = true;
+			rigidbody.isKinematic = true;
 			Vector3 curScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
 			Vector3 curPosition = UnityEngine.Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
 			if (!IsGrounded() && stMng.GetCurrentState() != stMng.drag)
@@ -2055,7 +2055,7 @@ public class Controller : MonoBehaviour
 			{
 				if (stMng.GetCurrentState() == stMng.drag)
 				{
-					((Component)this).rigidbody.isKinematic = false;
+					rigidbody.isKinematic = false;
 				}
 			}
 			else
@@ -2077,9 +2077,9 @@ public class Controller : MonoBehaviour
 			}
 			yield return null;
 		}
-		((Component)this).rigidbody.WakeUp();
-		((Component)this).rigidbody.isKinematic = false;
-		((Component)this).rigidbody.velocity = Vector3.ClampMagnitude(temp * -10f, 5f);
+		rigidbody.WakeUp();
+		rigidbody.isKinematic = false;
+		rigidbody.velocity = Vector3.ClampMagnitude(temp * -10f, 5f);
 	}
 
 	/// <summary>
@@ -2214,16 +2214,16 @@ public class Controller : MonoBehaviour
 
 	private void GetParticleComponents()
 	{
-		particleManager = (ParticleManager)((Component)this).GetComponent(typeof(ParticleManager));
+		particleManager = (ParticleManager)GetComponent(typeof(ParticleManager));
 		if (particleManager == null)
 		{
 			Debug.Log("No ParticleManager component found");
 		}
-		smellyPartSystem = (ParticleSystem)((Component)smellyPartGO).GetComponent(typeof(ParticleSystem));
+		smellyPartSystem = (ParticleSystem)smellyPartGO.GetComponent(typeof(ParticleSystem));
 		smellyPartSystem.Stop();
-		dustPartComponent = (ParticleSystem)((Component)dustPartGO).GetComponent(typeof(ParticleSystem));
+		dustPartComponent = (ParticleSystem)dustPartGO.GetComponent(typeof(ParticleSystem));
 		dustPartComponent.Stop();
-		sparkParticles = (ParticleSystem)((Component)transform.Find("WHead/SparklesParticles")).GetComponent(typeof(ParticleSystem));
+		sparkParticles = (ParticleSystem)transform.Find("WHead/SparklesParticles").GetComponent(typeof(ParticleSystem));
 		if (!sparkParticles)
 		{
 			Debug.Log("Controller.js: No sparkles particles found");
@@ -2290,16 +2290,16 @@ public class Controller : MonoBehaviour
 		switch (text2)
 		{
 			case "front":
-				((Component)this).SendMessage("SetFacialExpression", (object)controller.GetCurrentFacialExpression(), SendMessageOptions.DontRequireReceiver);
+				SendMessage("SetFacialExpression", controller.GetCurrentFacialExpression(), SendMessageOptions.DontRequireReceiver);
 				break;
 			case "back":
-				((Component)this).SendMessage("SetFacialExpression", (object)"back", SendMessageOptions.DontRequireReceiver);
+				SendMessage("SetFacialExpression", "back", SendMessageOptions.DontRequireReceiver);
 				break;
 			case "right":
-				((Component)this).SendMessage("SetFacialExpression", (object)"walkRight", SendMessageOptions.DontRequireReceiver);
+				SendMessage("SetFacialExpression", "walkRight", SendMessageOptions.DontRequireReceiver);
 				break;
 			case "left":
-				((Component)this).SendMessage("SetFacialExpression", (object)"walkLeft", SendMessageOptions.DontRequireReceiver);
+				SendMessage("SetFacialExpression", "walkLeft", SendMessageOptions.DontRequireReceiver);
 				break;
 		}
 	}
@@ -2362,16 +2362,16 @@ public class Controller : MonoBehaviour
 		Vector3 position = transform.position;
 		position.y = num;
 		transform.position = position;
-		((Component)this).rigidbody.isKinematic = false;
-		((Component)this).rigidbody.velocity = new Vector3(0f, 10f, 0f);
+		rigidbody.isKinematic = false;
+		rigidbody.velocity = new Vector3(0f, 10f, 0f);
 		stMng.ChangeState(stMng.drag);
 	}
 
 	public virtual void Jump(Vector3 addPos, Vector3 jumpForce, BaseState jumpState)
 	{
 		transform.position += addPos;
-		((Component)this).rigidbody.isKinematic = false;
-		((Component)this).rigidbody.velocity = jumpForce;
+		rigidbody.isKinematic = false;
+		rigidbody.velocity = jumpForce;
 		stMng.ChangeState(jumpState);
 	}
 
@@ -2383,11 +2383,11 @@ public class Controller : MonoBehaviour
 	private IEnumerator FadeToBlackCoroutine()
 	{
 		Transform garsadexGO = transform.Find("garsadex");
-		Color currentColor = ((Component)garsadexGO).renderer.material.color;
+		Color currentColor = garsadexGO.renderer.material.color;
 		while (currentColor != Color.black)
 		{
 			currentColor = Color.Lerp(currentColor, Color.black, Time.deltaTime * 2f);
-			((Component)garsadexGO).renderer.material.color = currentColor;
+			garsadexGO.renderer.material.color = currentColor;
 			yield return null;
 		}
 	}
@@ -2399,43 +2399,43 @@ public class Controller : MonoBehaviour
 	{
 		StopCoroutine("FadeToBlackCoroutine");
 		Transform garsadexGO = transform.Find("garsadex");
-		Color currentColor = ((Component)garsadexGO).renderer.material.color;
+		Color currentColor = garsadexGO.renderer.material.color;
 		while (currentColor != Color.white)
 		{
 			currentColor = Color.Lerp(currentColor, Color.white, Time.deltaTime * 5f);
-			((Component)garsadexGO).renderer.material.color = currentColor;
+			garsadexGO.renderer.material.color = currentColor;
 			yield return null;
 		}
 	}
 
 	public virtual void LookFront()
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)GetCurrentFacialExpression(), SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", GetCurrentFacialExpression(), SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void LookFrontTired()
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)"tired", SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", "tired", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void LookBack()
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)"back", SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", "back", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void LookRight()
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)"walkRight", SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", "walkRight", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void LookLeft()
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)"walkLeft", SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", "walkLeft", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void SetExpressionFromString(string st)
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)st, SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", st, SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>
@@ -2496,10 +2496,10 @@ public class Controller : MonoBehaviour
 
 	public virtual bool IsVisibleInScreen()
 	{
-		bool num = ((Component)this).transform.position.x > screenBound_Left.position.x;
+		bool num = transform.position.x > screenBound_Left.position.x;
 		if (!num)
 		{
-			num = (((Component)this).transform.position.x < screenBound_Right.position.x);
+			num = (transform.position.x < screenBound_Right.position.x);
 		}
 		return !num;
 	}
@@ -2536,7 +2536,7 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator GoPeek()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		if (stMng.GetCurrentState() != stMng.peek)
 		{
 			stMng.SetNextState(stMng.peek);
@@ -2547,7 +2547,7 @@ public class Controller : MonoBehaviour
 
 	public virtual IEnumerator EndPeek()
 	{
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		if (stMng.GetCurrentState() == stMng.peek)
 		{
 			stMng.peek.StartCoroutine_Auto(stMng.peek.EndPeeking());
