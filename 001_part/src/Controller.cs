@@ -355,9 +355,8 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual void Awake()
 	{
-		Controller controller = this;
 		Controller.instance = this;
-		controller.CreateFakeInventory();
+		CreateFakeInventory();
 		canInteract = false;
 	}
 
@@ -413,7 +412,6 @@ public class Controller : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Controller controller = this;
 		// Debug keys: "h" empties every need and "u" fills every need. Social is left untouched by
 		// both.
 		if (Input.GetKeyDown("h"))
@@ -447,7 +445,7 @@ public class Controller : MonoBehaviour
 		headController.SetHatPosition(neckBone.position + normalized * (distFromBone.x + 0.35f) + headPositionTweaker, Quaternion.Euler(90f, -180f, 0f));
 		// A new CheckInteraction coroutine starts every frame. It usually finishes in the same
 		// frame; it only waits 0.045s on the first hit of a press.
-		StartCoroutine_Auto(controller.CheckInteraction());
+		StartCoroutine_Auto(CheckInteraction());
 		Ray ray;
 		RaycastHit hitInfo;
 		if (Input.GetMouseButtonDown(0))
@@ -458,7 +456,7 @@ public class Controller : MonoBehaviour
 			{
 				// Presses that start in the bottom-left button strip do not pick a scene object. A
 				// later mouse up there therefore cannot match and does nothing.
-				if (controller.IsOutVerticalButtonZone())
+				if (IsOutVerticalButtonZone())
 				{
 					sceneCollider = hitInfo.transform.name;
 				}
@@ -485,7 +483,7 @@ public class Controller : MonoBehaviour
 			{
 				if (!UIManager.inst.GetInteractingWithGUI())
 				{
-					controller.SelectActionFromObjectScene(sceneCollider);
+					SelectActionFromObjectScene(sceneCollider);
 					lastActionSelected = sceneCollider;
 				}
 			}
@@ -517,7 +515,7 @@ public class Controller : MonoBehaviour
 			rigidbody.isKinematic = false;
 		}
 		SetLeftLandscape(Screen.orientation == ScreenOrientation.LandscapeLeft);
-		controller.CheckTilt(debugMode);
+		CheckTilt(debugMode);
 		// Change in yaw since the last frame. The vertical tilt handler receives this change,
 		// while the horizontal handler receives the absolute tilt angle.
 		yawDisp = yawAngle - tempYaw;
@@ -553,9 +551,7 @@ public class Controller : MonoBehaviour
 			{
 				// Simulates 72 hours of absence: 72*3600 = 259200 seconds passed to
 				// SimulateUpdateStats.
-				int num = 72;
-				int num2 = num * 60 * 60;
-				stMng.SimulateUpdateStats(num2);
+				stMng.SimulateUpdateStats(72 * 60 * 60);
 			}
 		}
 		Debug.DrawLine(transform.position, transform.position + -Vector3.up * distanceToGround, Color.red);
@@ -590,8 +586,7 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual bool IsDepressed()
 	{
-		bool result = default(bool);
-		result = (stMng.GetCurrentHappiness() < 0.2f);
+		bool result = stMng.GetCurrentHappiness() < 0.2f;
 		if (EnvControl.instance.FrontCurtainsClosed())
 		{
 			result = false;
@@ -601,15 +596,13 @@ public class Controller : MonoBehaviour
 
 	public virtual void SwitchToDepressedMode()
 	{
-		Controller controller = this;
 		// The depressed suit is only a mesh and material source. It is moved to y = -1000 so the
 		// instance stays off-screen while its mesh is copied onto the character.
 		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("clothing/Depressed"));
-		int num = -1000;
 		Vector3 position = gameObject.transform.position;
-		position.y = num;
+		position.y = -1000;
 		gameObject.transform.position = position;
-		controller.ChangeGarsadexOutfit(new OutfitItem(0, "Depressed", ((MeshFilter)gameObject.GetComponent(typeof(MeshFilter))).mesh, gameObject.renderer.material, gameObject), false);
+		ChangeGarsadexOutfit(new OutfitItem(0, "Depressed", ((MeshFilter)gameObject.GetComponent(typeof(MeshFilter))).mesh, gameObject.renderer.material, gameObject), false);
 		GameObject gameObject2 = (GameObject)Resources.Load("clothing/Depressed Head");
 		headController.ImplementMask(gameObject2);
 		headController.RemoveHat();
@@ -709,8 +702,7 @@ public class Controller : MonoBehaviour
 	{
 		if (tControl != null)
 		{
-			string text = type;
-			if (text == "SMALL")
+			if (type == "SMALL")
 			{
 				tControl.DoSmallJump();
 			}
@@ -763,13 +755,7 @@ public class Controller : MonoBehaviour
 	private IEnumerator CheckInteraction()
 	{
 		string actionSelected = string.Empty;
-		Collider obj2 = collider;
-		bool flag = !stMng.IsBehindFrontLine();
-		if (flag)
-		{
-			flag = (stMng.GetCurrentState() != stMng.fallBack);
-		}
-		obj2.enabled = flag;
+		collider.enabled = !stMng.IsBehindFrontLine() && stMng.GetCurrentState() != stMng.fallBack;
 		if (Input.GetMouseButton(0) && canInteract && EnvControl.instance.FrontCurtainsOpen() && detectPlayerInteractions)
 		{
 			Ray ray = mainCamera.ScreenPointToRay(Input.mousePosition);
@@ -860,15 +846,13 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual void MenuClosed()
 	{
-		Controller controller = this;
 		lastActionSelected = string.Empty;
-		controller.SetAllAdioVolume(1f);
+		SetAllAdioVolume(1f);
 	}
 
 	public virtual void MenuOpen()
 	{
-		Controller controller = this;
-		controller.SetAllAdioVolume(0);
+		SetAllAdioVolume(0);
 	}
 
 	/// <summary>
@@ -891,15 +875,9 @@ public class Controller : MonoBehaviour
 		// The timer is started and stopped by its string name, so each tap restarts the one-second
 		// reset.
 		StopCoroutine("ResetLastColliderSelected");
-		bool flag = obStrg != "Shower";
-		if (flag)
-		{
-			flag = (obStrg != "TrampolineCollider");
-		}
-		bool flag2 = flag;
 		// A second tap on the same object is swallowed and restarts the one-second reset. Shower
 		// and trampoline skip this guard so they respond to every tap.
-		if (flag2 && lastActionSelected == obStrg)
+		if (obStrg != "Shower" && obStrg != "TrampolineCollider" && lastActionSelected == obStrg)
 		{
 			Debug.Log("Controller/SelectActionFromObjectScene > same action selected");
 			StartCoroutine("ResetLastColliderSelected");
@@ -918,8 +896,7 @@ public class Controller : MonoBehaviour
 			{
 				return;
 			}
-			string text = obStrg;
-			switch (text)
+			switch (obStrg)
 			{
 				case "BookCaseGO":
 				{
@@ -1067,8 +1044,7 @@ public class Controller : MonoBehaviour
 		s -= num2 * 60 * 60;
 		int num3 = (int)Mathf.Floor((float)(s / 60));
 		s -= num3 * 60;
-		int num4 = s;
-		text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, num), " days,"), num2), " hours,"), num3), " mins,"), num4), " seconds");
+		text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, num), " days,"), num2), " hours,"), num3), " mins,"), s), " seconds");
 		return text;
 	}
 
@@ -1247,10 +1223,9 @@ public class Controller : MonoBehaviour
 	private void UseFoodOrDrinkItem(FoodItem item)
 	{
 		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("selected item type: ", item.type), ", value: "), item.value), ", cycle"), item.changePerCycle));
-		FoodItem foodItem = item;
-		currentFoodItem = foodItem;
+		currentFoodItem = item;
 		stMng.eat.currentFoodItem = currentFoodItem;
-		SetCurrentFoodEnergy(foodItem.value);
+		SetCurrentFoodEnergy(item.value);
 		XPHelper.instance.AddXPFirstTimeOnly("HasEatOrDrink", XPHelper.instance.xp_eatOrDrink);
 		showFoodInventory = false;
 		canInteract = true;
@@ -1445,7 +1420,6 @@ public class Controller : MonoBehaviour
 	public virtual void UseItem(int itemID, ItemTypes itemType, int subType, int itemValue, float itemCycle, GameObject go)
 	{
 		string defaultValue = default(string);
-		Controller controller = this;
 		if (itemID != 0)
 		{
 			// Current scene id. Wallpaper and floor decorations below cast it to a room type.
@@ -1465,20 +1439,19 @@ public class Controller : MonoBehaviour
 					}
 				}
 			}
-			ItemTypes itemTypes = itemType;
-			switch (itemTypes)
+			switch (itemType)
 			{
 				case ItemTypes.food:
 					{
 						FoodItem item3 = new FoodItem(0, itemType.ToString(), "Some item", itemValue, true, itemCycle);
-						controller.UseFoodOrDrinkItem(item3);
+						UseFoodOrDrinkItem(item3);
 						break;
 					}
 				case ItemTypes.drink:
 					{
 						stMng.SetCurrentDrink(itemID, go);
 						FoodItem item = new FoodItem(0, itemType.ToString(), "Some item", itemValue, true, itemCycle);
-						controller.UseFoodOrDrinkItem(item);
+						UseFoodOrDrinkItem(item);
 						break;
 					}
 				case ItemTypes.clothing:
@@ -1486,17 +1459,15 @@ public class Controller : MonoBehaviour
 						// While depressed, clothing is ignored and the depressed outfit stays on.
 						if (itemType == ItemTypes.clothing && !IsDepressed())
 						{
-							int num2 = subType;
-							switch (num2)
+							switch (subType)
 							{
 							case 0:
 								{
-									defaultValue = null;
 									string value = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 									// The worn id is saved before the outfit changes, so it is
 									// restored on the next start.
 									garsadex.inst.Set(stats.currentOutfit, itemID);
-									controller.ChangeGarsadexOutfit(new OutfitItem(itemID, value, ((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh, go.renderer.material, go), true);
+									ChangeGarsadexOutfit(new OutfitItem(itemID, value, ((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh, go.renderer.material, go), true);
 									break;
 								}
 							case 1:
@@ -1542,7 +1513,7 @@ public class Controller : MonoBehaviour
 						EnvControl.instance.SetFurnitureFromDB(livingRoomFurnitureTypes, go);
 						EnvControl.instance.SetItemModifier(livingRoomFurnitureTypes, itemValue);
 						XPHelper.instance.AddXPFirstTimeOnly("StageObjectChanged", XPHelper.instance.xp_stageObjectChange);
-						controller.IsInFurnitureRoom(EnvControl.instance.livingRoom);
+						IsInFurnitureRoom(EnvControl.instance.livingRoom);
 						break;
 					}
 				case ItemTypes.gymFurniture:
@@ -1551,7 +1522,7 @@ public class Controller : MonoBehaviour
 						EnvControl.instance.SetFurnitureFromDB(gymFurnitureTypes, go);
 						EnvControl.instance.SetItemModifier(gymFurnitureTypes, itemValue);
 						XPHelper.instance.AddXPFirstTimeOnly("StageObjectChanged", XPHelper.instance.xp_stageObjectChange);
-						controller.IsInFurnitureRoom(EnvControl.instance.gymRoom);
+						IsInFurnitureRoom(EnvControl.instance.gymRoom);
 						break;
 					}
 				case ItemTypes.studyFurniture:
@@ -1560,7 +1531,7 @@ public class Controller : MonoBehaviour
 						EnvControl.instance.SetFurnitureFromDB(studyFurnitureTypes, go);
 						EnvControl.instance.SetItemModifier(studyFurnitureTypes, itemValue);
 						XPHelper.instance.AddXPFirstTimeOnly("StageObjectChanged", XPHelper.instance.xp_stageObjectChange);
-						controller.IsInFurnitureRoom(EnvControl.instance.libraryRoom);
+						IsInFurnitureRoom(EnvControl.instance.libraryRoom);
 						break;
 					}
 				case ItemTypes.book:
@@ -1568,8 +1539,7 @@ public class Controller : MonoBehaviour
 						string bookName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 						MaterialsHandler materialsHandler = go.GetComponent("MaterialsHandler") as MaterialsHandler;
 						StatesManager.instance.readBook.SetAudioClip(storedAudioClip);
-						int num3 = subType;
-						switch (num3)
+						switch (subType)
 						{
 						case 0:
 							{
@@ -1609,20 +1579,19 @@ public class Controller : MonoBehaviour
 						int slot = default(int);
 						if (slot != -1)
 						{
-							int num4 = subType;
-							switch (num4)
+							switch (subType)
 							{
 							case 0:
 								slot = DecorationControlDB.inst.GetDecorationSlotForItem((DecorationTypes)subType, itemID);
-								EnvControl.instance.SetDecorationFromDB("LOUNGE", go, slot, controller.IsInFurnitureRoom(EnvControl.instance.livingRoom));
+								EnvControl.instance.SetDecorationFromDB("LOUNGE", go, slot, IsInFurnitureRoom(EnvControl.instance.livingRoom));
 								break;
 							case 1:
 								slot = DecorationControlDB.inst.GetDecorationSlotForItem((DecorationTypes)subType, itemID);
-								EnvControl.instance.SetDecorationFromDB("GYM", go, slot, controller.IsInFurnitureRoom(EnvControl.instance.gymRoom));
+								EnvControl.instance.SetDecorationFromDB("GYM", go, slot, IsInFurnitureRoom(EnvControl.instance.gymRoom));
 								break;
 							case 2:
 								slot = DecorationControlDB.inst.GetDecorationSlotForItem((DecorationTypes)subType, itemID);
-								EnvControl.instance.SetDecorationFromDB("STUDY", go, slot, controller.IsInFurnitureRoom(EnvControl.instance.libraryRoom));
+								EnvControl.instance.SetDecorationFromDB("STUDY", go, slot, IsInFurnitureRoom(EnvControl.instance.libraryRoom));
 								break;
 							case 3:
 								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, num);
@@ -1662,16 +1631,15 @@ public class Controller : MonoBehaviour
 		else
 		{
 			EnvControl.instance.feedbackAfterSet = "celebration1";
-			BaseRoom baseRoom = cr;
-			if (baseRoom == EnvControl.instance.livingRoom)
+			if (cr == EnvControl.instance.livingRoom)
 			{
 				EnvControl.instance.ChangeRoomFromID(1);
 			}
-			else if (baseRoom == EnvControl.instance.gymRoom)
+			else if (cr == EnvControl.instance.gymRoom)
 			{
 				EnvControl.instance.ChangeRoomFromID(2);
 			}
-			else if (baseRoom == EnvControl.instance.libraryRoom)
+			else if (cr == EnvControl.instance.libraryRoom)
 			{
 				EnvControl.instance.ChangeRoomFromID(3);
 			}
@@ -1757,8 +1725,7 @@ public class Controller : MonoBehaviour
 			audio.loop = false;
 			audio.clip = storedAudioClip;
 			audio.Play();
-			AudioClip audioClip = null;
-			storedAudioClip = audioClip;
+			storedAudioClip = null;
 		}
 	}
 
@@ -1874,8 +1841,7 @@ public class Controller : MonoBehaviour
 
 	public virtual void SetBodyRotation(string dir)
 	{
-		string text = dir;
-		switch (text)
+		switch (dir)
 		{
 			case "forward":
 				bodyRotation = Quaternion.LookRotation(forwardDirection);
@@ -1894,8 +1860,7 @@ public class Controller : MonoBehaviour
 
 	public virtual void SetInstantBodyRotation(string dir)
 	{
-		string text = dir;
-		switch (text)
+		switch (dir)
 		{
 			case "forward":
 				bodyRotation = Quaternion.LookRotation(forwardDirection);
@@ -2168,8 +2133,7 @@ public class Controller : MonoBehaviour
 
 	public virtual void Action_SelectBodyClick(string str)
 	{
-		string text = str;
-		switch (text)
+		switch (str)
 		{
 			case "HeadCollider":
 				{
@@ -2251,10 +2215,9 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual bool IsGrounded()
 	{
-		int num = 256;
-		num = ~num;
+		int layerMask = ~256;
 		RaycastHit hitInfo = default(RaycastHit);
-		if (Physics.Raycast(transform.position, -Vector3.up, out hitInfo, distanceToGround, num))
+		if (Physics.Raycast(transform.position, -Vector3.up, out hitInfo, distanceToGround, layerMask))
 		{
 			if (hitInfo.transform.name.Equals("TrampolineCollider"))
 			{
@@ -2283,14 +2246,12 @@ public class Controller : MonoBehaviour
 
 	public virtual void SetFaceFromRotation(Transform bone, float offset)
 	{
-		Controller controller = this;
 		float y = bone.transform.rotation.eulerAngles.y;
-		string text = controller.FacigDirection(y, offset);
-		string text2 = text;
-		switch (text2)
+		string direction = FacigDirection(y, offset);
+		switch (direction)
 		{
 			case "front":
-				SendMessage("SetFacialExpression", controller.GetCurrentFacialExpression(), SendMessageOptions.DontRequireReceiver);
+				SendMessage("SetFacialExpression", GetCurrentFacialExpression(), SendMessageOptions.DontRequireReceiver);
 				break;
 			case "back":
 				SendMessage("SetFacialExpression", "back", SendMessageOptions.DontRequireReceiver);
@@ -2358,9 +2319,8 @@ public class Controller : MonoBehaviour
 		{
 			return;
 		}
-		float num = transform.position.y + 0.5f;
 		Vector3 position = transform.position;
-		position.y = num;
+		position.y = transform.position.y + 0.5f;
 		transform.position = position;
 		rigidbody.isKinematic = false;
 		rigidbody.velocity = new Vector3(0f, 10f, 0f);
@@ -2443,12 +2403,7 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual bool TooTiredOrHungry()
 	{
-		bool flag = hunger < 20f;
-		if (!flag)
-		{
-			flag = (sleep < 20f);
-		}
-		return flag;
+		return hunger < 20f || sleep < 20f;
 	}
 
 	public virtual void SetCharacterFeedback(string str)
@@ -2486,22 +2441,12 @@ public class Controller : MonoBehaviour
 
 	public virtual bool IsFalling()
 	{
-		bool flag = tiltAngle < 0f - tiltLose;
-		if (!flag)
-		{
-			flag = (tiltAngle > tiltLose);
-		}
-		return flag;
+		return tiltAngle < 0f - tiltLose || tiltAngle > tiltLose;
 	}
 
 	public virtual bool IsVisibleInScreen()
 	{
-		bool num = transform.position.x > screenBound_Left.position.x;
-		if (!num)
-		{
-			num = (transform.position.x < screenBound_Right.position.x);
-		}
-		return !num;
+		return !(transform.position.x > screenBound_Left.position.x || transform.position.x < screenBound_Right.position.x);
 	}
 
 	/// <summary>
