@@ -58,7 +58,7 @@ public class Controller : MonoBehaviour
 	public string garsadexSays = "...";
 
 	[NonSerialized]
-	public Vector3 temp = Vector3.zero;
+	public Vector3 lastDragMove = Vector3.zero;
 
 	[NonSerialized]
 	public Vector3 rightDirection;
@@ -313,7 +313,7 @@ public class Controller : MonoBehaviour
 		hygiene = 100;
 		entertainment = 100;
 		social = 25;
-		temp = Vector3.zero;
+		lastDragMove = Vector3.zero;
 		mouseActive = true;
 		dragDist = 1f;
 		comeBackDist = 1f;
@@ -440,9 +440,9 @@ public class Controller : MonoBehaviour
 		// Unit vector from the neck toward the camera. The head plane sits distFromBone.x along it
 		// and is raised by distFromBone.y. The hat sits 0.35 further out along the same line, so
 		// it always renders in front of the head.
-		Vector3 normalized = Vector3.Normalize(Camera.main.transform.position - neckBone.position);
-		headPlane.position = neckBone.position + normalized * distFromBone.x + new Vector3(0f, distFromBone.y, 0f) + headPositionTweaker;
-		headController.SetHatPosition(neckBone.position + normalized * (distFromBone.x + 0.35f) + headPositionTweaker, Quaternion.Euler(90f, -180f, 0f));
+		Vector3 toCamera = Vector3.Normalize(Camera.main.transform.position - neckBone.position);
+		headPlane.position = neckBone.position + toCamera * distFromBone.x + new Vector3(0f, distFromBone.y, 0f) + headPositionTweaker;
+		headController.SetHatPosition(neckBone.position + toCamera * (distFromBone.x + 0.35f) + headPositionTweaker, Quaternion.Euler(90f, -180f, 0f));
 		// A new CheckInteraction coroutine starts every frame. It usually finishes in the same
 		// frame; it only waits 0.045s on the first hit of a press.
 		StartCoroutine_Auto(CheckInteraction());
@@ -575,10 +575,10 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual bool IsInInitPosition()
 	{
-		float num = 0.3f;
-		float num2 = Vector3.Distance(transform.position, GameObject.Find("Waypoints/WaypointInit").transform.position);
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minDist: ", num), ", distToInitWp: "), num2));
-		return num2 < num;
+		float minDist = 0.3f;
+		float distToInitWp = Vector3.Distance(transform.position, GameObject.Find("Waypoints/WaypointInit").transform.position);
+		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minDist: ", minDist), ", distToInitWp: "), distToInitWp));
+		return distToInitWp < minDist;
 	}
 
 	/// <summary>
@@ -598,13 +598,13 @@ public class Controller : MonoBehaviour
 	{
 		// The depressed suit is only a mesh and material source. It is moved to y = -1000 so the
 		// instance stays off-screen while its mesh is copied onto the character.
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("clothing/Depressed"));
-		Vector3 position = gameObject.transform.position;
+		GameObject depressedSuit = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("clothing/Depressed"));
+		Vector3 position = depressedSuit.transform.position;
 		position.y = -1000;
-		gameObject.transform.position = position;
-		ChangeGarsadexOutfit(new OutfitItem(0, "Depressed", ((MeshFilter)gameObject.GetComponent(typeof(MeshFilter))).mesh, gameObject.renderer.material, gameObject), false);
-		GameObject gameObject2 = (GameObject)Resources.Load("clothing/Depressed Head");
-		headController.ImplementMask(gameObject2);
+		depressedSuit.transform.position = position;
+		ChangeGarsadexOutfit(new OutfitItem(0, "Depressed", ((MeshFilter)depressedSuit.GetComponent(typeof(MeshFilter))).mesh, depressedSuit.renderer.material, depressedSuit), false);
+		GameObject depressedHead = (GameObject)Resources.Load("clothing/Depressed Head");
+		headController.ImplementMask(depressedHead);
 		headController.RemoveHat();
 	}
 
@@ -709,9 +709,9 @@ public class Controller : MonoBehaviour
 		}
 	}
 
-	public virtual void SetLeftLandscape(bool b)
+	public virtual void SetLeftLandscape(bool isLeftLandscape)
 	{
-		leftLandscape = b;
+		leftLandscape = isLeftLandscape;
 	}
 
 	/// <summary>
@@ -847,37 +847,37 @@ public class Controller : MonoBehaviour
 	public virtual void MenuClosed()
 	{
 		lastActionSelected = string.Empty;
-		SetAllAdioVolume(1f);
+		SetAllAudioVolume(1f);
 	}
 
 	public virtual void MenuOpen()
 	{
-		SetAllAdioVolume(0);
+		SetAllAudioVolume(0);
 	}
 
 	/// <summary>
 	/// Throws if FootAudioSource or EnvironmentGO is missing, or if any of them has no AudioSource.
 	/// </summary>
-	private void SetAllAdioVolume(float vol)
+	private void SetAllAudioVolume(float vol)
 	{
 		((AudioSource)GetComponent(typeof(AudioSource))).volume = vol;
 		((AudioSource)transform.Find("FootAudioSource").GetComponent(typeof(AudioSource))).volume = vol;
 		((AudioSource)GameObject.Find("EnvironmentGO").GetComponent(typeof(AudioSource))).volume = vol;
 	}
 
-	private void SelectActionFromObjectScene(string obStrg)
+	private void SelectActionFromObjectScene(string objectName)
 	{
 		if (wentForJob)
 		{
 			return;
 		}
-		Debug.Log(RuntimeServices.op_Addition("Action from object selected: ", obStrg));
+		Debug.Log(RuntimeServices.op_Addition("Action from object selected: ", objectName));
 		// The timer is started and stopped by its string name, so each tap restarts the one-second
 		// reset.
 		StopCoroutine("ResetLastColliderSelected");
 		// A second tap on the same object is swallowed and restarts the one-second reset. Shower
 		// and trampoline skip this guard so they respond to every tap.
-		if (obStrg != "Shower" && obStrg != "TrampolineCollider" && lastActionSelected == obStrg)
+		if (objectName != "Shower" && objectName != "TrampolineCollider" && lastActionSelected == objectName)
 		{
 			Debug.Log("Controller/SelectActionFromObjectScene > same action selected");
 			StartCoroutine("ResetLastColliderSelected");
@@ -896,7 +896,7 @@ public class Controller : MonoBehaviour
 			{
 				return;
 			}
-			switch (obStrg)
+			switch (objectName)
 			{
 				case "BookCaseGO":
 				{
@@ -972,8 +972,8 @@ public class Controller : MonoBehaviour
 		{
 			return;
 		}
-		float num = 0.01f;
-		float num2 = 0.01f;
+		float tiltStep = 0.01f;
+		float yawStep = 0.01f;
 		if (debug)
 		{
 			if (Input.GetKeyDown(KeyCode.RightArrow))
@@ -1000,22 +1000,22 @@ public class Controller : MonoBehaviour
 			{
 				keyYawPressed = 0;
 			}
-			tiltAngle += num * (float)keyPressed;
-			yawAngle += num2 * (float)keyYawPressed;
+			tiltAngle += tiltStep * (float)keyPressed;
+			yawAngle += yawStep * (float)keyYawPressed;
 		}
 		else
 		{
-			Vector3 zero = Vector3.zero;
+			Vector3 reading = Vector3.zero;
 			// Device y maps to tilt and device x to yaw. Readings longer than 1g are normalized so
 			// shaking cannot go past the unit range.
-			zero.x = 0f - Input.acceleration.y;
-			zero.z = Input.acceleration.x;
-			if (!(zero.sqrMagnitude <= 1f))
+			reading.x = 0f - Input.acceleration.y;
+			reading.z = Input.acceleration.x;
+			if (!(reading.sqrMagnitude <= 1f))
 			{
-				zero.Normalize();
+				reading.Normalize();
 			}
-			tiltAngle = zero.x;
-			yawAngle = zero.z;
+			tiltAngle = reading.x;
+			yawAngle = reading.z;
 		}
 		// The knock XP uses the tilt before clamping. Tilt beyond tiltLose (0.2) is granted even
 		// though the stored value is then capped at tiltMax (0.3).
@@ -1038,13 +1038,13 @@ public class Controller : MonoBehaviour
 	public virtual string ConvertToDateFormat(int s)
 	{
 		string text = string.Empty;
-		int num = (int)Mathf.Floor(s / 86400);
-		s -= num * 60 * 60 * 24;
-		int num2 = (int)Mathf.Floor(s / 3600);
-		s -= num2 * 60 * 60;
-		int num3 = (int)Mathf.Floor((float)(s / 60));
-		s -= num3 * 60;
-		text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, num), " days,"), num2), " hours,"), num3), " mins,"), s), " seconds");
+		int days = (int)Mathf.Floor(s / 86400);
+		s -= days * 60 * 60 * 24;
+		int hours = (int)Mathf.Floor(s / 3600);
+		s -= hours * 60 * 60;
+		int mins = (int)Mathf.Floor((float)(s / 60));
+		s -= mins * 60;
+		text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, days), " days,"), hours), " hours,"), mins), " mins,"), s), " seconds");
 		return text;
 	}
 
@@ -1054,33 +1054,33 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	private void CreateFakeInventory()
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < 17; i++)
 		{
-			num++;
+			count++;
 			string type = null;
 			string name = null;
 			int value = default(int);
-			int num2 = default(int);
+			int quantity = default(int);
 			float changePerCycle = default(float);
-			if (num - 1 < foodInInventory.Length)
+			if (count - 1 < foodInInventory.Length)
 			{
-				type = foodInInventory[num - 1].type;
-				name = foodInInventory[num - 1].name;
-				value = foodInInventory[num - 1].value;
-				num2 = foodInInventory[num - 1].num;
-				changePerCycle = foodInInventory[num - 1].changePerCycle;
+				type = foodInInventory[count - 1].type;
+				name = foodInInventory[count - 1].name;
+				value = foodInInventory[count - 1].value;
+				quantity = foodInInventory[count - 1].num;
+				changePerCycle = foodInInventory[count - 1].changePerCycle;
 			}
 			else
 			{
 				type = "food";
 				name = "Apple";
 				value = 5;
-				num2 = 1;
+				quantity = 1;
 				changePerCycle = 5f;
 			}
-			FoodItem item = new FoodItem(num - 1, type, name, value, true, changePerCycle);
-			item.num = num2;
+			FoodItem item = new FoodItem(count - 1, type, name, value, true, changePerCycle);
+			item.num = quantity;
 			foodInventory.Add(item);
 		}
 	}
@@ -1240,10 +1240,10 @@ public class Controller : MonoBehaviour
 		OutfitItem[] array = outfitInventory;
 		for (int i = 0; i < array.Length; i++)
 		{
-			OutfitItem outfitItem2 = array[i];
-			if (outfitItem2.id == id)
+			OutfitItem outfit = array[i];
+			if (outfit.id == id)
 			{
-				outfitItem = outfitItem2;
+				outfitItem = outfit;
 				break;
 			}
 		}
@@ -1306,10 +1306,10 @@ public class Controller : MonoBehaviour
 				// At 90 or more, the cycles needed to reach 100 at sleepGain are subtracted and
 				// the rest are counted as awake loss. Example: sleep 95 and 1000 cycles gives
 				// 5/0.06 ≈ 83.3, so 916 cycles of loss.
-				float num = 100f - sleep;
-				float num2 = num / sleepGain;
-				float num3 = totalCycles - num2;
-				Action_Sleep(sleepLoss, 0f - updateWhileClosedFactor, (int)num3);
+				float sleepToFull = 100f - sleep;
+				float cyclesToFull = sleepToFull / sleepGain;
+				float awakeCycles = totalCycles - cyclesToFull;
+				Action_Sleep(sleepLoss, 0f - updateWhileClosedFactor, (int)awakeCycles);
 			}
 		}
 		else
@@ -1370,19 +1370,17 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual float CalculateFitnessGain()
 	{
-		float result = default(float);
-		float num = 0.1f * (fitness / 100f);
-		float num2 = 0.25f * (sleep / 100f);
-		float num3 = 0.25f * (hunger / 100f);
-		float num4 = num + num2 + num3 + 0.4f;
+		float fitnessPart = 0.1f * (fitness / 100f);
+		float sleepPart = 0.25f * (sleep / 100f);
+		float hungerPart = 0.25f * (hunger / 100f);
+		float weightedSum = fitnessPart + sleepPart + hungerPart + 0.4f;
 		float recoveryMultiplier = GetRecoveryMultiplier();
-		float num5 = 25f;
-		float num6 = num5 * num4 * recoveryMultiplier;
-		if (!(num6 >= 10f))
+		float gain = 25f * weightedSum * recoveryMultiplier;
+		if (!(gain >= 10f))
 		{
-			num6 = 10f;
+			gain = 10f;
 		}
-		result = fitness + num6;
+		float result = fitness + gain;
 		result = Mathf.Clamp(result, 0f, 100f);
 		Debug.Log(RuntimeServices.op_Addition("fitnessTotalGain: ", result));
 		return result;
@@ -1423,7 +1421,7 @@ public class Controller : MonoBehaviour
 		if (itemID != 0)
 		{
 			// Current scene id. Wallpaper and floor decorations below cast it to a room type.
-			int num = (int)garsadex.inst.Get(stats.currentScene);
+			int currentSceneID = (int)garsadex.inst.Get(stats.currentScene);
 			if (!blockGarsadexSounds)
 			{
 				if ((bool)go)
@@ -1443,8 +1441,8 @@ public class Controller : MonoBehaviour
 			{
 				case ItemTypes.food:
 					{
-						FoodItem item3 = new FoodItem(0, itemType.ToString(), "Some item", itemValue, true, itemCycle);
-						UseFoodOrDrinkItem(item3);
+						FoodItem item = new FoodItem(0, itemType.ToString(), "Some item", itemValue, true, itemCycle);
+						UseFoodOrDrinkItem(item);
 						break;
 					}
 				case ItemTypes.drink:
@@ -1463,18 +1461,18 @@ public class Controller : MonoBehaviour
 							{
 							case 0:
 								{
-									string value = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
+									string itemName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 									// The worn id is saved before the outfit changes, so it is
 									// restored on the next start.
 									garsadex.inst.Set(stats.currentOutfit, itemID);
-									ChangeGarsadexOutfit(new OutfitItem(itemID, value, ((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh, go.renderer.material, go), true);
+									ChangeGarsadexOutfit(new OutfitItem(itemID, itemName, ((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh, go.renderer.material, go), true);
 									break;
 								}
 							case 1:
 								{
-									string value = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
+									string itemName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 									garsadex.inst.Set(stats.currentHat, itemID);
-									headController.ImplementHat(go, itemID, value);
+									headController.ImplementHat(go, itemID, itemName);
 									if (!stMng.IsBehindFrontLine())
 									{
 										stMng.RunFeedbackState("wink", stMng.idle);
@@ -1488,9 +1486,9 @@ public class Controller : MonoBehaviour
 								}
 							case 2:
 								{
-									string value = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
+									string itemName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 									garsadex.inst.Set(stats.currentMask, itemID);
-									headController.ImplementMask(go, itemID, value);
+									headController.ImplementMask(go, itemID, itemName);
 									if (!stMng.IsBehindFrontLine())
 									{
 										stMng.RunFeedbackState("wink", stMng.idle);
@@ -1594,14 +1592,14 @@ public class Controller : MonoBehaviour
 								EnvControl.instance.SetDecorationFromDB("STUDY", go, slot, IsInFurnitureRoom(EnvControl.instance.libraryRoom));
 								break;
 							case 3:
-								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, num);
-								EnvControl.instance.ChangeWallpaper(go, (RoomTypes)num);
-								EnvControl.instance.ChangeFloor(go, (RoomTypes)num);
+								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, currentSceneID);
+								EnvControl.instance.ChangeWallpaper(go, (RoomTypes)currentSceneID);
+								EnvControl.instance.ChangeFloor(go, (RoomTypes)currentSceneID);
 								break;
 							case 4:
-								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, num);
-								EnvControl.instance.ChangeWallpaper(go, (RoomTypes)num);
-								EnvControl.instance.ChangeFloor(go, (RoomTypes)num);
+								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, currentSceneID);
+								EnvControl.instance.ChangeWallpaper(go, (RoomTypes)currentSceneID);
+								EnvControl.instance.ChangeFloor(go, (RoomTypes)currentSceneID);
 								break;
 							}
 						}
@@ -1702,11 +1700,11 @@ public class Controller : MonoBehaviour
 		{
 			return;
 		}
-		string text = SelectRdmAlt(clipName, numAlt, startFrom);
+		string variantName = SelectRdmAlt(clipName, numAlt, startFrom);
 		GarsadexSound[] array = garsadexSounds;
 		foreach (GarsadexSound garsadexSound in array)
 		{
-			if (!(garsadexSound.name != text))
+			if (!(garsadexSound.name != variantName))
 			{
 				audio.loop = false;
 				audio.clip = garsadexSound.sound;
@@ -1745,17 +1743,17 @@ public class Controller : MonoBehaviour
 	/// n = floor(random * numAlt) + startFrom. It rerolls while the name equals the previous pick.
 	/// Example: "laugh", 3, 1 gives laugh1 to laugh3, never the same twice in a row.
 	/// </summary>
-	public virtual string SelectRdmAlt(string con, int numAlt, int startFrom)
+	public virtual string SelectRdmAlt(string clipName, int numAlt, int startFrom)
 	{
-		int num = (int)(Mathf.Floor(UnityEngine.Random.value * numAlt) + startFrom);
-		string text = RuntimeServices.op_Addition(con, num);
-		while (text == lastRdmSelection)
+		int variant = (int)(Mathf.Floor(UnityEngine.Random.value * numAlt) + startFrom);
+		string variantName = RuntimeServices.op_Addition(clipName, variant);
+		while (variantName == lastRdmSelection)
 		{
-			num = (int)(Mathf.Floor(UnityEngine.Random.value * numAlt) + startFrom);
-			text = RuntimeServices.op_Addition(con, num);
+			variant = (int)(Mathf.Floor(UnityEngine.Random.value * numAlt) + startFrom);
+			variantName = RuntimeServices.op_Addition(clipName, variant);
 		}
-		lastRdmSelection = text;
-		return text;
+		lastRdmSelection = variantName;
+		return variantName;
 	}
 
 	public virtual IEnumerator PlayAudioClip(string clipName, bool doLoop, int waitTime)
@@ -2004,7 +2002,7 @@ public class Controller : MonoBehaviour
 			// throw vector is zeroed so release does not fling the character.
 			if (stMng.IsBehindFrontLine())
 			{
-				temp = Vector3.zero;
+				lastDragMove = Vector3.zero;
 				offset = new Vector3(0f, -1f, 0f);
 			}
 			rigidbody.isKinematic = true;
@@ -2035,7 +2033,7 @@ public class Controller : MonoBehaviour
 				{
 					// The last frame's movement is kept. On release the throw velocity is -10
 					// times it, capped at 5 units/s.
-					temp = transform.position - curPosition;
+					lastDragMove = transform.position - curPosition;
 				}
 				transform.position = curPosition;
 				transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(currentRot.x, -180f, rotX), Time.deltaTime * 5f);
@@ -2044,7 +2042,7 @@ public class Controller : MonoBehaviour
 		}
 		rigidbody.WakeUp();
 		rigidbody.isKinematic = false;
-		rigidbody.velocity = Vector3.ClampMagnitude(temp * -10f, 5f);
+		rigidbody.velocity = Vector3.ClampMagnitude(lastDragMove * -10f, 5f);
 	}
 
 	/// <summary>
@@ -2094,16 +2092,16 @@ public class Controller : MonoBehaviour
 	{
 		if (!(foodAvailable <= 0f))
 		{
-			float num = (float)tc * 5f;
-			if (!(num <= foodAvailable))
+			float portion = (float)tc * 5f;
+			if (!(portion <= foodAvailable))
 			{
 				hunger += foodAvailable;
 				foodAvailable = 0f;
 			}
 			else
 			{
-				hunger += num;
-				foodAvailable -= num;
+				hunger += portion;
+				foodAvailable -= portion;
 				stMng.ChangeState(stMng.eat);
 			}
 		}
@@ -2247,7 +2245,7 @@ public class Controller : MonoBehaviour
 	public virtual void SetFaceFromRotation(Transform bone, float offset)
 	{
 		float y = bone.transform.rotation.eulerAngles.y;
-		string direction = FacigDirection(y, offset);
+		string direction = FacingDirection(y, offset);
 		switch (direction)
 		{
 			case "front":
@@ -2275,7 +2273,7 @@ public class Controller : MonoBehaviour
 	/// back, 270–360 left, 0–180 right, and the edges count as front. Back is tested first, so the
 	/// overlap below 270 stays back.
 	/// </summary>
-	private string FacigDirection(float ang, float offset)
+	private string FacingDirection(float ang, float offset)
 	{
 		if (!(ang <= 360f))
 		{
@@ -2285,24 +2283,24 @@ public class Controller : MonoBehaviour
 		{
 			ang += 360f;
 		}
-		string text = string.Empty;
+		string direction = string.Empty;
 		if (!(ang >= 270f - offset) && !(ang <= 180f - offset))
 		{
-			text = "back";
+			direction = "back";
 		}
 		else if (!(ang >= 360f - offset) && !(ang <= 180f + offset))
 		{
-			text = "left";
+			direction = "left";
 		}
 		else if (!(ang >= 180f - offset) && !(ang <= offset))
 		{
-			text = "right";
+			direction = "right";
 		}
 		else
 		{
-			text = "front";
+			direction = "front";
 		}
-		return text;
+		return direction;
 	}
 
 	/// <summary>
@@ -2529,9 +2527,9 @@ public class Controller : MonoBehaviour
 		return headController.GetCurrentExpression();
 	}
 
-	public virtual void DetectPlayer(bool b)
+	public virtual void DetectPlayer(bool detect)
 	{
-		detectPlayerInteractions = b;
+		detectPlayerInteractions = detect;
 	}
 
 	public virtual bool GetPlayerDetection()
