@@ -721,7 +721,7 @@ public class Controller : MonoBehaviour
 	public virtual IEnumerator GoForJob()
 	{
 		wentForJob = true;
-		Debug.Log(RuntimeServices.op_Addition("Controller > wentForJob: ", wentForJob));
+		Debug.Log("Controller > wentForJob: " + wentForJob);
 		stMng.runInMachine.nextState = stMng.goForJob;
 		stMng.ChangeStateAfterCheck(stMng.goForJob);
 		yield return new WaitForSeconds(3f);
@@ -735,7 +735,7 @@ public class Controller : MonoBehaviour
 	public virtual void ReturnFromJob(bool success)
 	{
 		wentForJob = false;
-		Debug.Log(RuntimeServices.op_Addition("Controller > wentForJob: ", wentForJob));
+		Debug.Log("Controller > wentForJob: " + wentForJob);
 		if (success)
 		{
 			stMng.GetCurrentState().StartCoroutine_Auto(stMng.GetCurrentState().HandleMessage("Succeed_At_Job"));
@@ -871,7 +871,7 @@ public class Controller : MonoBehaviour
 		{
 			return;
 		}
-		Debug.Log(RuntimeServices.op_Addition("Action from object selected: ", objectName));
+		Debug.Log("Action from object selected: " + objectName);
 		// The timer is started and stopped by its string name, so each tap restarts the one-second
 		// reset.
 		StopCoroutine("ResetLastColliderSelected");
@@ -1044,7 +1044,7 @@ public class Controller : MonoBehaviour
 		s -= hours * 60 * 60;
 		int mins = (int)Mathf.Floor((float)(s / 60));
 		s -= mins * 60;
-		text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, days), " days,"), hours), " hours,"), mins), " mins,"), s), " seconds");
+		text = string.Empty + days + " days," + hours + " hours," + mins + " mins," + s + " seconds";
 		return text;
 	}
 
@@ -1105,7 +1105,7 @@ public class Controller : MonoBehaviour
 		smart = garsadex.inst.Get(stats.smart);
 		if (debugDB)
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> DB last stats: ", "hygiene:"), hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
+			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> DB last stats: " + "hygiene:", hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
 		}
 		// Performance is turned off before the saved items are reapplied, so restoring the outfit
 		// plays no clothes-change show.
@@ -1222,7 +1222,7 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	private void UseFoodOrDrinkItem(FoodItem item)
 	{
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("selected item type: ", item.type), ", value: "), item.value), ", cycle"), item.changePerCycle));
+		Debug.Log(RuntimeServices.op_Addition("selected item type: " + item.type + ", value: " + item.value + ", cycle", item.changePerCycle));
 		currentFoodItem = item;
 		stMng.eat.currentFoodItem = currentFoodItem;
 		SetCurrentFoodEnergy(item.value);
@@ -1314,7 +1314,7 @@ public class Controller : MonoBehaviour
 		}
 		else
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("garsadex was awake for ", totalCycles), " cycles."));
+			Debug.Log("garsadex was awake for " + totalCycles + " cycles.");
 			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("sleepLoss: ", sleepLoss), ", updateWhileClosedFactor: "), updateWhileClosedFactor));
 			Action_Sleep(sleepLoss, 0f - updateWhileClosedFactor, totalCycles);
 		}
@@ -1347,7 +1347,7 @@ public class Controller : MonoBehaviour
 		Action_Fitness(fitnessLoss, 0f - updateWhileClosedFactor, totalCycles);
 		Action_Smart(smartLoss, 0f - updateWhileClosedFactor, totalCycles);
 		Action_Entertainment(entLoss, 0f - updateWhileClosedFactor, totalCycles);
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> Update from last play: ", "hygiene:"), hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
+		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> Update from last play: " + "hygiene:", hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
 	}
 
 	/// <summary>
@@ -1507,7 +1507,7 @@ public class Controller : MonoBehaviour
 				case ItemTypes.livingRoomFurniture:
 					{
 						LivingRoomFurnitureTypes livingRoomFurnitureTypes = (LivingRoomFurnitureTypes)subType;
-						Debug.Log(RuntimeServices.op_Addition("Controller/livingRoomFurnitureType: ", livingRoomFurnitureTypes));
+						Debug.Log("Controller/livingRoomFurnitureType: " + livingRoomFurnitureTypes);
 						EnvControl.instance.SetFurnitureFromDB(livingRoomFurnitureTypes, go);
 						EnvControl.instance.SetItemModifier(livingRoomFurnitureTypes, itemValue);
 						XPHelper.instance.AddXPFirstTimeOnly("StageObjectChanged", XPHelper.instance.xp_stageObjectChange);
@@ -1746,11 +1746,11 @@ public class Controller : MonoBehaviour
 	public virtual string SelectRdmAlt(string clipName, int numAlt, int startFrom)
 	{
 		int variant = (int)(Mathf.Floor(UnityEngine.Random.value * numAlt) + startFrom);
-		string variantName = RuntimeServices.op_Addition(clipName, variant);
+		string variantName = clipName + variant;
 		while (variantName == lastRdmSelection)
 		{
 			variant = (int)(Mathf.Floor(UnityEngine.Random.value * numAlt) + startFrom);
-			variantName = RuntimeServices.op_Addition(clipName, variant);
+			variantName = clipName + variant;
 		}
 		lastRdmSelection = variantName;
 		return variantName;
