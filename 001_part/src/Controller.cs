@@ -1459,7 +1459,7 @@ public class Controller : MonoBehaviour
 						{
 							switch (subType)
 							{
-							case 0:
+							case (int)ClothingSubTypes.outfit:
 								{
 									string itemName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 									// The worn id is saved before the outfit changes, so it is
@@ -1468,7 +1468,7 @@ public class Controller : MonoBehaviour
 									ChangeGarsadexOutfit(new OutfitItem(itemID, itemName, ((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh, go.renderer.material, go), true);
 									break;
 								}
-							case 1:
+							case (int)ClothingSubTypes.hat:
 								{
 									string itemName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 									garsadex.inst.Set(stats.currentHat, itemID);
@@ -1484,7 +1484,7 @@ public class Controller : MonoBehaviour
 									}
 									break;
 								}
-							case 2:
+							case (int)ClothingSubTypes.mask:
 								{
 									string itemName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 									garsadex.inst.Set(stats.currentMask, itemID);
@@ -1579,24 +1579,24 @@ public class Controller : MonoBehaviour
 						{
 							switch (subType)
 							{
-							case 0:
+							case (int)DecorationTypes.livingRoom:
 								slot = DecorationControlDB.inst.GetDecorationSlotForItem((DecorationTypes)subType, itemID);
 								EnvControl.instance.SetDecorationFromDB("LOUNGE", go, slot, IsInFurnitureRoom(EnvControl.instance.livingRoom));
 								break;
-							case 1:
+							case (int)DecorationTypes.gym:
 								slot = DecorationControlDB.inst.GetDecorationSlotForItem((DecorationTypes)subType, itemID);
 								EnvControl.instance.SetDecorationFromDB("GYM", go, slot, IsInFurnitureRoom(EnvControl.instance.gymRoom));
 								break;
-							case 2:
+							case (int)DecorationTypes.study:
 								slot = DecorationControlDB.inst.GetDecorationSlotForItem((DecorationTypes)subType, itemID);
 								EnvControl.instance.SetDecorationFromDB("STUDY", go, slot, IsInFurnitureRoom(EnvControl.instance.libraryRoom));
 								break;
-							case 3:
+							case (int)DecorationTypes.wallpaper:
 								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, currentSceneID);
 								EnvControl.instance.ChangeWallpaper(go, (RoomTypes)currentSceneID);
 								EnvControl.instance.ChangeFloor(go, (RoomTypes)currentSceneID);
 								break;
-							case 4:
+							case (int)DecorationTypes.floor:
 								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, currentSceneID);
 								EnvControl.instance.ChangeWallpaper(go, (RoomTypes)currentSceneID);
 								EnvControl.instance.ChangeFloor(go, (RoomTypes)currentSceneID);
