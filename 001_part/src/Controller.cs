@@ -1559,14 +1559,14 @@ public class Controller : MonoBehaviour
 						SetCurrentBook(new BookItem(itemID, bookName, bookTexture, itemValue));
 						// Room 3 is the one ChangeRoomFromID(3) opens. When already there the
 						// character reads at once; otherwise reading starts after the room change.
-						if (EnvControl.instance.currentRoom.id == 3)
+						if (EnvControl.instance.currentRoom.id == (int)RoomTypes.studyRoom)
 						{
 							ActionsHandler.instance.GoReadBook();
 						}
 						else
 						{
 							EnvControl.instance.actionAfterSet = ButtonActions.readImmediately;
-							EnvControl.instance.ChangeRoomFromID(3);
+							EnvControl.instance.ChangeRoomFromID((int)RoomTypes.studyRoom);
 						}
 						break;
 					}
@@ -1631,15 +1631,15 @@ public class Controller : MonoBehaviour
 			EnvControl.instance.feedbackAfterSet = "celebration1";
 			if (cr == EnvControl.instance.livingRoom)
 			{
-				EnvControl.instance.ChangeRoomFromID(1);
+				EnvControl.instance.ChangeRoomFromID((int)RoomTypes.livingRoom);
 			}
 			else if (cr == EnvControl.instance.gymRoom)
 			{
-				EnvControl.instance.ChangeRoomFromID(2);
+				EnvControl.instance.ChangeRoomFromID((int)RoomTypes.gymRoom);
 			}
 			else if (cr == EnvControl.instance.libraryRoom)
 			{
-				EnvControl.instance.ChangeRoomFromID(3);
+				EnvControl.instance.ChangeRoomFromID((int)RoomTypes.studyRoom);
 			}
 		}
 		return result;
