@@ -70,8 +70,8 @@ public class HeadController : MonoBehaviour
 			{
 				// Material slots map as 0 front, 2 right, 1 left, 4 up right, 3 up left, matching
 				// the constructor order.
-				WAccesory hat = new WAccesory(0, string.Empty, (Texture2D)materialsHandler.GetMaterial(0).mainTexture, (Texture2D)materialsHandler.GetMaterial(2).mainTexture, (Texture2D)materialsHandler.GetMaterial(1).mainTexture, (Texture2D)materialsHandler.GetMaterial(4).mainTexture, (Texture2D)materialsHandler.GetMaterial(3).mainTexture);
-				StartCoroutine_Auto(UseMask(hat));
+				WAccesory mask = new WAccesory(0, string.Empty, (Texture2D)materialsHandler.GetMaterial(0).mainTexture, (Texture2D)materialsHandler.GetMaterial(2).mainTexture, (Texture2D)materialsHandler.GetMaterial(1).mainTexture, (Texture2D)materialsHandler.GetMaterial(4).mainTexture, (Texture2D)materialsHandler.GetMaterial(3).mainTexture);
+				StartCoroutine_Auto(UseMask(mask));
 				Controller.instance.PlayStoredAudioClip();
 			}
 		}
@@ -105,8 +105,7 @@ public class HeadController : MonoBehaviour
 				hat = new WAccesory(0, string.Empty, (Texture2D)materialsHandler.GetMaterial(0).mainTexture, (Texture2D)materialsHandler.GetMaterial(2).mainTexture, (Texture2D)materialsHandler.GetMaterial(1).mainTexture, (Texture2D)materialsHandler.GetMaterial(4).mainTexture, (Texture2D)materialsHandler.GetMaterial(3).mainTexture);
 				StartCoroutine_Auto(UseHat(hat));
 			}
-			AudioHolder audioHolder = null;
-			audioHolder = go.GetComponent(typeof(AudioHolder)) as AudioHolder;
+			AudioHolder audioHolder = go.GetComponent(typeof(AudioHolder)) as AudioHolder;
 			if (audioHolder)
 			{
 				audioHolder.PlayRandomClip();
@@ -122,8 +121,7 @@ public class HeadController : MonoBehaviour
 			WAccesory hat = new WAccesory(itemID, string.Empty, (Texture2D)materialsHandler.GetMaterial(0).mainTexture, (Texture2D)materialsHandler.GetMaterial(2).mainTexture, (Texture2D)materialsHandler.GetMaterial(1).mainTexture, (Texture2D)materialsHandler.GetMaterial(4).mainTexture, (Texture2D)materialsHandler.GetMaterial(3).mainTexture);
 			StartCoroutine_Auto(UseHat(hat));
 			StatesManager.instance.RunFeedbackState("wink", StatesManager.instance.idle);
-			AudioHolder audioHolder = null;
-			audioHolder = go.GetComponent(typeof(AudioHolder)) as AudioHolder;
+			AudioHolder audioHolder = go.GetComponent(typeof(AudioHolder)) as AudioHolder;
 			if (audioHolder)
 			{
 				audioHolder.PlayRandomClip();
@@ -237,56 +235,56 @@ public class HeadController : MonoBehaviour
 		}
 		if (!RuntimeServices.EqualityOperator(currentHat, null))
 		{
-			Texture2D texture2D = currentHat.texFront;
+			Texture2D hatTexture = currentHat.texFront;
 			// Right-facing names use texLeft and left-facing names use texRight.
 			if (!(lastReqExp.name == "walkRight") && !(lastReqExp.name == "happy_right"))
 			{
 				if (lastReqExp.name == "walkLeft" || lastReqExp.name == "happy_left")
 				{
-					texture2D = currentHat.texRight;
+					hatTexture = currentHat.texRight;
 				}
 				else if (lastReqExp.name == "wink_1" || lastReqExp.name == "wink_2" || lastReqExp.name == "front_lookingup_left_1" || lastReqExp.name == "front_lookingup_left_2")
 				{
-					texture2D = currentHat.texUpRight;
+					hatTexture = currentHat.texUpRight;
 				}
 				else if (lastReqExp.name == "front_lookingup_right_1" || lastReqExp.name == "front_lookingup_right_2")
 				{
-					texture2D = currentHat.texUpleft;
+					hatTexture = currentHat.texUpleft;
 				}
 			}
 			else
 			{
-				texture2D = currentHat.texLeft;
+				hatTexture = currentHat.texLeft;
 			}
-			hatPlane.renderer.material.mainTexture = texture2D;
+			hatPlane.renderer.material.mainTexture = hatTexture;
 		}
 		if (!RuntimeServices.EqualityOperator(currentMask, null))
 		{
-			Texture2D texture2D2 = currentMask.texFront;
+			Texture2D maskTexture = currentMask.texFront;
 			if (!(lastReqExp.name == "walkRight") && !(lastReqExp.name == "happy_right"))
 			{
 				if (lastReqExp.name == "walkLeft" || lastReqExp.name == "happy_left")
 				{
-					texture2D2 = currentMask.texRight;
+					maskTexture = currentMask.texRight;
 				}
 				else if (lastReqExp.name == "wink_1" || lastReqExp.name == "wink_2" || lastReqExp.name == "front_lookingup_left_1" || lastReqExp.name == "front_lookingup_left_2")
 				{
-					texture2D2 = currentMask.texUpRight;
+					maskTexture = currentMask.texUpRight;
 				}
 				else if (lastReqExp.name == "front_lookingup_right_1" || lastReqExp.name == "front_lookingup_right_2")
 				{
-					texture2D2 = currentMask.texUpleft;
+					maskTexture = currentMask.texUpleft;
 				}
 				else if (lastReqExp.name == "glass_bump" && Controller.instance.IsDepressed())
 				{
-					texture2D2 = screenBumpTexture;
+					maskTexture = screenBumpTexture;
 				}
 			}
 			else
 			{
-				texture2D2 = currentMask.texLeft;
+				maskTexture = currentMask.texLeft;
 			}
-			maskPlane.renderer.material.mainTexture = texture2D2;
+			maskPlane.renderer.material.mainTexture = maskTexture;
 		}
 	}
 
