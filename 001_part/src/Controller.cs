@@ -662,11 +662,10 @@ public class Controller : MonoBehaviour
 				}
 			}
 		}
-		GameObject go = currentSuit;
-		if ((bool)go)
+		if ((bool)currentSuit)
 		{
 			// changeState is false, so restoring the suit plays no change-clothes state.
-			ChangeGarsadexOutfit(new OutfitItem(0, currentSuitName, ((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh, go.renderer.material, go), false);
+			ChangeGarsadexOutfit(new OutfitItem(0, currentSuitName, ((MeshFilter)currentSuit.GetComponent(typeof(MeshFilter))).mesh, currentSuit.renderer.material, currentSuit), false);
 		}
 		// The mask is always cleared first, so a depressed mask goes away even when no saved mask
 		// exists.
