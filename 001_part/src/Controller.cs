@@ -58,7 +58,7 @@ public class Controller : MonoBehaviour
 	public string garsadexSays = "...";
 
 	[NonSerialized]
-	public Vector3 temp = Vector3.zero;
+	public Vector3 lastDragMove = Vector3.zero;
 
 	[NonSerialized]
 	public Vector3 rightDirection;
@@ -313,7 +313,7 @@ public class Controller : MonoBehaviour
 		hygiene = 100;
 		entertainment = 100;
 		social = 25;
-		temp = Vector3.zero;
+		lastDragMove = Vector3.zero;
 		mouseActive = true;
 		dragDist = 1f;
 		comeBackDist = 1f;
@@ -355,9 +355,8 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual void Awake()
 	{
-		Controller controller = this;
 		Controller.instance = this;
-		controller.CreateFakeInventory();
+		CreateFakeInventory();
 		canInteract = false;
 	}
 
@@ -381,14 +380,14 @@ public class Controller : MonoBehaviour
 			Debug.Log("Controlled/Start: Screen bounds couldn't be found");
 		}
 		GetParticleComponents();
-		footAudioControl = (FootAudioControl)((Component)transform.Find("FootAudioSource")).GetComponent(typeof(FootAudioControl));
+		footAudioControl = (FootAudioControl)transform.Find("FootAudioSource").GetComponent(typeof(FootAudioControl));
 		rightHandCollider = transform.Find("garsadex_armature/Root/Spine_1/Spine_2/Spine_3/Spine_4/Right_shoulder/Right_arm/Right_forearm/Right_hand/HandCollider_Right");
 		leftHandCollider = transform.Find("garsadex_armature/Root/Spine_1/Spine_2/Spine_3/Spine_4/Left_shoulder/Left_arm/Left_forearm/Left_hand/HandCollider_Left");
 		rightHand = transform.Find("garsadex_armature/Root/Spine_1/Spine_2/Spine_3/Spine_4/Right_shoulder/Right_arm/Right_forearm/Right_hand");
 		leftHandHolder = transform.Find("garsadex_armature/Root/Spine_1/Spine_2/Spine_3/Spine_4/Left_shoulder/Left_arm/Left_forearm/Left_hand/Left_drinkHolder");
 		SetupAnimations();
-		stMng = (StatesManager)((Component)this).GetComponent(typeof(StatesManager));
-		headController = (HeadController)((Component)this).GetComponent(typeof(HeadController));
+		stMng = (StatesManager)GetComponent(typeof(StatesManager));
+		headController = (HeadController)GetComponent(typeof(HeadController));
 		// Each direction is the world-space axis of the character's own facing at startup. Adding
 		// and then subtracting position leaves only the direction. SetBodyRotation aims at these
 		// later, so they stay fixed even after the body turns.
@@ -402,18 +401,17 @@ public class Controller : MonoBehaviour
 		StartCoroutine_Auto(SetGarsadexDBValues());
 		// Index 1 must exist in bookInventory, or Start throws here and the steps below never run.
 		SetCurrentBook(bookInventory[1]);
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		if (!HappinessClass.instance.IsGarsadexSad())
 		{
 			StartCoroutine_Auto(SwitchToNormalMode());
 		}
-		yield return (object)new WaitForSeconds(3f);
+		yield return new WaitForSeconds(3f);
 		blockGarsadexSounds = false;
 	}
 
 	public virtual void Update()
 	{
-		Controller controller = this;
 		// Debug keys: "h" empties every need and "u" fills every need. Social is left untouched by
 		// both.
 		if (Input.GetKeyDown("h"))
@@ -442,12 +440,12 @@ public class Controller : MonoBehaviour
 		// Unit vector from the neck toward the camera. The head plane sits distFromBone.x along it
 		// and is raised by distFromBone.y. The hat sits 0.35 further out along the same line, so
 		// it always renders in front of the head.
-		Vector3 normalized = Vector3.Normalize(((Component)Camera.main).transform.position - neckBone.position);
-		headPlane.position = neckBone.position + normalized * distFromBone.x + new Vector3(0f, distFromBone.y, 0f) + headPositionTweaker;
-		headController.SetHatPosition(neckBone.position + normalized * (distFromBone.x + 0.35f) + headPositionTweaker, Quaternion.Euler(90f, -180f, 0f));
+		Vector3 toCamera = Vector3.Normalize(Camera.main.transform.position - neckBone.position);
+		headPlane.position = neckBone.position + toCamera * distFromBone.x + new Vector3(0f, distFromBone.y, 0f) + headPositionTweaker;
+		headController.SetHatPosition(neckBone.position + toCamera * (distFromBone.x + 0.35f) + headPositionTweaker, Quaternion.Euler(90f, -180f, 0f));
 		// A new CheckInteraction coroutine starts every frame. It usually finishes in the same
 		// frame; it only waits 0.045s on the first hit of a press.
-		StartCoroutine_Auto(controller.CheckInteraction());
+		StartCoroutine_Auto(CheckInteraction());
 		Ray ray;
 		RaycastHit hitInfo;
 		if (Input.GetMouseButtonDown(0))
@@ -458,7 +456,7 @@ public class Controller : MonoBehaviour
 			{
 				// Presses that start in the bottom-left button strip do not pick a scene object. A
 				// later mouse up there therefore cannot match and does nothing.
-				if (controller.IsOutVerticalButtonZone())
+				if (IsOutVerticalButtonZone())
 				{
 					sceneCollider = hitInfo.transform.name;
 				}
@@ -470,8 +468,8 @@ public class Controller : MonoBehaviour
 		}
 		if (Input.GetMouseButtonUp(0))
 		{
-			((Component)this).rigidbody.WakeUp();
-			((Component)this).rigidbody.isKinematic = false;
+			rigidbody.WakeUp();
+			rigidbody.isKinematic = false;
 			tempClickedCollider = string.Empty;
 			Tracker.instance.Log("Click obj on scene");
 			if (Physics.Raycast(mainCamera.ScreenPointToRay(Input.mousePosition), out hitInfo, 100f))
@@ -485,7 +483,7 @@ public class Controller : MonoBehaviour
 			{
 				if (!UIManager.inst.GetInteractingWithGUI())
 				{
-					controller.SelectActionFromObjectScene(sceneCollider);
+					SelectActionFromObjectScene(sceneCollider);
 					lastActionSelected = sceneCollider;
 				}
 			}
@@ -506,18 +504,18 @@ public class Controller : MonoBehaviour
 				initPos = transform.position;
 				initPositionSet = true;
 			}
-			((Component)this).rigidbody.isKinematic = true;
+			rigidbody.isKinematic = true;
 			// The body turns 5*deltaTime of the way toward bodyRotation each frame, so
 			// SetBodyRotation turns smoothly and SetInstantBodyRotation turns at once.
 			transform.rotation = Quaternion.Slerp(transform.rotation, bodyRotation, Time.deltaTime * 5f);
 		}
 		else
 		{
-			((Component)this).rigidbody.WakeUp();
-			((Component)this).rigidbody.isKinematic = false;
+			rigidbody.WakeUp();
+			rigidbody.isKinematic = false;
 		}
 		SetLeftLandscape(Screen.orientation == ScreenOrientation.LandscapeLeft);
-		controller.CheckTilt(debugMode);
+		CheckTilt(debugMode);
 		// Change in yaw since the last frame. The vertical tilt handler receives this change,
 		// while the horizontal handler receives the absolute tilt angle.
 		yawDisp = yawAngle - tempYaw;
@@ -553,9 +551,7 @@ public class Controller : MonoBehaviour
 			{
 				// Simulates 72 hours of absence: 72*3600 = 259200 seconds passed to
 				// SimulateUpdateStats.
-				int num = 72;
-				int num2 = num * 60 * 60;
-				stMng.SimulateUpdateStats(num2);
+				stMng.SimulateUpdateStats(72 * 60 * 60);
 			}
 		}
 		Debug.DrawLine(transform.position, transform.position + -Vector3.up * distanceToGround, Color.red);
@@ -579,10 +575,10 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual bool IsInInitPosition()
 	{
-		float num = 0.3f;
-		float num2 = Vector3.Distance(transform.position, GameObject.Find("Waypoints/WaypointInit").transform.position);
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minDist: ", num), ", distToInitWp: "), num2));
-		return num2 < num;
+		float minDist = 0.3f;
+		float distToInitWp = Vector3.Distance(transform.position, GameObject.Find("Waypoints/WaypointInit").transform.position);
+		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("minDist: ", minDist), ", distToInitWp: "), distToInitWp));
+		return distToInitWp < minDist;
 	}
 
 	/// <summary>
@@ -590,8 +586,7 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual bool IsDepressed()
 	{
-		bool result = default(bool);
-		result = (stMng.GetCurrentHappiness() < 0.2f);
+		bool result = stMng.GetCurrentHappiness() < 0.2f;
 		if (EnvControl.instance.FrontCurtainsClosed())
 		{
 			result = false;
@@ -601,17 +596,15 @@ public class Controller : MonoBehaviour
 
 	public virtual void SwitchToDepressedMode()
 	{
-		Controller controller = this;
 		// The depressed suit is only a mesh and material source. It is moved to y = -1000 so the
 		// instance stays off-screen while its mesh is copied onto the character.
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("clothing/Depressed"));
-		int num = -1000;
-		Vector3 position = gameObject.transform.position;
-		position.y = num;
-		gameObject.transform.position = position;
-		controller.ChangeGarsadexOutfit(new OutfitItem(0, "Depressed", ((MeshFilter)gameObject.GetComponent(typeof(MeshFilter))).mesh, gameObject.renderer.material, gameObject), false);
-		GameObject gameObject2 = (GameObject)Resources.Load("clothing/Depressed Head");
-		headController.ImplementMask(gameObject2);
+		GameObject depressedSuit = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("clothing/Depressed"));
+		Vector3 position = depressedSuit.transform.position;
+		position.y = -1000;
+		depressedSuit.transform.position = position;
+		ChangeGarsadexOutfit(new OutfitItem(0, "Depressed", ((MeshFilter)depressedSuit.GetComponent(typeof(MeshFilter))).mesh, depressedSuit.renderer.material, depressedSuit), false);
+		GameObject depressedHead = (GameObject)Resources.Load("clothing/Depressed Head");
+		headController.ImplementMask(depressedHead);
 		headController.RemoveHat();
 	}
 
@@ -669,11 +662,10 @@ public class Controller : MonoBehaviour
 				}
 			}
 		}
-		GameObject go = currentSuit;
-		if ((bool)go)
+		if ((bool)currentSuit)
 		{
 			// changeState is false, so restoring the suit plays no change-clothes state.
-			ChangeGarsadexOutfit(new OutfitItem(0, currentSuitName, ((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh, go.renderer.material, go), false);
+			ChangeGarsadexOutfit(new OutfitItem(0, currentSuitName, ((MeshFilter)currentSuit.GetComponent(typeof(MeshFilter))).mesh, currentSuit.renderer.material, currentSuit), false);
 		}
 		// The mask is always cleared first, so a depressed mask goes away even when no saved mask
 		// exists.
@@ -709,17 +701,16 @@ public class Controller : MonoBehaviour
 	{
 		if (tControl != null)
 		{
-			string text = type;
-			if (text == "SMALL")
+			if (type == "SMALL")
 			{
 				tControl.DoSmallJump();
 			}
 		}
 	}
 
-	public virtual void SetLeftLandscape(bool b)
+	public virtual void SetLeftLandscape(bool isLeftLandscape)
 	{
-		leftLandscape = b;
+		leftLandscape = isLeftLandscape;
 	}
 
 	/// <summary>
@@ -729,10 +720,10 @@ public class Controller : MonoBehaviour
 	public virtual IEnumerator GoForJob()
 	{
 		wentForJob = true;
-		Debug.Log(RuntimeServices.op_Addition("Controller > wentForJob: ", wentForJob));
+		Debug.Log("Controller > wentForJob: " + wentForJob);
 		stMng.runInMachine.nextState = stMng.goForJob;
 		stMng.ChangeStateAfterCheck(stMng.goForJob);
-		yield return (object)new WaitForSeconds(3f);
+		yield return new WaitForSeconds(3f);
 		AudioHandler.inst.PlayAudio(drumRoll, 1f);
 		Action_CloseCurtains("normal");
 	}
@@ -743,7 +734,7 @@ public class Controller : MonoBehaviour
 	public virtual void ReturnFromJob(bool success)
 	{
 		wentForJob = false;
-		Debug.Log(RuntimeServices.op_Addition("Controller > wentForJob: ", wentForJob));
+		Debug.Log("Controller > wentForJob: " + wentForJob);
 		if (success)
 		{
 			stMng.GetCurrentState().StartCoroutine_Auto(stMng.GetCurrentState().HandleMessage("Succeed_At_Job"));
@@ -763,13 +754,7 @@ public class Controller : MonoBehaviour
 	private IEnumerator CheckInteraction()
 	{
 		string actionSelected = string.Empty;
-		Collider obj2 = ((Component)this).collider;
-		bool flag = !stMng.IsBehindFrontLine();
-		if (flag)
-		{
-			flag = (stMng.GetCurrentState() != stMng.fallBack);
-		}
-		obj2.enabled = flag;
+		collider.enabled = !stMng.IsBehindFrontLine() && stMng.GetCurrentState() != stMng.fallBack;
 		if (Input.GetMouseButton(0) && canInteract && EnvControl.instance.FrontCurtainsOpen() && detectPlayerInteractions)
 		{
 			Ray ray = mainCamera.ScreenPointToRay(Input.mousePosition);
@@ -787,9 +772,9 @@ public class Controller : MonoBehaviour
 						stMng.currentState.OnColliderClick(tempClickedCollider);
 					}
 					actionSelected = "poking";
-					yield return (object)new WaitForSeconds(0.045f);
+					yield return new WaitForSeconds(0.045f);
 				}
-				UnityEngine.Debug.DrawLine(((Component)mainCamera).transform.position, hit.point, Color.red);
+				UnityEngine.Debug.DrawLine(mainCamera.transform.position, hit.point, Color.red);
 				// mouseActive is reset only on mouse up, so a head press starts the click handler
 				// once per press. Behind the front line the character first jumps forward.
 				if (mouseActive && tempClickedCollider == "HeadCollider" && !wentForJob)
@@ -860,46 +845,38 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual void MenuClosed()
 	{
-		Controller controller = this;
 		lastActionSelected = string.Empty;
-		controller.SetAllAdioVolume(1f);
+		SetAllAudioVolume(1f);
 	}
 
 	public virtual void MenuOpen()
 	{
-		Controller controller = this;
-		controller.SetAllAdioVolume(0);
+		SetAllAudioVolume(0);
 	}
 
 	/// <summary>
 	/// Throws if FootAudioSource or EnvironmentGO is missing, or if any of them has no AudioSource.
 	/// </summary>
-	private void SetAllAdioVolume(float vol)
+	private void SetAllAudioVolume(float vol)
 	{
 		((AudioSource)GetComponent(typeof(AudioSource))).volume = vol;
-		((AudioSource)((Component)transform.Find("FootAudioSource")).GetComponent(typeof(AudioSource))).volume = vol;
+		((AudioSource)transform.Find("FootAudioSource").GetComponent(typeof(AudioSource))).volume = vol;
 		((AudioSource)GameObject.Find("EnvironmentGO").GetComponent(typeof(AudioSource))).volume = vol;
 	}
 
-	private void SelectActionFromObjectScene(string obStrg)
+	private void SelectActionFromObjectScene(string objectName)
 	{
 		if (wentForJob)
 		{
 			return;
 		}
-		Debug.Log(RuntimeServices.op_Addition("Action from object selected: ", obStrg));
+		Debug.Log("Action from object selected: " + objectName);
 		// The timer is started and stopped by its string name, so each tap restarts the one-second
 		// reset.
 		StopCoroutine("ResetLastColliderSelected");
-		bool flag = obStrg != "Shower";
-		if (flag)
-		{
-			flag = (obStrg != "TrampolineCollider");
-		}
-		bool flag2 = flag;
 		// A second tap on the same object is swallowed and restarts the one-second reset. Shower
 		// and trampoline skip this guard so they respond to every tap.
-		if (flag2 && lastActionSelected == obStrg)
+		if (objectName != "Shower" && objectName != "TrampolineCollider" && lastActionSelected == objectName)
 		{
 			Debug.Log("Controller/SelectActionFromObjectScene > same action selected");
 			StartCoroutine("ResetLastColliderSelected");
@@ -918,8 +895,7 @@ public class Controller : MonoBehaviour
 			{
 				return;
 			}
-			string text = obStrg;
-			switch (text)
+			switch (objectName)
 			{
 				case "BookCaseGO":
 				{
@@ -980,7 +956,7 @@ public class Controller : MonoBehaviour
 
 	private IEnumerator ResetLastColliderSelected()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		lastActionSelected = string.Empty;
 	}
 
@@ -995,8 +971,8 @@ public class Controller : MonoBehaviour
 		{
 			return;
 		}
-		float num = 0.01f;
-		float num2 = 0.01f;
+		float tiltStep = 0.01f;
+		float yawStep = 0.01f;
 		if (debug)
 		{
 			if (Input.GetKeyDown(KeyCode.RightArrow))
@@ -1023,22 +999,22 @@ public class Controller : MonoBehaviour
 			{
 				keyYawPressed = 0;
 			}
-			tiltAngle += num * (float)keyPressed;
-			yawAngle += num2 * (float)keyYawPressed;
+			tiltAngle += tiltStep * (float)keyPressed;
+			yawAngle += yawStep * (float)keyYawPressed;
 		}
 		else
 		{
-			Vector3 zero = Vector3.zero;
+			Vector3 reading = Vector3.zero;
 			// Device y maps to tilt and device x to yaw. Readings longer than 1g are normalized so
 			// shaking cannot go past the unit range.
-			zero.x = 0f - Input.acceleration.y;
-			zero.z = Input.acceleration.x;
-			if (!(zero.sqrMagnitude <= 1f))
+			reading.x = 0f - Input.acceleration.y;
+			reading.z = Input.acceleration.x;
+			if (!(reading.sqrMagnitude <= 1f))
 			{
-				zero.Normalize();
+				reading.Normalize();
 			}
-			tiltAngle = zero.x;
-			yawAngle = zero.z;
+			tiltAngle = reading.x;
+			yawAngle = reading.z;
 		}
 		// The knock XP uses the tilt before clamping. Tilt beyond tiltLose (0.2) is granted even
 		// though the stored value is then capped at tiltMax (0.3).
@@ -1061,14 +1037,13 @@ public class Controller : MonoBehaviour
 	public virtual string ConvertToDateFormat(int s)
 	{
 		string text = string.Empty;
-		int num = (int)Mathf.Floor(s / 86400);
-		s -= num * 60 * 60 * 24;
-		int num2 = (int)Mathf.Floor(s / 3600);
-		s -= num2 * 60 * 60;
-		int num3 = (int)Mathf.Floor((float)(s / 60));
-		s -= num3 * 60;
-		int num4 = s;
-		text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, num), " days,"), num2), " hours,"), num3), " mins,"), num4), " seconds");
+		int days = (int)Mathf.Floor(s / 86400);
+		s -= days * 60 * 60 * 24;
+		int hours = (int)Mathf.Floor(s / 3600);
+		s -= hours * 60 * 60;
+		int mins = (int)Mathf.Floor((float)(s / 60));
+		s -= mins * 60;
+		text = string.Empty + days + " days," + hours + " hours," + mins + " mins," + s + " seconds";
 		return text;
 	}
 
@@ -1078,33 +1053,33 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	private void CreateFakeInventory()
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < 17; i++)
 		{
-			num++;
+			count++;
 			string type = null;
 			string name = null;
 			int value = default(int);
-			int num2 = default(int);
+			int quantity = default(int);
 			float changePerCycle = default(float);
-			if (num - 1 < foodInInventory.Length)
+			if (count - 1 < foodInInventory.Length)
 			{
-				type = foodInInventory[num - 1].type;
-				name = foodInInventory[num - 1].name;
-				value = foodInInventory[num - 1].value;
-				num2 = foodInInventory[num - 1].num;
-				changePerCycle = foodInInventory[num - 1].changePerCycle;
+				type = foodInInventory[count - 1].type;
+				name = foodInInventory[count - 1].name;
+				value = foodInInventory[count - 1].value;
+				quantity = foodInInventory[count - 1].num;
+				changePerCycle = foodInInventory[count - 1].changePerCycle;
 			}
 			else
 			{
 				type = "food";
 				name = "Apple";
 				value = 5;
-				num2 = 1;
+				quantity = 1;
 				changePerCycle = 5f;
 			}
-			FoodItem item = new FoodItem(num - 1, type, name, value, true, changePerCycle);
-			item.num = num2;
+			FoodItem item = new FoodItem(count - 1, type, name, value, true, changePerCycle);
+			item.num = quantity;
 			foodInventory.Add(item);
 		}
 	}
@@ -1129,14 +1104,14 @@ public class Controller : MonoBehaviour
 		smart = garsadex.inst.Get(stats.smart);
 		if (debugDB)
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> DB last stats: ", "hygiene:"), hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
+			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> DB last stats: " + "hygiene:", hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
 		}
 		// Performance is turned off before the saved items are reapplied, so restoring the outfit
 		// plays no clothes-change show.
 		stMng.changeClothes.SetPlayPerformance(false);
-		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentOutfit)) as IEnumerator);
-		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentHat)) as IEnumerator);
-		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentMask)) as IEnumerator);
+		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentOutfit)));
+		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentHat)));
+		InventoryControl.inst.StartCoroutine_Auto(InventoryControl.inst.UseInventoryItem((int)garsadex.inst.Get(stats.currentMask)));
 		if (debugDB)
 		{
 			Debug.Log(RuntimeServices.op_Addition(">>> DB last room: ", garsadex.inst.Get(stats.currentScene)));
@@ -1167,77 +1142,77 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	private void SetupAnimations()
 	{
-		((Component)this).animation["Idle_Loop"].speed = 0.5f;
-		((Component)this).animation["Idle_Loop"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Walk"].speed = 2f;
-		((Component)this).animation["Walk"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Dragging"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Dragging_2"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["High_five_part_1"].wrapMode = WrapMode.Once;
-		((Component)this).animation["High_five_part_1"].speed = 2f;
-		((Component)this).animation["Landing_get_up"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Landing_get_up"].speed = 1.5f;
-		((Component)this).animation["Tickling"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Eating_1"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Landing_get_up"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Landing_get_up"].speed = 2f;
-		((Component)this).animation["Get_up_right"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Get_up_right"].speed = 1.5f;
-		((Component)this).animation["Get_up_left"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Get_up_left"].speed = 1.5f;
-		((Component)this).animation["Stagger_right"].speed = 1.5f;
-		((Component)this).animation["Stagger_left"].speed = 1.5f;
-		((Component)this).animation["Stagger_right"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Stagger_left"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Wobble_right"].wrapMode = WrapMode.ClampForever;
-		((Component)this).animation["Wobble_left"].wrapMode = WrapMode.ClampForever;
-		((Component)this).animation["Wobble_right"].speed = 1.5f;
-		((Component)this).animation["Wobble_left"].speed = 1.5f;
-		((Component)this).animation["Fall_right"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Fall_forwards"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Falling_state"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Idle_gesture_2"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Idle_gesture_3"].wrapMode = WrapMode.Once;
-		((Component)this).animation["Jump_rope"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Walk_to_couch"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_to_couch"].speed = 2f;
-		((Component)this).animation["Walk_from_couch"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_from_couch"].speed = 2f;
-		((Component)this).animation["Walk_to_machine"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_to_machine"].speed = 2f;
-		((Component)this).animation["Walk_from_machine"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_from_machine"].speed = 2f;
-		((Component)this).animation["Walk_to_computer_edit"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_to_computer_edit"].speed = 2f;
-		((Component)this).animation["Walk_from_computer_edit"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_from_computer_edit"].speed = 2f;
-		((Component)this).animation["Walk_to_chair"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_to_chair"].speed = 2f;
-		((Component)this).animation["Walk_from_chair"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Walk_from_chair"].speed = 2f;
-		((Component)this).animation["Picking_up_book"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Picking_up_book"].speed = 1.5f;
-		((Component)this).animation["Putting_down_book"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Putting_down_book"].speed = 1.5f;
-		((Component)this).animation["Shower"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Damce"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Start_Dance"].wrapMode = WrapMode.ClampForever;
-		((Component)this).animation["End_Dance"].wrapMode = WrapMode.ClampForever;
-		((Component)this).animation["Dance"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Playing_games_console"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Sit_on_couch"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Tired_after_excercise"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Pike_Jump"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Pike_Jump"].speed = 0.7f;
-		((Component)this).animation["Pose_Jump"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Pose_Jump"].speed = 0.5f;
-		((Component)this).animation["Starjump"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Starjump"].speed = 0.5f;
-		((Component)this).animation["Spin_Jump"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Spin_Jump"].speed = 1.2f;
-		((Component)this).animation["Idle_Bounce"].wrapMode = WrapMode.Loop;
-		((Component)this).animation["Land"].wrapMode = WrapMode.Default;
-		((Component)this).animation["Land"].speed = 1.5f;
+		animation["Idle_Loop"].speed = 0.5f;
+		animation["Idle_Loop"].wrapMode = WrapMode.Loop;
+		animation["Walk"].speed = 2f;
+		animation["Walk"].wrapMode = WrapMode.Loop;
+		animation["Dragging"].wrapMode = WrapMode.Loop;
+		animation["Dragging_2"].wrapMode = WrapMode.Loop;
+		animation["High_five_part_1"].wrapMode = WrapMode.Once;
+		animation["High_five_part_1"].speed = 2f;
+		animation["Landing_get_up"].wrapMode = WrapMode.Once;
+		animation["Landing_get_up"].speed = 1.5f;
+		animation["Tickling"].wrapMode = WrapMode.Loop;
+		animation["Eating_1"].wrapMode = WrapMode.Loop;
+		animation["Landing_get_up"].wrapMode = WrapMode.Once;
+		animation["Landing_get_up"].speed = 2f;
+		animation["Get_up_right"].wrapMode = WrapMode.Once;
+		animation["Get_up_right"].speed = 1.5f;
+		animation["Get_up_left"].wrapMode = WrapMode.Once;
+		animation["Get_up_left"].speed = 1.5f;
+		animation["Stagger_right"].speed = 1.5f;
+		animation["Stagger_left"].speed = 1.5f;
+		animation["Stagger_right"].wrapMode = WrapMode.Loop;
+		animation["Stagger_left"].wrapMode = WrapMode.Loop;
+		animation["Wobble_right"].wrapMode = WrapMode.ClampForever;
+		animation["Wobble_left"].wrapMode = WrapMode.ClampForever;
+		animation["Wobble_right"].speed = 1.5f;
+		animation["Wobble_left"].speed = 1.5f;
+		animation["Fall_right"].wrapMode = WrapMode.Once;
+		animation["Fall_forwards"].wrapMode = WrapMode.Loop;
+		animation["Falling_state"].wrapMode = WrapMode.Loop;
+		animation["Idle_gesture_2"].wrapMode = WrapMode.Once;
+		animation["Idle_gesture_3"].wrapMode = WrapMode.Once;
+		animation["Jump_rope"].wrapMode = WrapMode.Loop;
+		animation["Walk_to_couch"].wrapMode = WrapMode.Default;
+		animation["Walk_to_couch"].speed = 2f;
+		animation["Walk_from_couch"].wrapMode = WrapMode.Default;
+		animation["Walk_from_couch"].speed = 2f;
+		animation["Walk_to_machine"].wrapMode = WrapMode.Default;
+		animation["Walk_to_machine"].speed = 2f;
+		animation["Walk_from_machine"].wrapMode = WrapMode.Default;
+		animation["Walk_from_machine"].speed = 2f;
+		animation["Walk_to_computer_edit"].wrapMode = WrapMode.Default;
+		animation["Walk_to_computer_edit"].speed = 2f;
+		animation["Walk_from_computer_edit"].wrapMode = WrapMode.Default;
+		animation["Walk_from_computer_edit"].speed = 2f;
+		animation["Walk_to_chair"].wrapMode = WrapMode.Default;
+		animation["Walk_to_chair"].speed = 2f;
+		animation["Walk_from_chair"].wrapMode = WrapMode.Default;
+		animation["Walk_from_chair"].speed = 2f;
+		animation["Picking_up_book"].wrapMode = WrapMode.Default;
+		animation["Picking_up_book"].speed = 1.5f;
+		animation["Putting_down_book"].wrapMode = WrapMode.Default;
+		animation["Putting_down_book"].speed = 1.5f;
+		animation["Shower"].wrapMode = WrapMode.Loop;
+		animation["Damce"].wrapMode = WrapMode.Loop;
+		animation["Start_Dance"].wrapMode = WrapMode.ClampForever;
+		animation["End_Dance"].wrapMode = WrapMode.ClampForever;
+		animation["Dance"].wrapMode = WrapMode.Loop;
+		animation["Playing_games_console"].wrapMode = WrapMode.Loop;
+		animation["Sit_on_couch"].wrapMode = WrapMode.Loop;
+		animation["Tired_after_excercise"].wrapMode = WrapMode.Loop;
+		animation["Pike_Jump"].wrapMode = WrapMode.Default;
+		animation["Pike_Jump"].speed = 0.7f;
+		animation["Pose_Jump"].wrapMode = WrapMode.Default;
+		animation["Pose_Jump"].speed = 0.5f;
+		animation["Starjump"].wrapMode = WrapMode.Default;
+		animation["Starjump"].speed = 0.5f;
+		animation["Spin_Jump"].wrapMode = WrapMode.Default;
+		animation["Spin_Jump"].speed = 1.2f;
+		animation["Idle_Bounce"].wrapMode = WrapMode.Loop;
+		animation["Land"].wrapMode = WrapMode.Default;
+		animation["Land"].speed = 1.5f;
 	}
 
 	/// <summary>
@@ -1246,11 +1221,10 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	private void UseFoodOrDrinkItem(FoodItem item)
 	{
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("selected item type: ", item.type), ", value: "), item.value), ", cycle"), item.changePerCycle));
-		FoodItem foodItem = item;
-		currentFoodItem = foodItem;
+		Debug.Log(RuntimeServices.op_Addition("selected item type: " + item.type + ", value: " + item.value + ", cycle", item.changePerCycle));
+		currentFoodItem = item;
 		stMng.eat.currentFoodItem = currentFoodItem;
-		SetCurrentFoodEnergy(foodItem.value);
+		SetCurrentFoodEnergy(item.value);
 		XPHelper.instance.AddXPFirstTimeOnly("HasEatOrDrink", XPHelper.instance.xp_eatOrDrink);
 		showFoodInventory = false;
 		canInteract = true;
@@ -1265,10 +1239,10 @@ public class Controller : MonoBehaviour
 		OutfitItem[] array = outfitInventory;
 		for (int i = 0; i < array.Length; i++)
 		{
-			OutfitItem outfitItem2 = array[i];
-			if (outfitItem2.id == id)
+			OutfitItem outfit = array[i];
+			if (outfit.id == id)
 			{
-				outfitItem = outfitItem2;
+				outfitItem = outfit;
 				break;
 			}
 		}
@@ -1287,9 +1261,9 @@ public class Controller : MonoBehaviour
 			return;
 		}
 		headController.PlayNewItemParticles();
-		SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)((Component)transform.Find("garsadex")).GetComponent(typeof(SkinnedMeshRenderer));
+		SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)transform.Find("garsadex").GetComponent(typeof(SkinnedMeshRenderer));
 		skinnedMeshRenderer.sharedMesh = newOutfit.mesh;
-		((Renderer)skinnedMeshRenderer).material = newOutfit.material;
+		skinnedMeshRenderer.material = newOutfit.material;
 		currentOutfit = newOutfit;
 		if (!changeState)
 		{
@@ -1331,15 +1305,15 @@ public class Controller : MonoBehaviour
 				// At 90 or more, the cycles needed to reach 100 at sleepGain are subtracted and
 				// the rest are counted as awake loss. Example: sleep 95 and 1000 cycles gives
 				// 5/0.06 ≈ 83.3, so 916 cycles of loss.
-				float num = 100f - sleep;
-				float num2 = num / sleepGain;
-				float num3 = totalCycles - num2;
-				Action_Sleep(sleepLoss, 0f - updateWhileClosedFactor, (int)num3);
+				float sleepToFull = 100f - sleep;
+				float cyclesToFull = sleepToFull / sleepGain;
+				float awakeCycles = totalCycles - cyclesToFull;
+				Action_Sleep(sleepLoss, 0f - updateWhileClosedFactor, (int)awakeCycles);
 			}
 		}
 		else
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("garsadex was awake for ", totalCycles), " cycles."));
+			Debug.Log("garsadex was awake for " + totalCycles + " cycles.");
 			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("sleepLoss: ", sleepLoss), ", updateWhileClosedFactor: "), updateWhileClosedFactor));
 			Action_Sleep(sleepLoss, 0f - updateWhileClosedFactor, totalCycles);
 		}
@@ -1372,7 +1346,7 @@ public class Controller : MonoBehaviour
 		Action_Fitness(fitnessLoss, 0f - updateWhileClosedFactor, totalCycles);
 		Action_Smart(smartLoss, 0f - updateWhileClosedFactor, totalCycles);
 		Action_Entertainment(entLoss, 0f - updateWhileClosedFactor, totalCycles);
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> Update from last play: ", "hygiene:"), hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
+		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> Update from last play: " + "hygiene:", hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
 	}
 
 	/// <summary>
@@ -1395,19 +1369,17 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual float CalculateFitnessGain()
 	{
-		float result = default(float);
-		float num = 0.1f * (fitness / 100f);
-		float num2 = 0.25f * (sleep / 100f);
-		float num3 = 0.25f * (hunger / 100f);
-		float num4 = num + num2 + num3 + 0.4f;
+		float fitnessPart = 0.1f * (fitness / 100f);
+		float sleepPart = 0.25f * (sleep / 100f);
+		float hungerPart = 0.25f * (hunger / 100f);
+		float weightedSum = fitnessPart + sleepPart + hungerPart + 0.4f;
 		float recoveryMultiplier = GetRecoveryMultiplier();
-		float num5 = 25f;
-		float num6 = num5 * num4 * recoveryMultiplier;
-		if (!(num6 >= 10f))
+		float gain = 25f * weightedSum * recoveryMultiplier;
+		if (!(gain >= 10f))
 		{
-			num6 = 10f;
+			gain = 10f;
 		}
-		result = fitness + num6;
+		float result = fitness + gain;
 		result = Mathf.Clamp(result, 0f, 100f);
 		Debug.Log(RuntimeServices.op_Addition("fitnessTotalGain: ", result));
 		return result;
@@ -1445,11 +1417,10 @@ public class Controller : MonoBehaviour
 	public virtual void UseItem(int itemID, ItemTypes itemType, int subType, int itemValue, float itemCycle, GameObject go)
 	{
 		string defaultValue = default(string);
-		Controller controller = this;
 		if (itemID != 0)
 		{
 			// Current scene id. Wallpaper and floor decorations below cast it to a room type.
-			int num = (int)garsadex.inst.Get(stats.currentScene);
+			int currentSceneID = (int)garsadex.inst.Get(stats.currentScene);
 			if (!blockGarsadexSounds)
 			{
 				if ((bool)go)
@@ -1465,20 +1436,19 @@ public class Controller : MonoBehaviour
 					}
 				}
 			}
-			ItemTypes itemTypes = itemType;
-			switch (itemTypes)
+			switch (itemType)
 			{
 				case ItemTypes.food:
 					{
-						FoodItem item3 = new FoodItem(0, itemType.ToString(), "Some item", itemValue, true, itemCycle);
-						controller.UseFoodOrDrinkItem(item3);
+						FoodItem item = new FoodItem(0, itemType.ToString(), "Some item", itemValue, true, itemCycle);
+						UseFoodOrDrinkItem(item);
 						break;
 					}
 				case ItemTypes.drink:
 					{
 						stMng.SetCurrentDrink(itemID, go);
 						FoodItem item = new FoodItem(0, itemType.ToString(), "Some item", itemValue, true, itemCycle);
-						controller.UseFoodOrDrinkItem(item);
+						UseFoodOrDrinkItem(item);
 						break;
 					}
 				case ItemTypes.clothing:
@@ -1486,24 +1456,22 @@ public class Controller : MonoBehaviour
 						// While depressed, clothing is ignored and the depressed outfit stays on.
 						if (itemType == ItemTypes.clothing && !IsDepressed())
 						{
-							int num2 = subType;
-							switch (num2)
+							switch (subType)
 							{
-							case 0:
+							case (int)ClothingSubTypes.outfit:
 								{
-									defaultValue = null;
-									string value = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
+									string itemName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 									// The worn id is saved before the outfit changes, so it is
 									// restored on the next start.
 									garsadex.inst.Set(stats.currentOutfit, itemID);
-									controller.ChangeGarsadexOutfit(new OutfitItem(itemID, value, ((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh, go.renderer.material, go), true);
+									ChangeGarsadexOutfit(new OutfitItem(itemID, itemName, ((MeshFilter)go.GetComponent(typeof(MeshFilter))).mesh, go.renderer.material, go), true);
 									break;
 								}
-							case 1:
+							case (int)ClothingSubTypes.hat:
 								{
-									string value = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
+									string itemName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 									garsadex.inst.Set(stats.currentHat, itemID);
-									headController.ImplementHat(go, itemID, value);
+									headController.ImplementHat(go, itemID, itemName);
 									if (!stMng.IsBehindFrontLine())
 									{
 										stMng.RunFeedbackState("wink", stMng.idle);
@@ -1515,11 +1483,11 @@ public class Controller : MonoBehaviour
 									}
 									break;
 								}
-							case 2:
+							case (int)ClothingSubTypes.mask:
 								{
-									string value = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
+									string itemName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 									garsadex.inst.Set(stats.currentMask, itemID);
-									headController.ImplementMask(go, itemID, value);
+									headController.ImplementMask(go, itemID, itemName);
 									if (!stMng.IsBehindFrontLine())
 									{
 										stMng.RunFeedbackState("wink", stMng.idle);
@@ -1538,11 +1506,11 @@ public class Controller : MonoBehaviour
 				case ItemTypes.livingRoomFurniture:
 					{
 						LivingRoomFurnitureTypes livingRoomFurnitureTypes = (LivingRoomFurnitureTypes)subType;
-						Debug.Log(RuntimeServices.op_Addition("Controller/livingRoomFurnitureType: ", livingRoomFurnitureTypes));
+						Debug.Log("Controller/livingRoomFurnitureType: " + livingRoomFurnitureTypes);
 						EnvControl.instance.SetFurnitureFromDB(livingRoomFurnitureTypes, go);
 						EnvControl.instance.SetItemModifier(livingRoomFurnitureTypes, itemValue);
 						XPHelper.instance.AddXPFirstTimeOnly("StageObjectChanged", XPHelper.instance.xp_stageObjectChange);
-						controller.IsInFurnitureRoom(EnvControl.instance.livingRoom);
+						IsInFurnitureRoom(EnvControl.instance.livingRoom);
 						break;
 					}
 				case ItemTypes.gymFurniture:
@@ -1551,7 +1519,7 @@ public class Controller : MonoBehaviour
 						EnvControl.instance.SetFurnitureFromDB(gymFurnitureTypes, go);
 						EnvControl.instance.SetItemModifier(gymFurnitureTypes, itemValue);
 						XPHelper.instance.AddXPFirstTimeOnly("StageObjectChanged", XPHelper.instance.xp_stageObjectChange);
-						controller.IsInFurnitureRoom(EnvControl.instance.gymRoom);
+						IsInFurnitureRoom(EnvControl.instance.gymRoom);
 						break;
 					}
 				case ItemTypes.studyFurniture:
@@ -1560,7 +1528,7 @@ public class Controller : MonoBehaviour
 						EnvControl.instance.SetFurnitureFromDB(studyFurnitureTypes, go);
 						EnvControl.instance.SetItemModifier(studyFurnitureTypes, itemValue);
 						XPHelper.instance.AddXPFirstTimeOnly("StageObjectChanged", XPHelper.instance.xp_stageObjectChange);
-						controller.IsInFurnitureRoom(EnvControl.instance.libraryRoom);
+						IsInFurnitureRoom(EnvControl.instance.libraryRoom);
 						break;
 					}
 				case ItemTypes.book:
@@ -1568,8 +1536,7 @@ public class Controller : MonoBehaviour
 						string bookName = InventoryDB.inst.GetValue(itemID, InventoryFields.name, defaultValue);
 						MaterialsHandler materialsHandler = go.GetComponent("MaterialsHandler") as MaterialsHandler;
 						StatesManager.instance.readBook.SetAudioClip(storedAudioClip);
-						int num3 = subType;
-						switch (num3)
+						switch (subType)
 						{
 						case 0:
 							{
@@ -1591,14 +1558,14 @@ public class Controller : MonoBehaviour
 						SetCurrentBook(new BookItem(itemID, bookName, bookTexture, itemValue));
 						// Room 3 is the one ChangeRoomFromID(3) opens. When already there the
 						// character reads at once; otherwise reading starts after the room change.
-						if (EnvControl.instance.currentRoom.id == 3)
+						if (EnvControl.instance.currentRoom.id == (int)RoomTypes.studyRoom)
 						{
 							ActionsHandler.instance.GoReadBook();
 						}
 						else
 						{
 							EnvControl.instance.actionAfterSet = ButtonActions.readImmediately;
-							EnvControl.instance.ChangeRoomFromID(3);
+							EnvControl.instance.ChangeRoomFromID((int)RoomTypes.studyRoom);
 						}
 						break;
 					}
@@ -1609,30 +1576,29 @@ public class Controller : MonoBehaviour
 						int slot = default(int);
 						if (slot != -1)
 						{
-							int num4 = subType;
-							switch (num4)
+							switch (subType)
 							{
-							case 0:
+							case (int)DecorationTypes.livingRoom:
 								slot = DecorationControlDB.inst.GetDecorationSlotForItem((DecorationTypes)subType, itemID);
-								EnvControl.instance.SetDecorationFromDB("LOUNGE", go, slot, controller.IsInFurnitureRoom(EnvControl.instance.livingRoom));
+								EnvControl.instance.SetDecorationFromDB("LOUNGE", go, slot, IsInFurnitureRoom(EnvControl.instance.livingRoom));
 								break;
-							case 1:
+							case (int)DecorationTypes.gym:
 								slot = DecorationControlDB.inst.GetDecorationSlotForItem((DecorationTypes)subType, itemID);
-								EnvControl.instance.SetDecorationFromDB("GYM", go, slot, controller.IsInFurnitureRoom(EnvControl.instance.gymRoom));
+								EnvControl.instance.SetDecorationFromDB("GYM", go, slot, IsInFurnitureRoom(EnvControl.instance.gymRoom));
 								break;
-							case 2:
+							case (int)DecorationTypes.study:
 								slot = DecorationControlDB.inst.GetDecorationSlotForItem((DecorationTypes)subType, itemID);
-								EnvControl.instance.SetDecorationFromDB("STUDY", go, slot, controller.IsInFurnitureRoom(EnvControl.instance.libraryRoom));
+								EnvControl.instance.SetDecorationFromDB("STUDY", go, slot, IsInFurnitureRoom(EnvControl.instance.libraryRoom));
 								break;
-							case 3:
-								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, num);
-								EnvControl.instance.ChangeWallpaper(go, (RoomTypes)num);
-								EnvControl.instance.ChangeFloor(go, (RoomTypes)num);
+							case (int)DecorationTypes.wallpaper:
+								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, currentSceneID);
+								EnvControl.instance.ChangeWallpaper(go, (RoomTypes)currentSceneID);
+								EnvControl.instance.ChangeFloor(go, (RoomTypes)currentSceneID);
 								break;
-							case 4:
-								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, num);
-								EnvControl.instance.ChangeWallpaper(go, (RoomTypes)num);
-								EnvControl.instance.ChangeFloor(go, (RoomTypes)num);
+							case (int)DecorationTypes.floor:
+								DecorationControlDB.inst.AssignWallpaper(itemID, (DecorationTypes)subType, currentSceneID);
+								EnvControl.instance.ChangeWallpaper(go, (RoomTypes)currentSceneID);
+								EnvControl.instance.ChangeFloor(go, (RoomTypes)currentSceneID);
 								break;
 							}
 						}
@@ -1662,18 +1628,17 @@ public class Controller : MonoBehaviour
 		else
 		{
 			EnvControl.instance.feedbackAfterSet = "celebration1";
-			BaseRoom baseRoom = cr;
-			if (baseRoom == EnvControl.instance.livingRoom)
+			if (cr == EnvControl.instance.livingRoom)
 			{
-				EnvControl.instance.ChangeRoomFromID(1);
+				EnvControl.instance.ChangeRoomFromID((int)RoomTypes.livingRoom);
 			}
-			else if (baseRoom == EnvControl.instance.gymRoom)
+			else if (cr == EnvControl.instance.gymRoom)
 			{
-				EnvControl.instance.ChangeRoomFromID(2);
+				EnvControl.instance.ChangeRoomFromID((int)RoomTypes.gymRoom);
 			}
-			else if (baseRoom == EnvControl.instance.libraryRoom)
+			else if (cr == EnvControl.instance.libraryRoom)
 			{
-				EnvControl.instance.ChangeRoomFromID(3);
+				EnvControl.instance.ChangeRoomFromID((int)RoomTypes.studyRoom);
 			}
 		}
 		return result;
@@ -1734,15 +1699,15 @@ public class Controller : MonoBehaviour
 		{
 			return;
 		}
-		string text = SelectRdmAlt(clipName, numAlt, startFrom);
+		string variantName = SelectRdmAlt(clipName, numAlt, startFrom);
 		GarsadexSound[] array = garsadexSounds;
 		foreach (GarsadexSound garsadexSound in array)
 		{
-			if (!(garsadexSound.name != text))
+			if (!(garsadexSound.name != variantName))
 			{
-				((Component)this).audio.loop = false;
-				((Component)this).audio.clip = garsadexSound.sound;
-				((Component)this).audio.Play();
+				audio.loop = false;
+				audio.clip = garsadexSound.sound;
+				audio.Play();
 			}
 		}
 	}
@@ -1754,11 +1719,10 @@ public class Controller : MonoBehaviour
 	{
 		if ((bool)storedAudioClip && !blockGarsadexSounds)
 		{
-			((Component)this).audio.loop = false;
-			((Component)this).audio.clip = storedAudioClip;
-			((Component)this).audio.Play();
-			AudioClip audioClip = null;
-			storedAudioClip = audioClip;
+			audio.loop = false;
+			audio.clip = storedAudioClip;
+			audio.Play();
+			storedAudioClip = null;
 		}
 	}
 
@@ -1770,7 +1734,7 @@ public class Controller : MonoBehaviour
 	public virtual IEnumerator BlockGarsadexSounds(float timeDelay)
 	{
 		blockGarsadexSounds = true;
-		yield return (object)new WaitForSeconds(timeDelay);
+		yield return new WaitForSeconds(timeDelay);
 		blockGarsadexSounds = false;
 	}
 
@@ -1778,17 +1742,17 @@ public class Controller : MonoBehaviour
 	/// n = floor(random * numAlt) + startFrom. It rerolls while the name equals the previous pick.
 	/// Example: "laugh", 3, 1 gives laugh1 to laugh3, never the same twice in a row.
 	/// </summary>
-	public virtual string SelectRdmAlt(string con, int numAlt, int startFrom)
+	public virtual string SelectRdmAlt(string clipName, int numAlt, int startFrom)
 	{
-		int num = (int)(Mathf.Floor(UnityEngine.Random.value * numAlt) + startFrom);
-		string text = RuntimeServices.op_Addition(con, num);
-		while (text == lastRdmSelection)
+		int variant = (int)(Mathf.Floor(UnityEngine.Random.value * numAlt) + startFrom);
+		string variantName = clipName + variant;
+		while (variantName == lastRdmSelection)
 		{
-			num = (int)(Mathf.Floor(UnityEngine.Random.value * numAlt) + startFrom);
-			text = RuntimeServices.op_Addition(con, num);
+			variant = (int)(Mathf.Floor(UnityEngine.Random.value * numAlt) + startFrom);
+			variantName = clipName + variant;
 		}
-		lastRdmSelection = text;
-		return text;
+		lastRdmSelection = variantName;
+		return variantName;
 	}
 
 	public virtual IEnumerator PlayAudioClip(string clipName, bool doLoop, int waitTime)
@@ -1808,20 +1772,20 @@ public class Controller : MonoBehaviour
 			{
 				if (doLoop)
 				{
-					((Component)this).audio.loop = true;
+					audio.loop = true;
 				}
 				else
 				{
-					((Component)this).audio.loop = false;
+					audio.loop = false;
 				}
-				((Component)this).audio.clip = garsadexSound.sound;
+				audio.clip = garsadexSound.sound;
 				// The clip and loop mode are set before the wait, so the source already holds the
 				// new clip while it waits.
 				if (waitTime > 0)
 				{
-					yield return (object)new WaitForSeconds(waitTime);
+					yield return new WaitForSeconds(waitTime);
 				}
-				((Component)this).audio.Play();
+				audio.Play();
 			}
 		}
 	}
@@ -1841,18 +1805,18 @@ public class Controller : MonoBehaviour
 		{
 			if (!(garsadexSound.name != clipName))
 			{
-				((Component)this).audio.loop = false;
-				((Component)this).audio.clip = garsadexSound.sound;
-				((Component)this).audio.Play();
+				audio.loop = false;
+				audio.clip = garsadexSound.sound;
+				audio.Play();
 			}
 		}
 	}
 
 	public virtual void PlayAudioClip(AudioClip audioClip)
 	{
-		((Component)this).audio.loop = false;
-		((Component)this).audio.clip = audioClip;
-		((Component)this).audio.Play();
+		audio.loop = false;
+		audio.clip = audioClip;
+		audio.Play();
 	}
 
 	/// <summary>
@@ -1874,8 +1838,7 @@ public class Controller : MonoBehaviour
 
 	public virtual void SetBodyRotation(string dir)
 	{
-		string text = dir;
-		switch (text)
+		switch (dir)
 		{
 			case "forward":
 				bodyRotation = Quaternion.LookRotation(forwardDirection);
@@ -1894,8 +1857,7 @@ public class Controller : MonoBehaviour
 
 	public virtual void SetInstantBodyRotation(string dir)
 	{
-		string text = dir;
-		switch (text)
+		switch (dir)
 		{
 			case "forward":
 				bodyRotation = Quaternion.LookRotation(forwardDirection);
@@ -2039,10 +2001,10 @@ public class Controller : MonoBehaviour
 			// throw vector is zeroed so release does not fling the character.
 			if (stMng.IsBehindFrontLine())
 			{
-				temp = Vector3.zero;
+				lastDragMove = Vector3.zero;
 				offset = new Vector3(0f, -1f, 0f);
 			}
-			((Component)this).rigidbody.isKinematic = true;
+			rigidbody.isKinematic = true;
 			Vector3 curScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
 			Vector3 curPosition = UnityEngine.Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
 			if (!IsGrounded() && stMng.GetCurrentState() != stMng.drag)
@@ -2055,7 +2017,7 @@ public class Controller : MonoBehaviour
 			{
 				if (stMng.GetCurrentState() == stMng.drag)
 				{
-					((Component)this).rigidbody.isKinematic = false;
+					rigidbody.isKinematic = false;
 				}
 			}
 			else
@@ -2070,16 +2032,16 @@ public class Controller : MonoBehaviour
 				{
 					// The last frame's movement is kept. On release the throw velocity is -10
 					// times it, capped at 5 units/s.
-					temp = transform.position - curPosition;
+					lastDragMove = transform.position - curPosition;
 				}
 				transform.position = curPosition;
 				transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(currentRot.x, -180f, rotX), Time.deltaTime * 5f);
 			}
 			yield return null;
 		}
-		((Component)this).rigidbody.WakeUp();
-		((Component)this).rigidbody.isKinematic = false;
-		((Component)this).rigidbody.velocity = Vector3.ClampMagnitude(temp * -10f, 5f);
+		rigidbody.WakeUp();
+		rigidbody.isKinematic = false;
+		rigidbody.velocity = Vector3.ClampMagnitude(lastDragMove * -10f, 5f);
 	}
 
 	/// <summary>
@@ -2129,16 +2091,16 @@ public class Controller : MonoBehaviour
 	{
 		if (!(foodAvailable <= 0f))
 		{
-			float num = (float)tc * 5f;
-			if (!(num <= foodAvailable))
+			float portion = (float)tc * 5f;
+			if (!(portion <= foodAvailable))
 			{
 				hunger += foodAvailable;
 				foodAvailable = 0f;
 			}
 			else
 			{
-				hunger += num;
-				foodAvailable -= num;
+				hunger += portion;
+				foodAvailable -= portion;
 				stMng.ChangeState(stMng.eat);
 			}
 		}
@@ -2168,8 +2130,7 @@ public class Controller : MonoBehaviour
 
 	public virtual void Action_SelectBodyClick(string str)
 	{
-		string text = str;
-		switch (text)
+		switch (str)
 		{
 			case "HeadCollider":
 				{
@@ -2214,16 +2175,16 @@ public class Controller : MonoBehaviour
 
 	private void GetParticleComponents()
 	{
-		particleManager = (ParticleManager)((Component)this).GetComponent(typeof(ParticleManager));
+		particleManager = (ParticleManager)GetComponent(typeof(ParticleManager));
 		if (particleManager == null)
 		{
 			Debug.Log("No ParticleManager component found");
 		}
-		smellyPartSystem = (ParticleSystem)((Component)smellyPartGO).GetComponent(typeof(ParticleSystem));
+		smellyPartSystem = (ParticleSystem)smellyPartGO.GetComponent(typeof(ParticleSystem));
 		smellyPartSystem.Stop();
-		dustPartComponent = (ParticleSystem)((Component)dustPartGO).GetComponent(typeof(ParticleSystem));
+		dustPartComponent = (ParticleSystem)dustPartGO.GetComponent(typeof(ParticleSystem));
 		dustPartComponent.Stop();
-		sparkParticles = (ParticleSystem)((Component)transform.Find("WHead/SparklesParticles")).GetComponent(typeof(ParticleSystem));
+		sparkParticles = (ParticleSystem)transform.Find("WHead/SparklesParticles").GetComponent(typeof(ParticleSystem));
 		if (!sparkParticles)
 		{
 			Debug.Log("Controller.js: No sparkles particles found");
@@ -2251,10 +2212,9 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual bool IsGrounded()
 	{
-		int num = 256;
-		num = ~num;
+		int layerMask = ~256;
 		RaycastHit hitInfo = default(RaycastHit);
-		if (Physics.Raycast(transform.position, -Vector3.up, out hitInfo, distanceToGround, num))
+		if (Physics.Raycast(transform.position, -Vector3.up, out hitInfo, distanceToGround, layerMask))
 		{
 			if (hitInfo.transform.name.Equals("TrampolineCollider"))
 			{
@@ -2283,23 +2243,21 @@ public class Controller : MonoBehaviour
 
 	public virtual void SetFaceFromRotation(Transform bone, float offset)
 	{
-		Controller controller = this;
 		float y = bone.transform.rotation.eulerAngles.y;
-		string text = controller.FacigDirection(y, offset);
-		string text2 = text;
-		switch (text2)
+		string direction = FacingDirection(y, offset);
+		switch (direction)
 		{
 			case "front":
-				((Component)this).SendMessage("SetFacialExpression", (object)controller.GetCurrentFacialExpression(), SendMessageOptions.DontRequireReceiver);
+				SendMessage("SetFacialExpression", GetCurrentFacialExpression(), SendMessageOptions.DontRequireReceiver);
 				break;
 			case "back":
-				((Component)this).SendMessage("SetFacialExpression", (object)"back", SendMessageOptions.DontRequireReceiver);
+				SendMessage("SetFacialExpression", "back", SendMessageOptions.DontRequireReceiver);
 				break;
 			case "right":
-				((Component)this).SendMessage("SetFacialExpression", (object)"walkRight", SendMessageOptions.DontRequireReceiver);
+				SendMessage("SetFacialExpression", "walkRight", SendMessageOptions.DontRequireReceiver);
 				break;
 			case "left":
-				((Component)this).SendMessage("SetFacialExpression", (object)"walkLeft", SendMessageOptions.DontRequireReceiver);
+				SendMessage("SetFacialExpression", "walkLeft", SendMessageOptions.DontRequireReceiver);
 				break;
 		}
 	}
@@ -2314,7 +2272,7 @@ public class Controller : MonoBehaviour
 	/// back, 270–360 left, 0–180 right, and the edges count as front. Back is tested first, so the
 	/// overlap below 270 stays back.
 	/// </summary>
-	private string FacigDirection(float ang, float offset)
+	private string FacingDirection(float ang, float offset)
 	{
 		if (!(ang <= 360f))
 		{
@@ -2324,24 +2282,24 @@ public class Controller : MonoBehaviour
 		{
 			ang += 360f;
 		}
-		string text = string.Empty;
+		string direction = string.Empty;
 		if (!(ang >= 270f - offset) && !(ang <= 180f - offset))
 		{
-			text = "back";
+			direction = "back";
 		}
 		else if (!(ang >= 360f - offset) && !(ang <= 180f + offset))
 		{
-			text = "left";
+			direction = "left";
 		}
 		else if (!(ang >= 180f - offset) && !(ang <= offset))
 		{
-			text = "right";
+			direction = "right";
 		}
 		else
 		{
-			text = "front";
+			direction = "front";
 		}
-		return text;
+		return direction;
 	}
 
 	/// <summary>
@@ -2358,20 +2316,19 @@ public class Controller : MonoBehaviour
 		{
 			return;
 		}
-		float num = transform.position.y + 0.5f;
 		Vector3 position = transform.position;
-		position.y = num;
+		position.y = transform.position.y + 0.5f;
 		transform.position = position;
-		((Component)this).rigidbody.isKinematic = false;
-		((Component)this).rigidbody.velocity = new Vector3(0f, 10f, 0f);
+		rigidbody.isKinematic = false;
+		rigidbody.velocity = new Vector3(0f, 10f, 0f);
 		stMng.ChangeState(stMng.drag);
 	}
 
 	public virtual void Jump(Vector3 addPos, Vector3 jumpForce, BaseState jumpState)
 	{
 		transform.position += addPos;
-		((Component)this).rigidbody.isKinematic = false;
-		((Component)this).rigidbody.velocity = jumpForce;
+		rigidbody.isKinematic = false;
+		rigidbody.velocity = jumpForce;
 		stMng.ChangeState(jumpState);
 	}
 
@@ -2383,11 +2340,11 @@ public class Controller : MonoBehaviour
 	private IEnumerator FadeToBlackCoroutine()
 	{
 		Transform garsadexGO = transform.Find("garsadex");
-		Color currentColor = ((Component)garsadexGO).renderer.material.color;
+		Color currentColor = garsadexGO.renderer.material.color;
 		while (currentColor != Color.black)
 		{
 			currentColor = Color.Lerp(currentColor, Color.black, Time.deltaTime * 2f);
-			((Component)garsadexGO).renderer.material.color = currentColor;
+			garsadexGO.renderer.material.color = currentColor;
 			yield return null;
 		}
 	}
@@ -2399,43 +2356,43 @@ public class Controller : MonoBehaviour
 	{
 		StopCoroutine("FadeToBlackCoroutine");
 		Transform garsadexGO = transform.Find("garsadex");
-		Color currentColor = ((Component)garsadexGO).renderer.material.color;
+		Color currentColor = garsadexGO.renderer.material.color;
 		while (currentColor != Color.white)
 		{
 			currentColor = Color.Lerp(currentColor, Color.white, Time.deltaTime * 5f);
-			((Component)garsadexGO).renderer.material.color = currentColor;
+			garsadexGO.renderer.material.color = currentColor;
 			yield return null;
 		}
 	}
 
 	public virtual void LookFront()
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)GetCurrentFacialExpression(), SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", GetCurrentFacialExpression(), SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void LookFrontTired()
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)"tired", SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", "tired", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void LookBack()
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)"back", SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", "back", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void LookRight()
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)"walkRight", SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", "walkRight", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void LookLeft()
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)"walkLeft", SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", "walkLeft", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void SetExpressionFromString(string st)
 	{
-		((Component)this).SendMessage("SetFacialExpression", (object)st, SendMessageOptions.DontRequireReceiver);
+		SendMessage("SetFacialExpression", st, SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>
@@ -2443,12 +2400,7 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual bool TooTiredOrHungry()
 	{
-		bool flag = hunger < 20f;
-		if (!flag)
-		{
-			flag = (sleep < 20f);
-		}
-		return flag;
+		return hunger < 20f || sleep < 20f;
 	}
 
 	public virtual void SetCharacterFeedback(string str)
@@ -2486,22 +2438,12 @@ public class Controller : MonoBehaviour
 
 	public virtual bool IsFalling()
 	{
-		bool flag = tiltAngle < 0f - tiltLose;
-		if (!flag)
-		{
-			flag = (tiltAngle > tiltLose);
-		}
-		return flag;
+		return tiltAngle < 0f - tiltLose || tiltAngle > tiltLose;
 	}
 
 	public virtual bool IsVisibleInScreen()
 	{
-		bool num = ((Component)this).transform.position.x > screenBound_Left.position.x;
-		if (!num)
-		{
-			num = (((Component)this).transform.position.x < screenBound_Right.position.x);
-		}
-		return !num;
+		return !(transform.position.x > screenBound_Left.position.x || transform.position.x < screenBound_Right.position.x);
 	}
 
 	/// <summary>
@@ -2536,7 +2478,7 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator GoPeek()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		if (stMng.GetCurrentState() != stMng.peek)
 		{
 			stMng.SetNextState(stMng.peek);
@@ -2547,7 +2489,7 @@ public class Controller : MonoBehaviour
 
 	public virtual IEnumerator EndPeek()
 	{
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		if (stMng.GetCurrentState() == stMng.peek)
 		{
 			stMng.peek.StartCoroutine_Auto(stMng.peek.EndPeeking());
@@ -2584,9 +2526,9 @@ public class Controller : MonoBehaviour
 		return headController.GetCurrentExpression();
 	}
 
-	public virtual void DetectPlayer(bool b)
+	public virtual void DetectPlayer(bool detect)
 	{
-		detectPlayerInteractions = b;
+		detectPlayerInteractions = detect;
 	}
 
 	public virtual bool GetPlayerDetection()
