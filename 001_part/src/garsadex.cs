@@ -44,7 +44,7 @@ public class garsadex : MonoBehaviour
 		var setInitialVariables = false;
 		
 		//This checks to see if the garsadex variables initial value has been set
-		if(	db.GetTotalRecords() != 0 && UnityBuiltins.parseInt(db.GetValue(1,9).ToString()) == 0 	) setInitialVariables = true;
+		if(	db.GetTotalRecords() != 0 && UnityBuiltins.parseInt(db.GetValue(1,(int)stats.startDate).ToString()) == 0 	) setInitialVariables = true;
 
 		// On an empty table, defaults are written and XP and the phone update time start fresh;
 		// setInitialVariables stays false on this path.
@@ -61,14 +61,14 @@ public class garsadex : MonoBehaviour
 		//This is the first time garsadex is loading - set the inital variables coming from the initial stats set in the server
 		if(setInitialVariables)
 		{
-			// Columns 9 and 15 are written both to the database and to the cached record, because
-			// SyncDatabase later overwrites the table from the cache.
-			db.UpdateValue(1,9,UnixTime.GetUnixTime());
-			db.UpdateValue(1,15,UnixTime.GetUnixTime());
+			// startDate and lastUpdate are written both to the database and to the cached record,
+			// because SyncDatabase later overwrites the table from the cache.
+			db.UpdateValue(1,(int)stats.startDate,UnixTime.GetUnixTime());
+			db.UpdateValue(1,(int)stats.lastUpdate,UnixTime.GetUnixTime());
 			Set(stats.startDate, UnixTime.GetUnixTime() );
 		 	Set(stats.lastUpdate, UnixTime.GetUnixTime() );
 			
-			db.UpdateValue(1,1,iPhoneSettings.uniqueIdentifier);
+			db.UpdateValue(1,(int)stats.mobileDeviceID,iPhoneSettings.uniqueIdentifier);
 			Set(stats.mobileDeviceID, iPhoneSettings.uniqueIdentifier );
 		}
 
@@ -138,9 +138,9 @@ public class garsadex : MonoBehaviour
 	//This returns the last update time of garsadex
 	public virtual int GetLastUpdate()
 	{
-		// Index 15 is read directly; a stored 0 (never set) is treated as now, so the elapsed time
+		// lastUpdate is read directly; a stored 0 (never set) is treated as now, so the elapsed time
 		// is zero.
-		var theTime = UnityBuiltins.parseInt(garsadexStats[15].ToString());
+		var theTime = UnityBuiltins.parseInt(garsadexStats[(int)stats.lastUpdate].ToString());
 		if(theTime == 0) theTime = UnixTime.GetUnixTime();
 		return theTime;
 	}
