@@ -62,7 +62,7 @@ public class TasksControl : MonoBehaviour {
 				Destroy(activeTaskCountdowns[i].gameObject);
 			}
 		}
-		var activeTasks = dbTaskHistory.GetRecordIDsWhere(TaskHistoryFields.taskStatus.ToString(), ""+1);
+		var activeTasks = dbTaskHistory.GetRecordIDsWhere(TaskHistoryFields.taskStatus.ToString(), ""+(int)TaskStatuses.inProgress);
 		// The array is reallocated to the exact number of active records, so indexes line up with
 		// activeTasks.
 		activeTaskCountdowns = new ActiveTaskCountdown[activeTasks.length];
@@ -82,8 +82,7 @@ public class TasksControl : MonoBehaviour {
 		// dateIssued must be written before the countdowns are rebuilt, because the rebuild reads
 		// it as the countdown start.
 		SetTaskHistory(taskHistoryID, TaskHistoryFields.dateIssued, UnixTime.GetUnixTime());
-		var active = 1;
-		inst.SetTaskHistory(taskHistoryID, TaskHistoryFields.taskStatus, active);
+		inst.SetTaskHistory(taskHistoryID, TaskHistoryFields.taskStatus, (int)TaskStatuses.inProgress);
 		inst.StartCoroutine_Auto(inst.ActivateTaskCountdowns());
 	}
 	/// <summary>
@@ -111,43 +110,43 @@ public class TasksControl : MonoBehaviour {
 	public virtual int  GetNewTask (){
 		var taskRoyalTaskID = 0;
 		Debug.Log("Going to get new task");
-		var recordID = 0;
+		var i = 0;
 		var newTaskID = 0;
 		var celebStatus = CelebrityStatusControl.inst.GetCelebStatus();
 		// Filters tasks on three columns at once: the first value pairs with 0 here, selecting
 		// non-recurring entries, the second limits by the current celebrity status, and the third
 		// by 0.
-		var typeIsIncluded = new UnityScript.Lang.Array(UnityBuiltins.parseInt(1), UnityBuiltins.parseInt(15), UnityBuiltins.parseInt(18));
-		var typeIncludedAmount = new UnityScript.Lang.Array(UnityBuiltins.parseInt(0), UnityBuiltins.parseInt((int)celebStatus), 0);
+		var typeIsIncluded = new UnityScript.Lang.Array(UnityBuiltins.parseInt((int)TaskFields.typeID), UnityBuiltins.parseInt((int)TaskFields.celebStatus), UnityBuiltins.parseInt((int)TaskFields.deleteFlag));
+		var typeIncludedAmount = new UnityScript.Lang.Array(UnityBuiltins.parseInt((int)TaskTypes.film), UnityBuiltins.parseInt((int)celebStatus), 0);
 		var possibleTaskIDs = dbTask.GetRecordIDsWhere(typeIsIncluded, typeIncludedAmount);
 		var takenTaskIDs = dbTaskHistory.GetAllRecordIDs();
 		var royalTaskHistoryIDs = new UnityScript.Lang.Array();
 		// Collects history records whose task is of type film; only these count as already taken
 		// when filtering below.
-		for (recordID = 0; recordID < (takenTaskIDs).length; recordID++) {
-			var takenRecordID = (UnityBuiltins.parseInt(((takenTaskIDs[recordID])).ToString()));
+		for (i = 0; i < (takenTaskIDs).length; i++) {
+			var takenRecordID = (UnityBuiltins.parseInt(((takenTaskIDs[i])).ToString()));
 			taskRoyalTaskID = GetTaskHistory(takenRecordID, TaskHistoryFields.taskID, intType);
 			var thisTaskType = (TaskTypes)GetTask(taskRoyalTaskID, TaskFields.typeID, intType);
 			if (thisTaskType == TaskTypes.film) {
-				royalTaskHistoryIDs.Push(takenTaskIDs[recordID]);
+				royalTaskHistoryIDs.Push(takenTaskIDs[i]);
 			}
 		}
 		var availableTaskIDs = new UnityScript.Lang.Array();
-		for (recordID = 0; recordID < (possibleTaskIDs).length; recordID++) {
-			var british = false;
+		for (i = 0; i < (possibleTaskIDs).length; i++) {
+			var alreadyTaken = false;
 			// Linear scan, so the cost is possible tasks times taken film records; the match jumps
 			// the index to the end to leave the inner loop early.
-			for (newTaskID = 0; newTaskID < (royalTaskHistoryIDs).length; newTaskID++) {
-				var newRecordID = (UnityBuiltins.parseInt(((possibleTaskIDs[recordID])).ToString()));
-				var takenHistoryID = (UnityBuiltins.parseInt(((royalTaskHistoryIDs[newTaskID])).ToString()));
+			for (var j = 0; j < (royalTaskHistoryIDs).length; j++) {
+				var newRecordID = (UnityBuiltins.parseInt(((possibleTaskIDs[i])).ToString()));
+				var takenHistoryID = (UnityBuiltins.parseInt(((royalTaskHistoryIDs[j])).ToString()));
 				taskRoyalTaskID = GetTaskHistory(takenHistoryID, TaskHistoryFields.taskID, intType);
 				if (newRecordID == taskRoyalTaskID) {
-					british = true;
-					newTaskID = (royalTaskHistoryIDs).length;
+					alreadyTaken = true;
+					j = (royalTaskHistoryIDs).length;
 				}
 			}
-			if ((!british)) {
-				availableTaskIDs.Push(possibleTaskIDs[recordID]);
+			if ((!alreadyTaken)) {
+				availableTaskIDs.Push(possibleTaskIDs[i]);
 			}
 		}
 		Debug.Log("Found "+(availableTaskIDs).length+" tasks");
@@ -169,10 +168,10 @@ public class TasksControl : MonoBehaviour {
 	}
 	public virtual int  GetNewRecurringTask (){
 		var celebStatus = CelebrityStatusControl.inst.GetCelebStatus();
-		var typeIsIncluded = new UnityScript.Lang.Array(UnityBuiltins.parseInt(1), UnityBuiltins.parseInt(15), UnityBuiltins.parseInt(18));
+		var typeIsIncluded = new UnityScript.Lang.Array(UnityBuiltins.parseInt((int)TaskFields.typeID), UnityBuiltins.parseInt((int)TaskFields.celebStatus), UnityBuiltins.parseInt((int)TaskFields.deleteFlag));
 		// Same query as GetNewTask but with 1 in the first column, and no check against history,
 		// so recurring tasks can be issued again.
-		var typeIncludedAmount = new UnityScript.Lang.Array(UnityBuiltins.parseInt(1), UnityBuiltins.parseInt((int)celebStatus), 0);
+		var typeIncludedAmount = new UnityScript.Lang.Array(UnityBuiltins.parseInt((int)TaskTypes.recurring), UnityBuiltins.parseInt((int)celebStatus), 0);
 		var possibleTaskIDs = dbTask.GetRecordIDsWhere(typeIsIncluded, typeIncludedAmount);
 		if ((possibleTaskIDs).length > 0) {
 			var newTaskID = FindValidTask(possibleTaskIDs);
@@ -193,9 +192,9 @@ public class TasksControl : MonoBehaviour {
 	public virtual int  GetNewBonusTask (){
 		var i = 0;
 		var foundID = -1;
-		var typeIsIncluded = new UnityScript.Lang.Array(UnityBuiltins.parseInt(1), UnityBuiltins.parseInt(18));
+		var typeIsIncluded = new UnityScript.Lang.Array(UnityBuiltins.parseInt((int)TaskFields.typeID), UnityBuiltins.parseInt((int)TaskFields.deleteFlag));
 		// The first column value 2 selects bonus tasks.
-		var typeIncludedAmount = new UnityScript.Lang.Array(UnityBuiltins.parseInt(2), 0);
+		var typeIncludedAmount = new UnityScript.Lang.Array(UnityBuiltins.parseInt((int)TaskTypes.bonus), 0);
 		var possibleTaskIDs = dbTask.GetRecordIDsWhere(typeIsIncluded, typeIncludedAmount);
 		for (i = 0; i < (possibleTaskIDs).length; i++) {
 			var checkTaskID = (UnityBuiltins.parseInt(((possibleTaskIDs[i])).ToString()));
@@ -335,10 +334,10 @@ public class TasksControl : MonoBehaviour {
 	public virtual void  AddNewTaskHistory ( int taskID  ){
 		// defaultValues are indexed by column position and are shared state, so each column set
 		// here carries into every later default record until it is overwritten.
-		dbTaskHistory.defaultValues[8] = taskID+"";
-		dbTaskHistory.defaultValues[6] = GetTask(taskID, TaskFields.awardCeremony, intType)+"";
-		dbTaskHistory.defaultValues[7] = GetTask(taskID, TaskFields.fanConvention, intType)+"";
-		dbTaskHistory.defaultValues[2] = 1+"";
+		dbTaskHistory.defaultValues[(int)TaskHistoryFields.taskID] = taskID+"";
+		dbTaskHistory.defaultValues[(int)TaskHistoryFields.awardCeremony] = GetTask(taskID, TaskFields.awardCeremony, intType)+"";
+		dbTaskHistory.defaultValues[(int)TaskHistoryFields.fanConvention] = GetTask(taskID, TaskFields.fanConvention, intType)+"";
+		dbTaskHistory.defaultValues[(int)TaskHistoryFields.active] = 1+"";
 		dbTaskHistory.AddDefaultRecord();
 		if ((GetTask(taskID, TaskFields.readScript, intType) == 1)) {
 			var logReqs = GetTask(taskID, TaskFields.reqs, stringType).Split(new string[] {",Read Script,"}, StringSplitOptions.None)[0];
