@@ -360,11 +360,11 @@ public class StatesManager : MonoBehaviour
 			// starts here.
 			garsadex.inst.SetLastUpdate();
 			
-			// Cycles missed since the previous tick, measured from tempCycles, the delta seen last
-			// time. Example: timerLapse 5, previous delta 10, delta now 27 gives (27-10)/5 = 3
+			// Cycles missed since the previous tick, measured from previousDelta, the delta seen
+			// last time. Example: timerLapse 5, previous delta 10, delta now 27 gives (27-10)/5 = 3
 			// cycles.
-			cyclesPassed = (int) ((delta - tempCycles) / timerLapse);
-			tempCycles = (int) delta;
+			cyclesPassed = (int) ((delta - previousDelta) / timerLapse);
+			previousDelta = (int) delta;
 				
 			// A count of zero is raised to one so every tick still advances the game. Above one,
 			// timerTick jumps to delta so the loop restarts from now instead of firing once per
@@ -475,7 +475,7 @@ public class StatesManager : MonoBehaviour
 	}
 	
 	private int lastUpdate;
-	private int tempCycles;
+	private int previousDelta;
 	private int cyclesPassed;
 	private bool elapsedTimeSet = false;
 	
@@ -495,28 +495,7 @@ public class StatesManager : MonoBehaviour
 	/// </summary>
 	public bool IsBehindFrontLine()
 	{
-		bool condition = (currentState==watchTV);
-		if (!condition) 
-		{
-			condition = (currentState==sitOnCouch);
-		}
-		if (!condition) 
-		{
-			condition = (currentState==runInMachine);
-		}
-		if (!condition) 
-		{
-			condition = (currentState==playComputer);
-		}
-		if (!condition) 
-		{
-			condition = (currentState==sitOnChair);
-		}
-		if (!condition) 
-		{
-			condition = (currentState==readBook);
-		}
-		return condition;
+		return ( currentState==watchTV || currentState==sitOnCouch || currentState==runInMachine || currentState==playComputer || currentState==sitOnChair || currentState==readBook );
 	}
 	
 	public void ChangeStateAfterCheck(BaseState newState)
