@@ -328,15 +328,13 @@ public class ShopControl : MonoBehaviour
 	{
 		// Moves the scroller to y = 100 for about a third of a second, then back to 0, before
 		// repopulating it for the chosen tier.
-		int itemPos = 100;
 		Vector3 scrollerPos = itemScroller.transform.localPosition;
-		scrollerPos.y = itemPos;
+		scrollerPos.y = 100;
 		itemScroller.transform.localPosition = scrollerPos;
 		yield return new WaitForSeconds(0.33333f);
 	
-		itemPos = 0;
 		scrollerPos = itemScroller.transform.localPosition;
-		scrollerPos.y = itemPos;
+		scrollerPos.y = 0;
 		itemScroller.transform.localPosition = scrollerPos;
 
 		ClearShopItems();
@@ -491,47 +489,47 @@ public class ShopControl : MonoBehaviour
 	{
 		currentCategory = 0;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] d = {ItemTypes.food,ItemTypes.drink};
-		StartCoroutine(DisplayShopItems(d));
+		ItemTypes[] types = {ItemTypes.food,ItemTypes.drink};
+		StartCoroutine(DisplayShopItems(types));
 	}
 
 	public void ClothingPressed()
 	{
 		currentCategory = 1;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] d = {ItemTypes.clothing};
-		StartCoroutine(DisplayShopItems(d));
+		ItemTypes[] types = {ItemTypes.clothing};
+		StartCoroutine(DisplayShopItems(types));
 	}
 
 	public void GymPressed()
 	{
 		currentCategory = 2;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] h= {ItemTypes.gymFurniture};
-		StartCoroutine(DisplayShopItems(h));
+		ItemTypes[] types= {ItemTypes.gymFurniture};
+		StartCoroutine(DisplayShopItems(types));
 	}
 
 	public void LibraryPressed()
 	{
 		currentCategory = 3;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] h = {ItemTypes.book};
-		StartCoroutine(DisplayShopItems(h));
+		ItemTypes[] types = {ItemTypes.book};
+		StartCoroutine(DisplayShopItems(types));
 	}
 
 	public void FurniturePressed()
 	{
 		currentCategory = 4;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] i = {ItemTypes.livingRoomFurniture,ItemTypes.studyFurniture};
-		StartCoroutine(DisplayShopItems(i));
+		ItemTypes[] types = {ItemTypes.livingRoomFurniture,ItemTypes.studyFurniture};
+		StartCoroutine(DisplayShopItems(types));
 	}
 
 	public void DecorationPressed()
 	{
 		currentCategory = 5;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] i = {ItemTypes.decoration};
-		StartCoroutine(DisplayShopItems(i));
+		ItemTypes[] types = {ItemTypes.decoration};
+		StartCoroutine(DisplayShopItems(types));
 	}
 }
