@@ -464,22 +464,22 @@ public class ShopControl : MonoBehaviour
 	public void CategoryPressed(int category)
 	{
 		switch(category){
-			case 0:
+			case (int)Categories.Food:
 				FoodAndDrinkPressed();
 				break;
-			case 1:
+			case (int)Categories.Clothing:
 				ClothingPressed();
 				break;
-			case 2:
+			case (int)Categories.Gym:
 				GymPressed();
 				break;
-			case 3:
+			case (int)Categories.Library:
 				LibraryPressed();
 				break;
-			case 4:
+			case (int)Categories.Furniture:
 				FurniturePressed();
 				break;
-			case 5:
+			case (int)Categories.Decoration:
 				DecorationPressed();
 				break;
 		}
@@ -487,7 +487,7 @@ public class ShopControl : MonoBehaviour
 
 	public void FoodAndDrinkPressed()
 	{
-		currentCategory = 0;
+		currentCategory = (int)Categories.Food;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 		ItemTypes[] types = {ItemTypes.food,ItemTypes.drink};
 		StartCoroutine(DisplayShopItems(types));
@@ -495,7 +495,7 @@ public class ShopControl : MonoBehaviour
 
 	public void ClothingPressed()
 	{
-		currentCategory = 1;
+		currentCategory = (int)Categories.Clothing;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 		ItemTypes[] types = {ItemTypes.clothing};
 		StartCoroutine(DisplayShopItems(types));
@@ -503,7 +503,7 @@ public class ShopControl : MonoBehaviour
 
 	public void GymPressed()
 	{
-		currentCategory = 2;
+		currentCategory = (int)Categories.Gym;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 		ItemTypes[] types= {ItemTypes.gymFurniture};
 		StartCoroutine(DisplayShopItems(types));
@@ -511,7 +511,7 @@ public class ShopControl : MonoBehaviour
 
 	public void LibraryPressed()
 	{
-		currentCategory = 3;
+		currentCategory = (int)Categories.Library;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 		ItemTypes[] types = {ItemTypes.book};
 		StartCoroutine(DisplayShopItems(types));
@@ -519,7 +519,7 @@ public class ShopControl : MonoBehaviour
 
 	public void FurniturePressed()
 	{
-		currentCategory = 4;
+		currentCategory = (int)Categories.Furniture;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 		ItemTypes[] types = {ItemTypes.livingRoomFurniture,ItemTypes.studyFurniture};
 		StartCoroutine(DisplayShopItems(types));
@@ -527,7 +527,7 @@ public class ShopControl : MonoBehaviour
 
 	public void DecorationPressed()
 	{
-		currentCategory = 5;
+		currentCategory = (int)Categories.Decoration;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
 		ItemTypes[] types = {ItemTypes.decoration};
 		StartCoroutine(DisplayShopItems(types));
