@@ -172,7 +172,7 @@ public class ShopInventoryControl : MonoBehaviour
     public virtual void SetStats()
     {
         // Adding an empty string turns the level into display text.
-        xpText.Text = RuntimeServices.op_Addition(XPHelper.instance.GetCurrentLevel(), string.Empty);
+        xpText.Text = XPHelper.instance.GetCurrentLevel() + string.Empty;
     }
 
     public virtual void Main()
