@@ -32,18 +32,18 @@ public class TaskMessageLayout : MonoBehaviour
 		phoneTaskRequirementsDisplay.DisplayRequirements(rawObjectivesString);
 		// Waits one frame so the text changes can take effect before line counts are read.
 		yield return null;
-		SpriteText locationText = (object)sender.GetComponent("SpriteText") as SpriteText;
+		SpriteText locationText = sender.GetComponent("SpriteText") as SpriteText;
 		int locationTextNumLines = locationText.GetNumberOfLines();
-		float locationTextHeight = sender.transform.localPosition.y - locationTextNumLines * ((locationText as Component).gameObject.transform.localScale.y * locationText.characterSize);
+		float locationTextHeight = sender.transform.localPosition.y - locationTextNumLines * (locationText.gameObject.transform.localScale.y * locationText.characterSize);
 		float bodyYPos = sender.transform.localPosition.y + locationTextHeight - 0.1f;
 		Vector3 bodyPosition = textBody.transform.localPosition;
 		bodyPosition.y = bodyYPos;
 		textBody.transform.localPosition = bodyPosition;
-		SpriteText bodyText = (object)textBody.GetComponent("SpriteText") as SpriteText;
+		SpriteText bodyText = textBody.GetComponent("SpriteText") as SpriteText;
 		int bodyTextNumLines = bodyText.GetNumberOfLines();
 		// Body lines are given 1.175 times the character size, which leaves space between lines.
-		locationTextHeight = sender.transform.localPosition.y - bodyTextNumLines * ((bodyText as Component).gameObject.transform.localScale.y * (bodyText.characterSize * 1.175f));
-		float objectiveYPos = textBody.transform.localPosition.y + locationTextHeight - 0.1f;
+		float bodyTextHeight = sender.transform.localPosition.y - bodyTextNumLines * (bodyText.gameObject.transform.localScale.y * (bodyText.characterSize * 1.175f));
+		float objectiveYPos = textBody.transform.localPosition.y + bodyTextHeight - 0.1f;
 		Vector3 requirementsPosition = requirements.transform.localPosition;
 		requirementsPosition.y = objectiveYPos;
 		requirements.transform.localPosition = requirementsPosition;
