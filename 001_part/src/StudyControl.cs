@@ -33,14 +33,14 @@ public class StudyControl : RoomControl
     /// </summary>
     public override void Start()
     {
-      Transform ob = armChairGO.Find("ArmChair01");
-      init_armChair = new ObjectInit(ob, ob.position, ob.rotation, ob.parent);
-      Transform ob1 = bookCaseGO.Find("DIY Bookshelf");
-      init_bookCase = new ObjectInit(ob1, ob1.position, ob1.rotation, ob1.parent);
-      Transform ob2 = deskGO.Find("Desk01");
-      init_desk = new ObjectInit(ob2, ob2.position, ob2.rotation, ob2.parent);
-      Transform ob3 = computerChairGO.Find("ComputerChair");
-      init_compChair = new ObjectInit(ob3, ob3.position, ob3.rotation, ob3.parent);
+      Transform armChair = armChairGO.Find("ArmChair01");
+      init_armChair = new ObjectInit(armChair, armChair.position, armChair.rotation, armChair.parent);
+      Transform bookCase = bookCaseGO.Find("DIY Bookshelf");
+      init_bookCase = new ObjectInit(bookCase, bookCase.position, bookCase.rotation, bookCase.parent);
+      Transform desk = deskGO.Find("Desk01");
+      init_desk = new ObjectInit(desk, desk.position, desk.rotation, desk.parent);
+      Transform computerChair = computerChairGO.Find("ComputerChair");
+      init_compChair = new ObjectInit(computerChair, computerChair.position, computerChair.rotation, computerChair.parent);
 
       ((ScaleEffect)armChairGO.GetComponent(typeof(ScaleEffect))).SetScaleAnimationCurve(0.5F, 1.2F);
       ((ScaleEffect)bookCaseGO.GetComponent(typeof(ScaleEffect))).SetScaleAnimationCurve(0.5F, 1.2F);
@@ -73,8 +73,8 @@ public class StudyControl : RoomControl
       bookCaseGO.gameObject.SetActiveRecursively(b);
       computerChairGO.gameObject.SetActiveRecursively(b);
       deskGO.gameObject.SetActiveRecursively(b);
-      foreach (Transform go in decorations)
-        go.gameObject.SetActiveRecursively(b);
+      foreach (Transform decoration in decorations)
+        decoration.gameObject.SetActiveRecursively(b);
     }
 
     public override IEnumerator PlayObjectsIn()
@@ -87,8 +87,8 @@ public class StudyControl : RoomControl
       bookCaseGO.animation.Play("book_case_in");
       computerChairGO.animation.Play("computer_chair_in");
       deskGO.animation.Play("desk_in");
-      foreach (Transform go in decorations)
-        ((MoveEffect)go.GetComponent(typeof(MoveEffect))).MoveIn();
+      foreach (Transform decoration in decorations)
+        ((MoveEffect)decoration.GetComponent(typeof(MoveEffect))).MoveIn();
       // Only the computer chair clip's length is waited on, so sceneIsSet becomes true when that
       // clip ends, whatever the other clips' lengths are.
       yield return new WaitForSeconds(this.computerChairGO.animation["computer_chair_in"].clip.length);
@@ -105,8 +105,8 @@ public class StudyControl : RoomControl
       bookCaseGO.animation.Play("book_case_out");
       computerChairGO.animation.Play("computer_chair_out");
       deskGO.animation.Play("desk_out");
-      foreach (Transform go in decorations)
-        ((MoveEffect)go.GetComponent(typeof(MoveEffect))).MoveOut();
+      foreach (Transform decoration in decorations)
+        ((MoveEffect)decoration.GetComponent(typeof(MoveEffect))).MoveOut();
       // Everything here runs at once when called; the empty enumerator ends without waiting for
       // the animations.
       return UnityRuntimeServices.EmptyEnumerator;
@@ -152,7 +152,7 @@ public class StudyControl : RoomControl
         HideFurniture(false);
     }
 
-    private IEnumerator PlayParticleEffect(Transform t, ObjectInit ob)
+    private IEnumerator PlayParticleEffect(Transform particles, ObjectInit furnitureInit)
     {
       // Particles play only while this object is active and the curtains are open, but the mesh
       // renderer is turned on in every case.
@@ -162,9 +162,9 @@ public class StudyControl : RoomControl
         // come in.
         if (EnvControl.instance.currentRoom.setup != base.gameObject)
           yield return new WaitForSeconds(4f);
-        ((ParticleSystem)t.GetComponent(typeof(ParticleSystem))).Play();
+        ((ParticleSystem)particles.GetComponent(typeof(ParticleSystem))).Play();
       }
-    	StartCoroutine_Auto(EnableMeshRenderer(((Transform)ob.initTransform).gameObject, true));
+    	StartCoroutine_Auto(EnableMeshRenderer(furnitureInit.initTransform.gameObject, true));
     }
 
     public override Transform FindObjectInScene(string obName)
