@@ -149,13 +149,12 @@ public class UIManager : MonoBehaviour
 			// under the pointer are ignored.
 			if(!buttonHit)													// if the button isn't still not hit (i.e. initially not), then mouse has been hit over the button..
 			{
-				ButtonUI curH = null;
-				curH = hit.collider.gameObject.GetComponent("ButtonUI") as ButtonUI ; 		// if hit has taken place, again check if the hit object is a functional button?
-				if(curH) 
+				ButtonUI hitButton = hit.collider.gameObject.GetComponent("ButtonUI") as ButtonUI ; 		// if hit has taken place, again check if the hit object is a functional button?
+				if(hitButton) 
 					{
 						buttonHit = true; 										// we DO have a button and we know when to listen for button up near by mouse up events when this is true...
 						overHitButton = true;
-						currentButton = curH;			
+						currentButton = hitButton;			
 						buttonInstanceID = hit.collider.gameObject.GetInstanceID();
 						currentButton.ButtonPressed();							// and then, assign the details to here when button hit and pressed...
 					}		
