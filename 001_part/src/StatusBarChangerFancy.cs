@@ -104,24 +104,24 @@ public class StatusBarChangerFancy : MonoBehaviour
         UpdateBar(currentXPPercentage);
     }
 
-    public void SetLevels(string l1, string l2)
+    public void SetLevels(string current, string next)
     {
-        currentLevel = l1;
-        nextLevel = l2;
+        currentLevel = current;
+        nextLevel = next;
     }
 
     /// <summary>
     /// Unlike SetLevels, this writes the texts immediately instead of waiting for the next level-up
     /// sequence.
     /// </summary>
-    public void SetDisplayedLevels(string l1, string l2)
+    public void SetDisplayedLevels(string current, string next)
     {
-        SetLevels(l1, l2);
+        SetLevels(current, next);
         if (levelTexts.Length > 0)
         {
-            levelTexts[0].Text = l1;
+            levelTexts[0].Text = current;
             if(levelTexts.Length > 1 && levelTexts[1])
-                levelTexts[1].Text = l2;
+                levelTexts[1].Text = next;
         }
     }
 
