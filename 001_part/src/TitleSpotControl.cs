@@ -26,16 +26,16 @@ public class TitleSpotControl : MonoBehaviour
     /// Eases the colour toward white by a frame-rate-scaled fraction each frame, then deactivates
     /// the object; the exact equality test needs the lerp to reach white.
     /// </summary>
-    private IEnumerator SetColorAlpha(Transform ob, float v)
+    private IEnumerator SetColorAlpha(Transform spot, float speed)
     {
-      Color currentColor = ob.renderer.material.color;
+      Color currentColor = spot.renderer.material.color;
       while (currentColor != Color.white)
       {
-        currentColor = Color.Lerp(currentColor, Color.white, Time.deltaTime * v);
-        ob.renderer.material.color = currentColor;
+        currentColor = Color.Lerp(currentColor, Color.white, Time.deltaTime * speed);
+        spot.renderer.material.color = currentColor;
         yield return null;
       }
-      ob.active = false;
+      spot.active = false;
     }
 
 }
