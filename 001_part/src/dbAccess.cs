@@ -12,18 +12,18 @@ public class dbAccess{
 	private SqliteDataReader reader;
 	
 	//load a database
-	public virtual void OpenDB(string p){
-		connection = "URI=file:" + ApplicationPath.GetDocumentsPath() + p; // we set the path to wherever the database is
+	public virtual void OpenDB(string fileName){
+		connection = "URI=file:" + ApplicationPath.GetDocumentsPath() + fileName; // we set the path to wherever the database is
 		
 		dbcon = new SqliteConnection(connection);
 		dbcon.Open();
 
 	}
 	
-	//Query with the text q
-	public virtual SqliteDataReader BasicQuery(string q, bool r){
+	//Query with the text query
+	public virtual SqliteDataReader BasicQuery(string query, bool r){
 		dbcmd = dbcon.CreateCommand();
-		dbcmd.CommandText = q;
+		dbcmd.CommandText = query;
 		reader = dbcmd.ExecuteReader();
 		return reader;
 	}
@@ -40,19 +40,19 @@ public class dbAccess{
 		reader = dbcmd.ExecuteReader();
 		
 		//an Arraylist of Arraylists where the data is stored
-		ArrayList col = new ArrayList();
+		ArrayList rows = new ArrayList();
 		
 		//loop through every entry and save it into an Arraylist
 		//then append this Arraylist to the primary one
 		while(reader.Read()){
-			ArrayList field= new ArrayList();
+			ArrayList row= new ArrayList();
 			int i;
 			for(i=0;  i < reader.FieldCount; i++){
-				field.Add(reader.GetValue(i));
+				row.Add(reader.GetValue(i));
 			}
-			col.Add(field);
+			rows.Add(row);
 		}
-		return col;
+		return rows;
 	}
 	
 	//delete the entire content of table tableName
@@ -146,17 +146,17 @@ public class dbAccess{
 
 		reader = dbcmd.ExecuteReader();
 		
-		ArrayList col = new ArrayList();
+		ArrayList rows = new ArrayList();
 		
 		while(reader.Read()){
-			ArrayList field2= new ArrayList();
+			ArrayList row= new ArrayList();
 			int i;
 			for(i=0;  i < reader.FieldCount; i++){
-				field2.Add(reader.GetValue(i));
+				row.Add(reader.GetValue(i));
 			}
-			col.Add(field2);
+			rows.Add(row);
 		}
-		return col;
+		return rows;
 	}
 	
 	public virtual ArrayList SelectLike(string tableName, string field, string value){
@@ -169,17 +169,17 @@ public class dbAccess{
 
 		reader = dbcmd.ExecuteReader();
 		
-		ArrayList col = new ArrayList();
+		ArrayList rows = new ArrayList();
 		
 		while(reader.Read()){
-			ArrayList field2= new ArrayList();
+			ArrayList row= new ArrayList();
 			int i;
 			for(i=0;  i < reader.FieldCount; i++){
-				field2.Add(reader.GetValue(i));
+				row.Add(reader.GetValue(i));
 			}
-			col.Add(field2);
+			rows.Add(row);
 		}
-		return col;
+		return rows;
 	}
 	
 	public virtual ArrayList GetByID(string tableName, string id){
@@ -192,17 +192,17 @@ public class dbAccess{
 		
 		reader = dbcmd.ExecuteReader();
 		
-		ArrayList col = new ArrayList();
+		ArrayList rows = new ArrayList();
 		
 		while(reader.Read()){
-			ArrayList field = new ArrayList();
+			ArrayList row = new ArrayList();
 			int i;
 			for(i=0; i<reader.FieldCount; i++){
-				field.Add(reader.GetValue(i));
+				row.Add(reader.GetValue(i));
 			}
-			col.Add(field);
+			rows.Add(row);
 		}
-		return col;
+		return rows;
 	}
 	
 	//closes the database
