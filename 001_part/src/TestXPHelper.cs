@@ -27,9 +27,9 @@ public class TestXPHelper : MonoBehaviour
     }
 
     /// bogus function
-    public void AddXP(int n)
+    public void AddXP(int amount)
     {
-        UpdateXPPercentage(n);
+        UpdateXPPercentage(amount);
     }
 
     /// <summary>
