@@ -328,15 +328,13 @@ public class ShopControl : MonoBehaviour
 	{
 		// Moves the scroller to y = 100 for about a third of a second, then back to 0, before
 		// repopulating it for the chosen tier.
-		int itemPos = 100;
 		Vector3 scrollerPos = itemScroller.transform.localPosition;
-		scrollerPos.y = itemPos;
+		scrollerPos.y = 100;
 		itemScroller.transform.localPosition = scrollerPos;
 		yield return new WaitForSeconds(0.33333f);
 	
-		itemPos = 0;
 		scrollerPos = itemScroller.transform.localPosition;
-		scrollerPos.y = itemPos;
+		scrollerPos.y = 0;
 		itemScroller.transform.localPosition = scrollerPos;
 
 		ClearShopItems();
@@ -466,22 +464,22 @@ public class ShopControl : MonoBehaviour
 	public void CategoryPressed(int category)
 	{
 		switch(category){
-			case 0:
+			case (int)Categories.Food:
 				FoodAndDrinkPressed();
 				break;
-			case 1:
+			case (int)Categories.Clothing:
 				ClothingPressed();
 				break;
-			case 2:
+			case (int)Categories.Gym:
 				GymPressed();
 				break;
-			case 3:
+			case (int)Categories.Library:
 				LibraryPressed();
 				break;
-			case 4:
+			case (int)Categories.Furniture:
 				FurniturePressed();
 				break;
-			case 5:
+			case (int)Categories.Decoration:
 				DecorationPressed();
 				break;
 		}
@@ -489,49 +487,49 @@ public class ShopControl : MonoBehaviour
 
 	public void FoodAndDrinkPressed()
 	{
-		currentCategory = 0;
+		currentCategory = (int)Categories.Food;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] d = {ItemTypes.food,ItemTypes.drink};
-		StartCoroutine(DisplayShopItems(d));
+		ItemTypes[] types = {ItemTypes.food,ItemTypes.drink};
+		StartCoroutine(DisplayShopItems(types));
 	}
 
 	public void ClothingPressed()
 	{
-		currentCategory = 1;
+		currentCategory = (int)Categories.Clothing;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] d = {ItemTypes.clothing};
-		StartCoroutine(DisplayShopItems(d));
+		ItemTypes[] types = {ItemTypes.clothing};
+		StartCoroutine(DisplayShopItems(types));
 	}
 
 	public void GymPressed()
 	{
-		currentCategory = 2;
+		currentCategory = (int)Categories.Gym;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] h= {ItemTypes.gymFurniture};
-		StartCoroutine(DisplayShopItems(h));
+		ItemTypes[] types= {ItemTypes.gymFurniture};
+		StartCoroutine(DisplayShopItems(types));
 	}
 
 	public void LibraryPressed()
 	{
-		currentCategory = 3;
+		currentCategory = (int)Categories.Library;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] h = {ItemTypes.book};
-		StartCoroutine(DisplayShopItems(h));
+		ItemTypes[] types = {ItemTypes.book};
+		StartCoroutine(DisplayShopItems(types));
 	}
 
 	public void FurniturePressed()
 	{
-		currentCategory = 4;
+		currentCategory = (int)Categories.Furniture;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] i = {ItemTypes.livingRoomFurniture,ItemTypes.studyFurniture};
-		StartCoroutine(DisplayShopItems(i));
+		ItemTypes[] types = {ItemTypes.livingRoomFurniture,ItemTypes.studyFurniture};
+		StartCoroutine(DisplayShopItems(types));
 	}
 
 	public void DecorationPressed()
 	{
-		currentCategory = 5;
+		currentCategory = (int)Categories.Decoration;
 		ShopInventoryControl.inst.CategoryPressed((Categories)currentCategory);
-		ItemTypes[] i = {ItemTypes.decoration};
-		StartCoroutine(DisplayShopItems(i));
+		ItemTypes[] types = {ItemTypes.decoration};
+		StartCoroutine(DisplayShopItems(types));
 	}
 }
