@@ -29,12 +29,11 @@ public class ParticleManager : MonoBehaviour
 	/// </summary>
 	public virtual void PlayEffect(int effect)
 	{
-		int num = effect;
-		if (num == 1)
+		if (effect == 1)
 		{
 			StartCoroutine("PlayShockAnimation");
 		}
-		else if (num == 2)
+		else if (effect == 2)
 		{
 			sweatPartComp.Play();
 		}
@@ -42,15 +41,14 @@ public class ParticleManager : MonoBehaviour
 
 	public virtual void StopEffect(int effect)
 	{
-		int num = effect;
-		if (num == 1)
+		if (effect == 1)
 		{
 			// Stopping the coroutine early also hides the shock, as its end would.
 			StopCoroutine("PlayShockAnimation");
 			shockEffect.animation.Stop();
 			shockEffect.gameObject.SetActiveRecursively(false);
 		}
-		else if (num == 2)
+		else if (effect == 2)
 		{
 			sweatPartComp.Stop();
 		}
