@@ -216,7 +216,7 @@ public class PhoneControl : MonoBehaviour
 		if(itemScroller.transform.gameObject.active)
 		{
 			int j = 0;
-			int k = 0;		
+			int messageID = 0;		
 			Array tableIDs = new Array();
 			if(filterType == MessageFilterTypes.all)
 				tableIDs = dbInterface.GetAllRecordIDs();
@@ -226,10 +226,10 @@ public class PhoneControl : MonoBehaviour
 				switch(filterType)
 				{
 					case MessageFilterTypes.task:
-						findType = 0;
+						findType = (int)MessageTypes.task;
 					break;
 					case MessageFilterTypes.tip:
-						findType = 1;
+						findType = (int)MessageTypes.tip;
 					break;					
 				}
 				tableIDs = dbInterface.GetRecordIDsWhere((PhoneMessageFields.typeID).ToString(), findType+"");
@@ -268,8 +268,7 @@ public class PhoneControl : MonoBehaviour
 				
 					for( i = 0; i < elementsToPush; i++)
 					{
-						object item = null;	
-						filteredPreviewMessages.Push(item);
+						filteredPreviewMessages.Push(null);
 					}
 	
 					// Copies from the back toward the front so no entry is overwritten before it
@@ -277,13 +276,11 @@ public class PhoneControl : MonoBehaviour
 					// 0 to 2, then indexes 0 and 1 are set to null.
 					for( i =filteredPreviewMessages.length-1-elementsToPush; i > -1; i--)
 					{
-						var i2 = i+elementsToPush;
-						filteredPreviewMessages[i2] = filteredPreviewMessages[i]; // Shift array forward to set at front
+						filteredPreviewMessages[i+elementsToPush] = filteredPreviewMessages[i]; // Shift array forward to set at front
 					}
 					for( i =0; i < elementsToPush; i++)
 					{
-						object item2 = null;		
-						filteredPreviewMessages[i] = item2;
+						filteredPreviewMessages[i] = null;
 					}
 				}
 			
@@ -295,21 +292,19 @@ public class PhoneControl : MonoBehaviour
 				// earlier filter passes are reused. They are not rebuilt.
 				if(!(filteredPreviewMessages[i] as GameObject))
 				{
-					GameObject p = null;
-					p = (GameObject)Instantiate(messageObject);
-					PhoneGUIMessagePreview previewScript = null;
+					GameObject previewObject = (GameObject)Instantiate(messageObject);
 					
-					previewScript = p.GetComponent("PhoneGUIMessagePreview") as PhoneGUIMessagePreview;
-					k = UnityBuiltins.parseInt(tableIDs[i] + "");
+					PhoneGUIMessagePreview previewScript = previewObject.GetComponent("PhoneGUIMessagePreview") as PhoneGUIMessagePreview;
+					messageID = UnityBuiltins.parseInt(tableIDs[i] + "");
 				
 			// Display or hide elements depending on read message value
-					bool isNewMessage = false;
-					// Despite its name, isNewMessage holds whether the message was read (field 1):
+					bool isRead = false;
+					// isRead holds whether the message was read (field 1):
 					// SetupPhoneMessage takes it as its read flag and hides the unread mark.
-					if(GetMessage(k,PhoneMessageFields.read, intType) == 1)
-						isNewMessage = true;
-					MessageTypes messageType = (MessageTypes)GetMessage(k,PhoneMessageFields.typeID, intType);
-					int linkedID = GetMessage(k,PhoneMessageFields.linkedID, intType);
+					if(GetMessage(messageID,PhoneMessageFields.read, intType) == 1)
+						isRead = true;
+					MessageTypes messageType = (MessageTypes)GetMessage(messageID,PhoneMessageFields.typeID, intType);
+					int linkedID = GetMessage(messageID,PhoneMessageFields.linkedID, intType);
 					TaskStatuses taskStatus = default(TaskStatuses);
 					// Tips have no task history row, so the task status is looked up only for task
 					// messages and stays at the default for tips.
@@ -370,7 +365,7 @@ public class PhoneControl : MonoBehaviour
 					// object is stored in the list either way, so an id of 0 leaves a preview that
 					// was never set up.
 					if(previewScript && taskHistoryID > 0)
-						previewScript.SetupPhoneMessage(this.gameObject, k, messageType,linkedID,taskType,taskTitle,taskDescription,taskStatus, isNewMessage);		
+						previewScript.SetupPhoneMessage(this.gameObject, messageID, messageType,linkedID,taskType,taskTitle,taskDescription,taskStatus, isRead);		
 					filteredPreviewMessages[i] = previewScript.gameObject;
 				}
 			}
@@ -394,9 +389,9 @@ public class PhoneControl : MonoBehaviour
 					
 				for(i = 0; i < maxMessages; i++)
 				{
-					GameObject thing = filteredPreviewMessages[i] as GameObject;
+					GameObject previewObject = filteredPreviewMessages[i] as GameObject;
 			
-					itemScroller.buttons[i] = thing;
+					itemScroller.buttons[i] = previewObject;
 					itemScroller.buttons[i].transform.parent = itemScroller.gameObject.transform;
 					itemScroller.buttons[i].transform.localPosition = new Vector3(0,0,0);
 				}
@@ -549,7 +544,7 @@ public class PhoneControl : MonoBehaviour
 			TasksControl.inst.RejectTask(chosenTaskID);
 			TaskMessageLayout.inst.ResetScroller();
 			TurnOffPhone();
-			StatesManager.instance.RunFeedbackState("jobFailed", (BaseState)StatesManager.instance.idle);
+			StatesManager.instance.RunFeedbackState("jobFailed", StatesManager.instance.idle);
 		}
 		else
 		{
@@ -585,8 +580,7 @@ public class PhoneControl : MonoBehaviour
 	/// </summary>
 	public virtual Array  GetUnreadMessages (){
 		int i = 0;
-		Array updatedList = new Array();		
-		updatedList = dbInterface.GetRecordIDsWhere(PhoneMessageFields.deleted.ToString(), 0 + "");
+		Array updatedList = dbInterface.GetRecordIDsWhere(PhoneMessageFields.deleted.ToString(), 0 + "");
 		
 		Array unreadList = new Array();		
 		for(i = 0; i < updatedList.length; i++)
@@ -658,13 +652,13 @@ public class PhoneControl : MonoBehaviour
 			// bonus and 1 is recurring.
 			switch(taskType)
 			{
-				case 0:
+				case (int)TaskTypes.film:
 					subCategoryType = "Film Audition";
 				break;
-				case 2:
+				case (int)TaskTypes.bonus:
 					subCategoryType = "Follow On Task";
 				break;
-				case 1:
+				case (int)TaskTypes.recurring:
 					subCategoryType = "One Off Task";
 				break;			
 			}		
@@ -842,15 +836,15 @@ public class PhoneControl : MonoBehaviour
 			SetMessage(tableIndex, PhoneMessageFields.read, 1);
 
 			int j;
-			int i2;
+			int i;
 			// Take all to read
 			Array[] allMessageTypes = {currentPreviewMessages,currentTaskMessages};
 			
 			for(j=0; j < allMessageTypes.Length; j++)
 			{
-				for(i2 = 0; i2 < allMessageTypes[j].length; i2++)
+				for(i = 0; i < allMessageTypes[j].length; i++)
 				{
-					GameObject thisObject = allMessageTypes[j][i2] as GameObject;
+					GameObject thisObject = allMessageTypes[j][i] as GameObject;
 					
 					if(thisObject && thisObject.GetComponent(typeof(PhoneGUIMessagePreview)))
 					{
@@ -859,7 +853,7 @@ public class PhoneControl : MonoBehaviour
 						if(thisPreview.GetMessageType() == MessageTypes.task && taskHistoryID == thisPreview.GetTaskHistoryID())
 						{
 							thisPreview.UpdateTaskMessage(taskStatus);
-							i2 = allMessageTypes[j].length;
+							i = allMessageTypes[j].length;
 						}
 					}		
 				}	
@@ -896,9 +890,8 @@ public class PhoneControl : MonoBehaviour
 	public virtual void  ExitMessage (){
 		mainNavButtons.SetActiveRecursively(true);
 		int i;
-		int lerpXPosition = 0;
 		Vector3 localPosition = messagesObject.transform.localPosition;
-		localPosition.x = (float)lerpXPosition;
+		localPosition.x = 0;
 		messagesObject.transform.localPosition = localPosition;
 		messageNavButton.SetActiveRecursively(false);
 		mainScrollBar.SetActiveRecursively(true);
@@ -914,9 +907,8 @@ public class PhoneControl : MonoBehaviour
 		
 		// Moves the messages parent 1000 units left so the list is off screen while a single
 		// message is showing. ExitMessage and DisplayMessages move it back to 0.
-		int lerpXPosition = -1000;
 		Vector3 localPosition = messagesObject.transform.localPosition;
-		localPosition.x = (float)lerpXPosition;
+		localPosition.x = -1000;
 		messagesObject.transform.localPosition = localPosition;
 		singleMessageObjects[(int)messageType].SetActiveRecursively(true);
 		messageNavButton.SetActiveRecursively(true);
@@ -925,9 +917,8 @@ public class PhoneControl : MonoBehaviour
 	
 	public virtual void  DisplayMessages (){
 		int i;
-		int lerpXPosition = 0;
 		Vector3 localPosition = messagesObject.transform.localPosition;
-		localPosition.x = (float)lerpXPosition;
+		localPosition.x = 0;
 		messagesObject.transform.localPosition = localPosition;
 		mainNavButtons.SetActiveRecursively(true);		
 		messagesObject.SetActiveRecursively(true);		
