@@ -42,7 +42,7 @@ public class PhoneGUIMessagePreview : MonoBehaviour
 		if ( messageType == MessageTypes.tip )
 		{
 			taskStatusRenderer.enabled = false;
-			(buttonComponent as ButtonUI).gameObject.renderer.material = messageMaterials[(int)messageType];
+			buttonComponent.gameObject.renderer.material = messageMaterials[(int)messageType];
 			buttonComponent.materialStates[0] = messageMaterials[(int)messageType];
 			buttonComponent.materialStates[1] = messagePressedMaterials[(int)messageType];
 		}
@@ -98,7 +98,7 @@ public class PhoneGUIMessagePreview : MonoBehaviour
 	/// </summary>
 	public virtual  void UpdateTaskMessage( TaskStatuses ts )
 	{
-		(buttonComponent as ButtonUI).gameObject.renderer.material = taskMessageMaterials[(int)ts];
+		buttonComponent.gameObject.renderer.material = taskMessageMaterials[(int)ts];
 		buttonComponent.materialStates[0] = taskMessageMaterials[(int)ts];
 		buttonComponent.materialStates[1] = taskMessageMaterialsPressed[(int)ts];
 		switch ( ts )
@@ -141,7 +141,7 @@ public class PhoneGUIMessagePreview : MonoBehaviour
 	{
 		// The short delay lets a status change made in the same frame set timeOut before the
 		// countdown checks it.
-		yield return new WaitForSeconds((float)0.1f);
+		yield return new WaitForSeconds(0.1f);
 		if ( !timeOut && taskHistoryID > 0 )
 		{
 			int secondsLeft = 1;
@@ -150,7 +150,7 @@ public class PhoneGUIMessagePreview : MonoBehaviour
 				if ( !timeOut )
 				{
 					secondsLeft = TasksControl.inst.GetTaskTimeLeft(taskHistoryID);
-					completionTimeText.Text = RuntimeServices.op_Addition(UnixTime.ConvertSecondsToMinutesString(secondsLeft), string.Empty);
+					completionTimeText.Text = UnixTime.ConvertSecondsToMinutesString(secondsLeft) + string.Empty;
 					// The status check stops failed from being applied twice, or from overriding a
 					// task that has already ended.
 					if ( secondsLeft <= 0 && thisMessageStatus == TaskStatuses.inProgress )
@@ -163,7 +163,7 @@ public class PhoneGUIMessagePreview : MonoBehaviour
 				{
 					secondsLeft = 0;
 				}
-				yield return new WaitForSeconds((float)1f);
+				yield return new WaitForSeconds(1f);
 			}
 		}
 	}

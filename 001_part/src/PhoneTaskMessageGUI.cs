@@ -25,16 +25,16 @@ public class PhoneTaskMessageGUI : MonoBehaviour
 	public virtual  void SetupTaskMessage( int mID, string taskTitleString, string title, string desc, TaskStatuses taskStatus, int silver, int gold, int xp, int timeLeft, string rawObjectivesString )
 	{
 		// Both buttons carry the message ID so their handlers know which task they act on.
-		ButtonMessageHandler acceptTask = (object)acceptTaskButton.GetComponent("ButtonMessageHandler") as ButtonMessageHandler;
+		ButtonMessageHandler acceptTask = acceptTaskButton.GetComponent("ButtonMessageHandler") as ButtonMessageHandler;
 		acceptTask.id = mID;
-		ButtonMessageHandler rejectTask = (object)rejectTaskButton.GetComponent("ButtonMessageHandler") as ButtonMessageHandler;
+		ButtonMessageHandler rejectTask = rejectTaskButton.GetComponent("ButtonMessageHandler") as ButtonMessageHandler;
 		rejectTask.id = mID;
 		messageTitle.Text = taskTitleString;
 		senderTitle.Text = title;
 		briefDescription.Text = desc;
-		silverText.Text = RuntimeServices.op_Addition(silver, string.Empty);
-		goldText.Text = RuntimeServices.op_Addition(gold, string.Empty);
-		xpText.Text = RuntimeServices.op_Addition(xp, string.Empty);
+		silverText.Text = silver + string.Empty;
+		goldText.Text = gold + string.Empty;
+		xpText.Text = xp + string.Empty;
 		ChangeTaskStatus(taskStatus);
 		// Only in-progress tasks get a countdown; for every other status the accept and reject
 		// buttons are hidden.
@@ -53,10 +53,10 @@ public class PhoneTaskMessageGUI : MonoBehaviour
 	{
 		// The old countdown is stopped before the status child for the new state is activated.
 		taskStatusObject.BroadcastMessage("StopCountdown", SendMessageOptions.DontRequireReceiver);
-		GameobjectActivateDeactivate g = (object)taskStatusObject.GetComponent(typeof(GameobjectActivateDeactivate)) as GameobjectActivateDeactivate;
+		GameobjectActivateDeactivate statusActivator = taskStatusObject.GetComponent(typeof(GameobjectActivateDeactivate)) as GameobjectActivateDeactivate;
 		// The status value is used as the child index, so children must follow the TaskStatuses
 		// order.
-		g.ActivateGameobject((int)taskStatus);
+		statusActivator.ActivateGameobject((int)taskStatus);
 	}
 	public virtual  void Main( )
 	{}

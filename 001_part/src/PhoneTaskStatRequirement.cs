@@ -17,7 +17,7 @@ public class PhoneTaskStatRequirement : MonoBehaviour
 	public virtual  void SetRequirement( float statusBarValue, string statValueString )
 	{
 		// Snapping to zero first makes the bar rise from empty rather than from its last value.
-		statusBar.SnapStatusBarValue((float)0);
+		statusBar.SnapStatusBarValue(0);
 		statusBar.SetStatusBarValue(statusBarValue);
 		statValueText.Text = statValueString;
 	}
