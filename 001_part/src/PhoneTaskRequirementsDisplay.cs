@@ -31,92 +31,92 @@ public class PhoneTaskRequirementsDisplay : MonoBehaviour
 		}
 		StatValueConverter sv = new StatValueConverter();
 		currentObjectivesConverted = 0;
-		bool flag = false;
+		bool objectivesEnded = false;
 		// Reads objectives by index until an empty result comes back; each objective row is placed
 		// one spacing lower than the one before.
-		while ( !flag )
+		while ( !objectivesEnded )
 		{
 			UnityScript.Lang.Array objective = ObjectivesControl.inst.GetSingleObjective(currentObjectivesConverted, objectivesString);
 			if ( objective.length > 0 )
 			{
-				string objectiveType = ((object)objective[0]).ToString();
-				string objectiveValue = ((object)objective[1]).ToString();
+				string objectiveType = objective[0].ToString();
+				string objectiveValue = objective[1].ToString();
 				if ( objectiveType == "hunger" || objectiveType == "sleep" || objectiveType == "smart" || objectiveType == "fitness" || objectiveType == "entertainment" || objectiveType == "hygiene" )
 				{
-					int obj = 0;
+					int statRow = 0;
 					switch ( objectiveType )
 					{
 						case "hunger":
-							obj = 0;
+							statRow = 0;
 							break;
 						case "sleep":
-							obj = 1;
+							statRow = 1;
 							break;
 						case "smart":
-							obj = 2;
+							statRow = 2;
 							break;
 						case "fitness":
-							obj = 3;
+							statRow = 3;
 							break;
 						case "entertainment":
-							obj = 4;
+							statRow = 4;
 							break;
 						case "hygiene":
-							obj = 5;
+							statRow = 5;
 							break;
 					}
-					requirementDisplays[obj].SetActiveRecursively(true);
+					requirementDisplays[statRow].SetActiveRecursively(true);
 					// Example: with startHeight -4 and spacing 2.75, the third objective (index 2)
 					// sits at -4 - 2*2.75 = -9.5.
-					float statYPos = requirementDisplays[obj].transform.localPosition.y - currentObjectivesConverted * spacing;
-					Vector3 statPosition = requirementDisplays[obj].transform.localPosition;
+					float statYPos = requirementDisplays[statRow].transform.localPosition.y - currentObjectivesConverted * spacing;
+					Vector3 statPosition = requirementDisplays[statRow].transform.localPosition;
 					statPosition.y = statYPos;
-					requirementDisplays[obj].transform.localPosition = statPosition;
-					PhoneTaskStatRequirement statRequirement = (object)requirementDisplays[obj].GetComponent("PhoneTaskStatRequirement") as PhoneTaskStatRequirement;
+					requirementDisplays[statRow].transform.localPosition = statPosition;
+					PhoneTaskStatRequirement statRequirement = requirementDisplays[statRow].GetComponent("PhoneTaskStatRequirement") as PhoneTaskStatRequirement;
 					int newValue = sv.GetValueFromDescription(objectiveValue);
 					statRequirement.SetRequirement(newValue, objectiveValue);
-					worldLength = requirementDisplays[obj].transform.localPosition.y - spacing * 2;
+					worldLength = requirementDisplays[statRow].transform.localPosition.y - spacing * 2;
 				}
 				// An item ID of -1 or lower is no requirement, as in ObjectivesControl: it gets no row.
 				else if ( UnityBuiltins.parseInt(objectiveValue) > -1 )
 				{
 					// Any type not listed here falls to row 6.
-					int obj2 = 6;
+					int itemRow = 6;
 					switch ( objectiveType )
 					{
 						case "Wear Suit":
-							obj2 = 6;
+							itemRow = 6;
 							break;
 						case "Wear Hat":
-							obj2 = 7;
+							itemRow = 7;
 							break;
 						case "Wear Mask":
-							obj2 = 8;
+							itemRow = 8;
 							break;
 						case "Read Book":
-							obj2 = 9;
+							itemRow = 9;
 							break;
 						case "Read Script":
-							obj2 = 10;
+							itemRow = 10;
 							break;
 					}
-					requirementDisplays[obj2].SetActiveRecursively(true);
-					float itemYPos = requirementDisplays[obj2].transform.localPosition.y - currentObjectivesConverted * spacing;
-					Vector3 itemPosition = requirementDisplays[obj2].transform.localPosition;
+					requirementDisplays[itemRow].SetActiveRecursively(true);
+					float itemYPos = requirementDisplays[itemRow].transform.localPosition.y - currentObjectivesConverted * spacing;
+					Vector3 itemPosition = requirementDisplays[itemRow].transform.localPosition;
 					itemPosition.y = itemYPos;
-					requirementDisplays[obj2].transform.localPosition = itemPosition;
-					PhoneTaskRequirement taskRequirement = (object)requirementDisplays[obj2].GetComponent("PhoneTaskRequirement") as PhoneTaskRequirement;
-					worldLength = requirementDisplays[obj2].transform.localPosition.y - spacing * 2;
+					requirementDisplays[itemRow].transform.localPosition = itemPosition;
+					PhoneTaskRequirement taskRequirement = requirementDisplays[itemRow].GetComponent("PhoneTaskRequirement") as PhoneTaskRequirement;
+					worldLength = requirementDisplays[itemRow].transform.localPosition.y - spacing * 2;
 					// The item value is taken as a purchasable ID and looked up to get its name.
-					int newInt = UnityBuiltins.parseInt(objectiveValue);
-					string newString = PurchasableDB.inst.GetValue(newInt, PurchasableFields.name, objectiveValue);
+					int itemID = UnityBuiltins.parseInt(objectiveValue);
+					string itemName = PurchasableDB.inst.GetValue(itemID, PurchasableFields.name, objectiveValue);
 					if ( objectiveType != "Read Script" )
 					{
-						taskRequirement.SetPhoneTaskRequirement(newString);
+						taskRequirement.SetPhoneTaskRequirement(itemName);
 					}
 					else
 					{
-						taskRequirement.SetPhoneTaskRequirement(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Read ", newString), " script. (You have a copy in Garsadex`s Stuff)"));
+						taskRequirement.SetPhoneTaskRequirement("Read " + itemName + " script. (You have a copy in Garsadex`s Stuff)");
 						// The script text needs more room, so the measured length grows by 0.75
 						// spacing.
 						worldLength -= spacing * 0.75f;
@@ -125,7 +125,7 @@ public class PhoneTaskRequirementsDisplay : MonoBehaviour
 			}
 			else
 			{
-				flag = true;
+				objectivesEnded = true;
 			}
 			currentObjectivesConverted++;
 		}
