@@ -25,7 +25,7 @@ public class PhoneTipsControl : MonoBehaviour
 	}
 	public virtual  IEnumerator Start( )
 	{
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 	}
 	public virtual  void DownloadNewTips( )
 	{
@@ -37,7 +37,7 @@ public class PhoneTipsControl : MonoBehaviour
 		int j;
 		int tipID = -1;
 		// Active tips are the records whose deleteFlag is 0.
-		UnityScript.Lang.Array totalActive = db.GetRecordIDsWhere(((object)TipFields.deleteFlag).ToString(), RuntimeServices.op_Addition(0, string.Empty));
+		UnityScript.Lang.Array totalActive = db.GetRecordIDsWhere(TipFields.deleteFlag.ToString(), 0 + string.Empty);
 		UnityScript.Lang.Array totalHistory = PhoneTipsHistory.inst.GetIDs();
 		for ( i = 0; i < totalActive.length; i++ )
 		{
@@ -53,7 +53,7 @@ public class PhoneTipsControl : MonoBehaviour
 			}
 			if ( !found )
 			{
-				tipID = UnityBuiltins.parseInt(((object)totalActive[i]).ToString());
+				tipID = UnityBuiltins.parseInt(totalActive[i].ToString());
 				// Returns the first tip not yet in the history, or -1 if every active tip has been
 				// seen.
 				i = totalActive.length;
@@ -61,7 +61,7 @@ public class PhoneTipsControl : MonoBehaviour
 		}
 		if ( tipID > -1 )
 		{
-			Tracker.instance.Log(RuntimeServices.op_Addition("Phone tip received - ", GetTip(tipID, TipFields.title, stringType)));
+			Tracker.instance.Log("Phone tip received - " + GetTip(tipID, TipFields.title, stringType));
 		}
 		return tipID;
 	}

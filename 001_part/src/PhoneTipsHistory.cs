@@ -23,7 +23,7 @@ public class PhoneTipsHistory : MonoBehaviour
 	public virtual  void RecordTipHistory( int tipID )
 	{
 		// The tip ID goes into the first default field before the record is added.
-		db.defaultValues[0] = RuntimeServices.op_Addition(tipID, string.Empty);
+		db.defaultValues[0] = tipID + string.Empty;
 		db.AddDefaultRecord();
 	}
 	public virtual  UnityScript.Lang.Array GetIDs( )
