@@ -32,7 +32,7 @@ public class PhotoControl : MonoBehaviour
 		MainGUINavigation.inst.InstantHideMainGUI();
 		MainGUINavigation.inst.LockMenuOpen();
 		cameraFrame.active = true;
-		(cameraFlash as Component).gameObject.active = false;
+		cameraFlash.gameObject.active = false;
 		cameraGUI.SetActiveRecursively(true);
 	}
 	public virtual  void ClosePhotoMode( )
@@ -44,10 +44,9 @@ public class PhotoControl : MonoBehaviour
 	}
 	public virtual  void ShutterPressed( )
 	{
-		PhotoControl self_ = this;
 		// Time is frozen while the shot is taken.
-		Time.timeScale = (float)0f;
-		StartCoroutine_Auto(self_.TakeScreenshot());
+		Time.timeScale = 0f;
+		StartCoroutine_Auto(TakeScreenshot());
 	}
 	private  IEnumerator TakeScreenshot( )
 	{
@@ -57,7 +56,7 @@ public class PhotoControl : MonoBehaviour
 		ScreenshotHandler.inst.TakeScreenshot();
 		// The flash waits a frame so it is not in the capture.
 		yield return null;
-		(cameraFlash as Component).gameObject.active = true;
+		cameraFlash.gameObject.active = true;
 		cameraFlash.SnapToOriginalColor();
 		cameraFlash.FadeFromOriginal();
 		yield return null;

@@ -41,17 +41,17 @@ public class PhotoDisplay : MonoBehaviour
         Time.timeScale = 1f;
         yield return new WaitForSeconds(1f);
         photo = ScreenshotHandler.inst.GetImage();
-        Vector2 photoResolution = new Vector2((float)photo.width, (float)photo.height);
-        Vector2 screenResolution = new Vector2((float)Screen.width, (float)Screen.height);
+        Vector2 photoResolution = new Vector2(photo.width, photo.height);
+        Vector2 screenResolution = new Vector2(Screen.width, Screen.height);
         // A capture that is still missing loads as a 0x0 texture. The loop polls every 0.2 s until
         // both sides are larger than minPhotoResolution.
-        bool photoOK = CheckMinimumResolution(new Vector2(100f, 100f), photoResolution);
+        bool photoOK = CheckMinimumResolution(minPhotoResolution, photoResolution);
         while (!photoOK)
         {
             yield return new WaitForSeconds(0.2f);
             photo = ScreenshotHandler.inst.GetImage();
-            photoResolution = new Vector2((float)photo.width, (float)photo.height);
-            screenResolution = new Vector2((float)Screen.width, (float)Screen.height);
+            photoResolution = new Vector2(photo.width, photo.height);
+            screenResolution = new Vector2(Screen.width, Screen.height);
             photoOK = CheckMinimumResolution(minPhotoResolution, photoResolution);
         }
         loadingText.gameObject.renderer.enabled = false;
