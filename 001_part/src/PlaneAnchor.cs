@@ -46,10 +46,10 @@ public class PlaneAnchor : MonoBehaviour 							// a custom gui object that stic
 
 		// The collider is optional. When present it gets the same mesh, so touch hits match what
 		// is drawn.
-		MeshCollider c = ((MeshCollider)GetComponent(typeof(MeshCollider)));
+		MeshCollider meshCollider = ((MeshCollider)GetComponent(typeof(MeshCollider)));
 	
-		if(c)       										// use the mesh collider possibly because button script needs to detect the point of collison to check if it really is inside the texture (uv values not within a specific range can mean it's not hit or might have to try more refinement) in the control or hit manager
-			c.sharedMesh = anchorMeshes[(int)alignment]; 
+		if(meshCollider)       										// use the mesh collider possibly because button script needs to detect the point of collison to check if it really is inside the texture (uv values not within a specific range can mean it's not hit or might have to try more refinement) in the control or hit manager
+			meshCollider.sharedMesh = anchorMeshes[(int)alignment]; 
 
 	}
 

@@ -169,7 +169,7 @@ public class ScrollBar : MonoBehaviour
     public virtual int GetNearestAnchor()														// the scrollButton is no doubt closer to the initial or first anchor...
     {		
 		    int i;
-		    int m = 0;
+		    int nearestAnchor = 0;
 		    
 		    
     		
@@ -183,12 +183,12 @@ public class ScrollBar : MonoBehaviour
 			
 				    if(distance < minDistance)					 										// if current distance is closer than minDistance, 
 				    {
-						    m = i;											 									// spot that anchor index...
+						    nearestAnchor = i;											 									// spot that anchor index...
 						    minDistance = distance;							 									// and then, update the minDistance, so that if there's still another anchor that is a real nearest one...
 				    }
 		}
 		
-		return m;																							    // and when the next anchor is found again, just compare if it's nearest than the nearest ever...
+		return nearestAnchor;																							    // and when the next anchor is found again, just compare if it's nearest than the nearest ever...
     }
 
 
