@@ -34,7 +34,7 @@ public class PurchasableDB : MonoBehaviour
 		// Overwrites slot 11 of the server extract's field list with the model-file field name
 		// plus "Android", so server sync reads that column into the model-file slot. Slot 11 must
 		// keep lining up with the mdlFile field.
-		dbInitialise.jsonHashtableExtract.fields[11] = Boo.Lang.Runtime.RuntimeServices.op_Addition(((Enum)PurchasableFields.mdlFile).ToString(), "Android");
+		dbInitialise.jsonHashtableExtract.fields[(int)PurchasableFields.mdlFile] = PurchasableFields.mdlFile.ToString() + "Android";
 		yield return new WaitForSeconds(1);
 		// The missing-asset scan runs on every scene except MainGame. It also updates assetsLocal
 		// flags before the local database sync.
@@ -68,8 +68,8 @@ public class PurchasableDB : MonoBehaviour
 			{
 				for (i = 0; i < itemIDs.length; i++)
 				{
-					int itemID2 = UnityBuiltins.parseInt(itemIDs[i].ToString());
-					SetValue(itemID2, PurchasableFields.assetsLocal, 1);
+					int itemID = UnityBuiltins.parseInt(itemIDs[i].ToString());
+					SetValue(itemID, PurchasableFields.assetsLocal, 1);
 				}
 			}
 			turnedOff = !turnedOff;
@@ -122,15 +122,14 @@ public class PurchasableDB : MonoBehaviour
 	
 	public virtual void DownloadItemAssets()
 	{
-		PurchasableDB dbRef = this;
-		UnityScript.Lang.Array itemIDs = dbRef.GetUndownloadedItemIDs();
+		UnityScript.Lang.Array itemIDs = GetUndownloadedItemIDs();
 		// Each ID is counted twice because the image pass and the bundle pass each report progress
 		// for it.
 		totalItems = itemIDs.length * 2;
 		// Both coroutines run at the same time. Each polls only its own handler's isDownloading
 		// flag, so images download one at a time and bundles download one at a time.
-		StartCoroutine(dbRef.DownloadImages(itemIDs));
-		StartCoroutine(dbRef.DownloadNewAssetBundles(itemIDs));
+		StartCoroutine(DownloadImages(itemIDs));
+		StartCoroutine(DownloadNewAssetBundles(itemIDs));
 		DownloadShopItemsControl.inst.SetTotalDownloads(totalItems);
 	}
 	
@@ -143,7 +142,7 @@ public class PurchasableDB : MonoBehaviour
 			string originalImagePath = GetValue(recordID, PurchasableFields.imgFile, stringType);
 			if (originalImagePath.IndexOf("http") == 0)
 			{
-				string fileName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Statics.purchasableFileNamePrefix, recordID);
+				string fileName = Statics.purchasableFileNamePrefix + recordID;
 				if (!TextureImportExport.inst.FileExists(fileName))
 				{
 					TextureImportExport.inst.StartCoroutine(TextureImportExport.inst.DownloadAndSaveTexture(originalImagePath, fileName));
@@ -174,7 +173,7 @@ public class PurchasableDB : MonoBehaviour
 			string originalModelPath = GetValue(recordID, PurchasableFields.mdlFile, stringType);
 			if (originalModelPath.IndexOf("http") == 0)
 			{
-				string fileName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Statics.purchasableFileNamePrefix, recordID);
+				string fileName = Statics.purchasableFileNamePrefix + recordID;
 				if (!AssetBundleHandler.inst.AssetExistsLocally(fileName))
 				{
 					AssetBundleHandler.inst.StartCoroutine(AssetBundleHandler.inst.DownloadAndSaveAssetBundle(originalModelPath, fileName));
@@ -200,12 +199,12 @@ public class PurchasableDB : MonoBehaviour
 		for (i = 0; i < this.displayedItems.Length; i++)
 		{
 			// Column 0 of each record holds its ID.
-			int recordID = UnityBuiltins.parseInt(this.displayedItems[i][0].ToString());
+			int recordID = UnityBuiltins.parseInt(this.displayedItems[i][(int) PurchasableFields.id].ToString());
 			string originalImagePath = GetValue(recordID, PurchasableFields.imgFile, stringType);
 			//if original image path is a URL, its a server item, otherwise we'll have to get it from the local resources
 			if (originalImagePath.IndexOf("http") == 0)
 			{
-				string fileName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Statics.purchasableFileNamePrefix, recordID);
+				string fileName = Statics.purchasableFileNamePrefix + recordID;
 				displayedImages[i] = TextureImportExport.inst.RetrieveLocalTexture(fileName);
 			}
 			else
@@ -213,7 +212,7 @@ public class PurchasableDB : MonoBehaviour
 				ItemTypes itemType = (ItemTypes) GetValue(recordID, PurchasableFields.typeID, intType);
 				string folderPath = itemType.ToString();
 				string resourceFilePath = GetValue(recordID, PurchasableFields.imgFile, stringType);
-				displayedImages[i] = (Texture2D) Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("ItemPreviewImages/", folderPath), "/"), resourceFilePath));
+				displayedImages[i] = (Texture2D) Resources.Load("ItemPreviewImages/" + folderPath + "/" + resourceFilePath);
 			}
 		}
 	}
@@ -232,7 +231,7 @@ public class PurchasableDB : MonoBehaviour
 	
 	public virtual UnityScript.Lang.Array GetFullItemIDList()
 	{
-		return db.GetAllRecordIDs() as UnityScript.Lang.Array;
+		return db.GetAllRecordIDs();
 	}
 	
 	//Get just the ids of the items
@@ -240,31 +239,31 @@ public class PurchasableDB : MonoBehaviour
 	{
 		// Adds a second condition that field 16 equals 0. The matching records also replace
 		// displayedItems.
-		UnityScript.Lang.Array fields = new UnityScript.Lang.Array(new object[]{UnityBuiltins.parseInt((int) fieldType), UnityBuiltins.parseInt(16)});
+		UnityScript.Lang.Array fields = new UnityScript.Lang.Array(new object[]{UnityBuiltins.parseInt((int) fieldType), UnityBuiltins.parseInt((int) PurchasableFields.deleteFlag)});
 		UnityScript.Lang.Array fieldValues = new UnityScript.Lang.Array(new object[]{fieldValue, 0});
-		UnityScript.Lang.Array itemIDs = db.GetRecordIDsWhere(fields, fieldValues) as UnityScript.Lang.Array;
-		displayedItems = db.GetTableRecords(itemIDs) as UnityScript.Lang.Array[];
+		UnityScript.Lang.Array itemIDs = db.GetRecordIDsWhere(fields, fieldValues);
+		displayedItems = db.GetTableRecords(itemIDs);
 		return itemIDs;
 	}
 	
 	//Get the full item records that match the field & value
 	public virtual UnityScript.Lang.Array[] GetSelectedItems(PurchasableFields fieldType, object fieldValue)
 	{
-		UnityScript.Lang.Array fields = new UnityScript.Lang.Array(new object[]{UnityBuiltins.parseInt((int) fieldType), UnityBuiltins.parseInt(16)});
+		UnityScript.Lang.Array fields = new UnityScript.Lang.Array(new object[]{UnityBuiltins.parseInt((int) fieldType), UnityBuiltins.parseInt((int) PurchasableFields.deleteFlag)});
 		UnityScript.Lang.Array fieldValues = new UnityScript.Lang.Array(new object[]{fieldValue, 0});
-		UnityScript.Lang.Array itemIDs = db.GetRecordIDsWhere(fields, fieldValues) as UnityScript.Lang.Array;
-		displayedItems = db.GetTableRecords(itemIDs) as UnityScript.Lang.Array[];
+		UnityScript.Lang.Array itemIDs = db.GetRecordIDsWhere(fields, fieldValues);
+		displayedItems = db.GetTableRecords(itemIDs);
 		return displayedItems;
 	}
 	
 	public virtual UnityScript.Lang.Array GetItemIDListWhere(UnityScript.Lang.Array fields, UnityScript.Lang.Array fieldValues)
 	{
-		return db.GetRecordIDsWhere(fields, fieldValues) as UnityScript.Lang.Array;
+		return db.GetRecordIDsWhere(fields, fieldValues);
 	}
 	
 	public virtual void SetupItemsFromIDList(UnityScript.Lang.Array itemIDs)
 	{
-		displayedItems = db.GetTableRecords(itemIDs) as UnityScript.Lang.Array[];
+		displayedItems = db.GetTableRecords(itemIDs);
 		AssignImages();
 	}
 	
@@ -284,14 +283,13 @@ public class PurchasableDB : MonoBehaviour
 	
 	public virtual float GetValue(int recordID, PurchasableFields field, float floatType)
 	{
-		object o = db.GetValue(recordID, (int) field);
-		return UnityBuiltins.parseFloat(o.ToString());
+		object value = db.GetValue(recordID, (int) field);
+		return UnityBuiltins.parseFloat(value.ToString());
 	}
 	
 	public virtual int GetIDFromName(string name)
 	{
-		UnityScript.Lang.Array matchIDs = new UnityScript.Lang.Array();
-		matchIDs = db.GetRecordIDsWhere(((Enum)PurchasableFields.name).ToString(), name) as UnityScript.Lang.Array;
+		UnityScript.Lang.Array matchIDs = db.GetRecordIDsWhere(PurchasableFields.name.ToString(), name);
 		if (matchIDs.length > 0)
 		{
 			int itemID = UnityBuiltins.parseInt(matchIDs[0].ToString());
@@ -317,14 +315,14 @@ public class PurchasableDB : MonoBehaviour
 	{
 		// deleteFlag is matched against the string "0" (0 plus an empty string), so only records
 		// not flagged for deletion are checked.
-		UnityScript.Lang.Array recordIDs = db.GetRecordIDsWhere(((Enum)PurchasableFields.deleteFlag).ToString(), Boo.Lang.Runtime.RuntimeServices.op_Addition(0, string.Empty)) as UnityScript.Lang.Array;
+		UnityScript.Lang.Array recordIDs = db.GetRecordIDsWhere(PurchasableFields.deleteFlag.ToString(), 0 + string.Empty);
 		UnityScript.Lang.Array undownloadedIDs = new UnityScript.Lang.Array();
 		for (int i = 0; i < recordIDs.length; i++)
 		{
 			int recordID = UnityBuiltins.parseInt(recordIDs[i].ToString());
 			int assetsLocal = GetValue(recordID, PurchasableFields.assetsLocal, intType);
 			bool isLocal = false;
-			string saveLocation = Boo.Lang.Runtime.RuntimeServices.op_Addition(Statics.purchasableFileNamePrefix, recordID);
+			string saveLocation = Statics.purchasableFileNamePrefix + recordID;
 			string imagePath = GetValue(recordID, PurchasableFields.imgFile, stringType);
 			// A preview path that is not a URL points to a bundled resource, so the item counts as
 			// already local.
@@ -362,7 +360,7 @@ public class PurchasableDB : MonoBehaviour
 			{
 				if (assetsLocal == 0)
 				{
-					undownloadedIDs.Push((object) recordID);
+					undownloadedIDs.Push(recordID);
 				}
 			}
 		}
