@@ -151,7 +151,7 @@ openBook.gameObject.SetActiveRecursively(false);
 		timeReading = Time.time + 1000;
 		smartAtStart = control.smart;
 		// Smart gain equals the book value, which also sets how many seconds the reading lasts.
-		smartUpdate = (float) bookValue;
+		smartUpdate = bookValue;
 		}
 
 		// First facial expression change and sound attempt happen three seconds after entering.

@@ -30,7 +30,7 @@ public class ReadBooksControl : MonoBehaviour
 		{
 			// A book already read reuses its first matching record, so each book keeps one row and
 			// only its date changes.
-			recordID = int.Parse((db.GetRecordIDsWhere(((System.Enum)ReadBooksFields.bookID).ToString (), bookID+""))[0].ToString ());
+			recordID = int.Parse((db.GetRecordIDsWhere(ReadBooksFields.bookID.ToString (), bookID+""))[0].ToString ());
 		}
 		db.UpdateValue(recordID, (int)(ReadBooksFields.dateLastRead),UnixTime.GetUnixTime());
 	}
@@ -38,7 +38,7 @@ public class ReadBooksControl : MonoBehaviour
 	//============
 	public virtual  bool  HasReadBook ( int bookID  ){
 		// Matches the bookID field as text, so the ID is compared in its string form.
-		return (db.GetRecordIDsWhere(((System.Enum)ReadBooksFields.bookID).ToString(), bookID+"")).length>0;
+		return (db.GetRecordIDsWhere(ReadBooksFields.bookID.ToString(), bookID+"")).length>0;
 	}
 	
 	//============
@@ -46,7 +46,7 @@ public class ReadBooksControl : MonoBehaviour
 		int dateLastRead;
 		if (HasReadBook(bookID))
 		{
-			int recordID = int.Parse((db.GetRecordIDsWhere(((System.Enum)ReadBooksFields.bookID).ToString(), bookID+""))[0].ToString ());
+			int recordID = int.Parse((db.GetRecordIDsWhere(ReadBooksFields.bookID.ToString(), bookID+""))[0].ToString ());
 			dateLastRead = int.Parse((db.GetValue(recordID, (int)(ReadBooksFields.dateLastRead))).ToString ());
 		}
 		else
@@ -89,7 +89,7 @@ public class ReadBooksControl : MonoBehaviour
 		// Waits one frame before resetting; a book never read has no record and no date to reset.
 		yield return null;
 		if (!HasReadBook(bookID)) yield break;
-		int recordID = int.Parse ((db.GetRecordIDsWhere(((System.Enum)ReadBooksFields.bookID).ToString(),(bookID+""))[0]).ToString ());
+		int recordID = int.Parse ((db.GetRecordIDsWhere(ReadBooksFields.bookID.ToString(),(bookID+""))[0]).ToString ());
 		db.UpdateValue(recordID, (int)(ReadBooksFields.dateLastRead),0);
 	}
 	
