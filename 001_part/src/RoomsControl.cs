@@ -53,18 +53,18 @@ public class RoomsControl : MonoBehaviour
 	public void GymPressed()
 	{
 		TurnRoomsOff();
-		EnvControl.instance.StartCoroutine(EnvControl.instance.ChangeRoom(EnvControl.instance.gymRoom,2));
+		EnvControl.instance.StartCoroutine(EnvControl.instance.ChangeRoom(EnvControl.instance.gymRoom,(int)RoomTypes.gymRoom));
 	}
 	
 	public void LivingRoomPressed()
 	{
 		TurnRoomsOff();
-		EnvControl.instance.StartCoroutine(EnvControl.instance.ChangeRoom(EnvControl.instance.livingRoom,1));
+		EnvControl.instance.StartCoroutine(EnvControl.instance.ChangeRoom(EnvControl.instance.livingRoom,(int)RoomTypes.livingRoom));
 	}
 	
 	public void StudyPressed()
 	{
 		TurnRoomsOff();
-		EnvControl.instance.StartCoroutine(EnvControl.instance.ChangeRoom(EnvControl.instance.libraryRoom,3));
+		EnvControl.instance.StartCoroutine(EnvControl.instance.ChangeRoom(EnvControl.instance.libraryRoom,(int)RoomTypes.studyRoom));
 	}
 }
