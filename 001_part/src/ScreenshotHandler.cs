@@ -42,11 +42,10 @@ public class ScreenshotHandler : MonoBehaviour
 
     public virtual Texture2D GetImage()
     {
-        string imageName = tempImageName;
         // Each call destroys the previously returned texture, so any reference kept from an
         // earlier call becomes invalid.
         UnityEngine.Object.DestroyImmediate(loadedTexture);
-        loadedTexture = GetLocalPicture(imageName);
+        loadedTexture = GetLocalPicture(tempImageName);
         isTextureLoaded = true;
         if (testRenderer) testRenderer.material.mainTexture = loadedTexture;
         return loadedTexture;
@@ -55,11 +54,10 @@ public class ScreenshotHandler : MonoBehaviour
     public virtual void RemoveImage()
     {
         UnityEngine.Object.DestroyImmediate(loadedTexture);
-        string imageName = tempImageName;
         loadedTexture = null;
         isTextureLoaded = false;
-        File.Delete(ApplicationPath.GetDocumentsPath() + imageName);
-        File.Delete(ApplicationPath.GetDocumentsPath() + imageName + ".png");
+        File.Delete(ApplicationPath.GetDocumentsPath() + tempImageName);
+        File.Delete(ApplicationPath.GetDocumentsPath() + tempImageName + ".png");
     }
 
     /// <summary>
@@ -87,7 +85,7 @@ public class ScreenshotHandler : MonoBehaviour
                 texture.LoadImage(bytes);
                 string destinationPath = ApplicationPath.GetDocumentsPath() + fileName + ".png";
                 // File.Copy does not overwrite, so an existing copy is deleted first.
-                if (File.Exists((destinationPath))) File.Delete(destinationPath);
+                if (File.Exists(destinationPath)) File.Delete(destinationPath);
                 File.Copy(filePath, destinationPath);
                 return texture;
             }
