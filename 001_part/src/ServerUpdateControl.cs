@@ -28,7 +28,7 @@ public class ServerUpdateControl : MonoBehaviour
 	public virtual IEnumerator  StartServerUpdate()
 	{
 		popupWindow.Display();
-		yield return new WaitForSeconds(((float) 0.3));
+		yield return new WaitForSeconds(0.3f);
 		PurchasableDB.inst.DownloadNewPurchasables();
 		PhoneTipsControl.inst.DownloadNewTips();
 		TasksControl.inst.DownloadNewTasks();
@@ -45,9 +45,9 @@ public class ServerUpdateControl : MonoBehaviour
 		{
 			if (!(downloadBar.currentValue >= 50))
 			{
-				downloadBar.SetStatusBarValue(downloadBar.currentValue + ((float) 0.1));
+				downloadBar.SetStatusBarValue(downloadBar.currentValue + 0.1f);
 			}
-			yield return new WaitForSeconds(((float) 0.1));
+			yield return new WaitForSeconds(0.1f);
 		}
 	}
 	
@@ -63,7 +63,7 @@ public class ServerUpdateControl : MonoBehaviour
 		PhoneTipsControl.inst.dbInitialise.CancelGetServerRecords();
 		TasksControl.inst.dbInitialise.CancelGetServerRecords();
 		popupWindow.Hide();
-		yield return new WaitForSeconds(((float) 0.3));
+		yield return new WaitForSeconds(0.3f);
 		Startup.inst.AllowLoadLevel(true);
 		Startup.inst.StartCoroutine(Startup.inst.LoadMainGame());
 	}
@@ -71,7 +71,7 @@ public class ServerUpdateControl : MonoBehaviour
 	private IEnumerator  DelayHide()
 	{
 		popupWindow.Hide();
-		yield return new WaitForSeconds(((float) 0.3));
+		yield return new WaitForSeconds(0.3f);
 		isCompleted = true;
 	}
 	
@@ -101,14 +101,14 @@ public class ServerUpdateControl : MonoBehaviour
 	{
 		if (totalRecordsToUpdate == currentRecordsUpdated)
 		{
-			downloadBar.SetStatusBarValue(((float) 99.9f));
+			downloadBar.SetStatusBarValue(99.9f);
 			StartCoroutine("DelayEndCall");
 		}
 	}
 	
 	private IEnumerator  DelayEndCall()
 	{
-		yield return new WaitForSeconds(((float) 2));
+		yield return new WaitForSeconds(2);
 		// Checked again after two seconds so that records that were counted meanwhile keep the
 		// popup open.
 		if (totalRecordsToUpdate == currentRecordsUpdated)
