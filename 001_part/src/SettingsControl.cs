@@ -129,10 +129,7 @@ public class SettingsControl : MonoBehaviour
 	/// </summary>
 	public virtual void ShareClosed()
 	{
-		bool buggy;
-		buggy = default(bool);
-		buggy = thisGUIAndroid.active;
-		if (buggy)
+		if (thisGUIAndroid.active)
 		{
 			overlay.active = true;
 		}
