@@ -219,7 +219,7 @@ public class SharingControl : MonoBehaviour
 	}
 	public void TwitterShareImage ( string imageLocation, Texture2D shareImage )
 	{
-		StartCoroutine( TwitterShareImage( imageShareString + "\n\n" + twitterFollowLink, imageLocation, (object)shareImage.EncodeToPNG() ) );
+		StartCoroutine( TwitterShareImage( imageShareString + "\n\n" + twitterFollowLink, imageLocation, shareImage.EncodeToPNG() ) );
 	}
 	public void TwitterSharePost ()
 	{
