@@ -161,10 +161,10 @@ public class ObjectivesControl : MonoBehaviour {
 					} else {
 						// Any other type must be a stats name, matched without regard to case. An
 						// unknown name makes Enum.Parse throw.
-						stats theThing = (stats)System.Enum.Parse(typeof(stats), objectiveTypes[k], true);							
+						stats statType = (stats)System.Enum.Parse(typeof(stats), objectiveTypes[k], true);							
 						int val = statConverter.GetValueFromDescription(objectiveRequirement[k]);
-						int currentVal = (int)garsadex.inst.Get(theThing);
-						string theEnglish = ConvertStringToEnglish(theThing.ToString());
+						int currentVal = (int)garsadex.inst.Get(statType);
+						string theEnglish = ConvertStringToEnglish(statType.ToString());
 						// The requirement counts as met when the stat is at or above the converted
 						// threshold.
 						if(currentVal >= val){
@@ -234,13 +234,13 @@ public class ObjectivesControl : MonoBehaviour {
 		float percentPerPage = totalRequirements / totalDisplayed;
 		float totalPercentage = 0;
 		
-		int totalPageFloat = (int)Mathf.Ceil(totalRequirements / totalDisplayed);
+		int totalPages = (int)Mathf.Ceil(totalRequirements / totalDisplayed);
 		
-		Debug.Log("Total page float - " + totalPageFloat);
+		Debug.Log("Total page float - " + totalPages);
 		
 		pageText.Text = string.Empty;
 		
-		for(int i = 0; i < totalPageFloat; i++){
+		for(int i = 0; i < totalPages; i++){
 			int increment = (int)(i * totalDisplayed);
 			int j;
 			int k = i + 1;
@@ -251,7 +251,7 @@ public class ObjectivesControl : MonoBehaviour {
 				checkBoxes[j].EmptyCheckBox();
 			}
 			
-			pageText.Text = "Page " + k + " of " + totalPageFloat;
+			pageText.Text = "Page " + k + " of " + totalPages;
 			
 			// Colours are snapped first, then a frame is yielded, so the fade starts from the
 			// snapped state.
@@ -298,7 +298,7 @@ public class ObjectivesControl : MonoBehaviour {
 			}
 			
 			// The page fades out before the next one, but not after the last page.
-			if(i < totalPageFloat - 1){
+			if(i < totalPages - 1){
 				yield return new WaitForSeconds(0.75f);
 				thisGUI.transform.parent.BroadcastMessage("FadeFromOriginal");
 				yield return new WaitForSeconds(0.75f);
