@@ -27,14 +27,14 @@ public class EnvAnimControl : MonoBehaviour
 	public virtual void  Update()
 	{
 		if (Input.GetKeyDown (KeyCode.Space))
-			StartCoroutine(runBathAnimation());
+			StartCoroutine(runEnvAnimation());
 	}
 	
 	/// <summary>
 	/// Each call plays the current step and then advances it, cycling 0, 1, 2, 0: bring the gym in,
 	/// swap the gym for the office, send the office out.
 	/// </summary>
-	public virtual  System.Collections.IEnumerator runBathAnimation()
+	public virtual  System.Collections.IEnumerator runEnvAnimation()
 	{
 		switch (step) {
 			case 0:

@@ -931,11 +931,11 @@ public class EnvControl : MonoBehaviour{
 	/// <param name='numAlt'> Number of alts including '0' </param>
 	public virtual void PlayRdmFXAudioClip(string clipName, int numAlt, int startFrom){
 		
-		string sounToLoad = SelectRdmAlt(clipName, numAlt, startFrom);
+		string soundToLoad = SelectRdmAlt(clipName, numAlt, startFrom);
 		
 		//play a simple sound for the window or environment
 		foreach(FX_Sound s in fxSounds){
-			if(s.name == sounToLoad){
+			if(s.name == soundToLoad){
 				audio.loop = false;
 				audio.clip = s.sound;
 				audio.Play();
@@ -946,20 +946,20 @@ public class EnvControl : MonoBehaviour{
 	public virtual AudioClip GetRdmFXAudioClip(string clipName, int numAlt, int startFrom){
 		
 		AudioClip ret=null;
-		string sounToLoad = SelectRdmAlt(clipName, numAlt, startFrom);
+		string soundToLoad = SelectRdmAlt(clipName, numAlt, startFrom);
 		
 		//play a simple sound for the window or environment
 		foreach(FX_Sound s in fxSounds){
-			if(s.name == sounToLoad){
+			if(s.name == soundToLoad){
 				ret = s.sound;
 			}
 		}
 		return ret;
 	}
 	
-	public virtual string SelectRdmAlt(string con, int numAlt, int startFrom){
+	public virtual string SelectRdmAlt(string clipName, int numAlt, int startFrom){
 		int rdm = Random.Range(0, numAlt) + startFrom;
-		return con + rdm;
+		return clipName + rdm;
 	}
 
 }
