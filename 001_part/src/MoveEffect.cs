@@ -30,12 +30,19 @@ public class MoveEffect : MonoBehaviour
 		SetOutAnimation(0.7f);
 	}
 	
+	/// <summary>
+	/// The clip drives localPosition, so both ends are in the parent's space: FinalPos's offset is
+	/// turned and scaled as this object is. Needs a child named FinalPos; without it, Find returns
+	/// null and this throws.
+	/// </summary>
+	private Vector3 FinalLocalPos ()
+	{
+		return transform.localPosition + transform.localRotation * Vector3.Scale(transform.localScale, transform.Find("FinalPos").localPosition);
+	}
+	
 	public virtual void  SetInAnimation (float  t)
 	{
-		// The clip drives localPosition, so both ends are in the parent's space: FinalPos's offset
-		// is turned and scaled as this object is. Needs a child named FinalPos; without it, Find
-		// returns null and this line throws.
-		Vector3 finalPos = transform.localPosition + transform.localRotation * Vector3.Scale(transform.localScale, transform.Find("FinalPos").localPosition);
+		Vector3 finalPos = FinalLocalPos();
 		// AddKey appends to any keys already set on the curve, so calling this again adds more
 		// keys.
 		curveInX.AddKey(0f,transform.localPosition.x);
@@ -56,7 +63,7 @@ public class MoveEffect : MonoBehaviour
 	
 	public virtual void  SetOutAnimation (float  t)
 	{
-		Vector3 finalPos = transform.localPosition + transform.localRotation * Vector3.Scale(transform.localScale, transform.Find("FinalPos").localPosition);
+		Vector3 finalPos = FinalLocalPos();
 		curveOutX.AddKey(0f,finalPos.x);
 		curveOutX.AddKey(t,transform.localPosition.x);
 		curveOutY.AddKey(0f,finalPos.y);
