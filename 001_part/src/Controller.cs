@@ -1043,7 +1043,7 @@ public class Controller : MonoBehaviour
 		s -= hours * 60 * 60;
 		int mins = (int)Mathf.Floor((float)(s / 60));
 		s -= mins * 60;
-		text = string.Empty + days + " days," + hours + " hours," + mins + " mins," + s + " seconds";
+		text = days + " days," + hours + " hours," + mins + " mins," + s + " seconds";
 		return text;
 	}
 
@@ -1104,7 +1104,7 @@ public class Controller : MonoBehaviour
 		smart = garsadex.inst.Get(stats.smart);
 		if (debugDB)
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> DB last stats: " + "hygiene:", hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
+			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> DB last stats: hygiene:", hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
 		}
 		// Performance is turned off before the saved items are reapplied, so restoring the outfit
 		// plays no clothes-change show.
@@ -1346,7 +1346,7 @@ public class Controller : MonoBehaviour
 		Action_Fitness(fitnessLoss, 0f - updateWhileClosedFactor, totalCycles);
 		Action_Smart(smartLoss, 0f - updateWhileClosedFactor, totalCycles);
 		Action_Entertainment(entLoss, 0f - updateWhileClosedFactor, totalCycles);
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> Update from last play: " + "hygiene:", hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
+		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(">>> Update from last play: hygiene:", hygiene), ", sleep:"), sleep), ", hunger:"), hunger), ", fitness:"), fitness), ", entertainment:"), entertainment), ", smart:"), smart));
 	}
 
 	/// <summary>

@@ -37,7 +37,7 @@ public class PhoneTipsControl : MonoBehaviour
 		int j;
 		int tipID = -1;
 		// Active tips are the records whose deleteFlag is 0.
-		UnityScript.Lang.Array totalActive = db.GetRecordIDsWhere(TipFields.deleteFlag.ToString(), 0 + string.Empty);
+		UnityScript.Lang.Array totalActive = db.GetRecordIDsWhere(TipFields.deleteFlag.ToString(), "0");
 		UnityScript.Lang.Array totalHistory = PhoneTipsHistory.inst.GetIDs();
 		for ( i = 0; i < totalActive.length; i++ )
 		{

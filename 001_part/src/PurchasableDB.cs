@@ -315,7 +315,7 @@ public class PurchasableDB : MonoBehaviour
 	{
 		// deleteFlag is matched against the string "0" (0 plus an empty string), so only records
 		// not flagged for deletion are checked.
-		UnityScript.Lang.Array recordIDs = db.GetRecordIDsWhere(PurchasableFields.deleteFlag.ToString(), 0 + string.Empty);
+		UnityScript.Lang.Array recordIDs = db.GetRecordIDsWhere(PurchasableFields.deleteFlag.ToString(), "0");
 		UnityScript.Lang.Array undownloadedIDs = new UnityScript.Lang.Array();
 		for (int i = 0; i < recordIDs.length; i++)
 		{
